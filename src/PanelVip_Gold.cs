@@ -1,0 +1,120 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Membership panel for payment item 25, the saveVip1 tier; BuyVip index 0.
+/// </summary>
+public class PanelVip_Gold : PanelBase
+{
+
+    #region 定义
+
+    //***************************************************************  
+    //界面GameObject
+    private const string panelName = "PanelVip_Gold";
+    public static PanelVip_Gold self;
+
+    public Button btnBack;
+    public Button btnVIP_YG;
+    public Button btnVIP_KS;
+
+    bool beGameSuccessPop;
+    //***************************************************************
+
+    //***** OPERATION STATIC *****
+
+    public static void OpenPanel(bool gamesuccesspop)
+    {
+
+        // Looked up once on first use; OnDestroy clears self so a later open finds the panel
+        // again.
+        if (self == null)
+        {
+            Transform _panel = UiMgr.self.GetPanel(panelName);
+            self = _panel.GetComponent<PanelVip_Gold>();
+        }
+        self.openPanel(gamesuccesspop);
+
+    }
+
+    //***** MONO FUNC *****
+
+    public void Awake()
+    {
+        AddEventListener(btnBack.gameObject, btnVIP_KS.gameObject, btnVIP_YG.gameObject);
+        SetControlPhoneBack();//设置手机返回键的间隔时间
+    }
+
+    void OnDestroy()
+    {
+        self = null;
+    }
+    #endregion
+
+    public void openPanel(bool gamesuccesspop)
+    {
+
+        gameObject.SetActive(true);
+        beGameSuccessPop = gamesuccesspop;
+        ShowDetials();
+        // Opening from the win screen pauses the game; exitPanel resumes it.
+        if (beGameSuccessPop)
+            TimeScale.SetPause(true);
+    }
+    public void exitPanel()
+    {
+        gameObject.SetActive(false);
+        if (beGameSuccessPop)
+        {
+            TimeScale.SetPause(false);
+            // A chapter-end story dialog takes the place of the success panel when it opens.
+            if (PanelStoryDialog.OpenPanel(Data.self.selectChapterI, DialogPath.Path_ChapterEnd))
+                return;
+            PanelGameSuccess.OpenPanel();
+        }
+    }
+
+    void ShowDetials()
+    {
+        // Both buy buttons hide once this tier is owned.
+        btnVIP_YG.gameObject.SetActive(!Data.self.saveVip1);
+        btnVIP_KS.gameObject.SetActive(!Data.self.saveVip1);
+    }
+
+
+    protected override void OnButtonClick(GameObject go)
+    {
+
+        SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
+
+
+        if (go == btnBack.gameObject)
+            BtnBack();
+
+        else if (go == btnVIP_YG.gameObject || go == btnVIP_KS.gameObject)
+            BtnVIP();
+    }
+
+    public override void BtnBack()
+    {
+        exitPanel();
+    }
+
+    //领取会员电量点击及跳转
+    public void BtnVIP()
+    {
+        // An owned tier is never charged twice.
+        if (Data.self.saveVip1)
+            return;
+
+        // Everything in the callback runs only after the purchase succeeds; the panel then closes.
+        Payment.self.SetBuy(25, () =>
+        {
+            PanelVip.BuyVip(0);
+            ShowDetials();
+            ChargeLog newLog = new ChargeLog(25, 1);
+            Logment.self.setCharge(newLog);
+            exitPanel();
+
+        });
+    }
+}
