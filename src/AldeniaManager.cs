@@ -4,7 +4,6 @@ using UnityEngine;
 using LitJson;
 using System;
 using MiniJSON;
-using SimpleJSON;
 using UnityEngine.UI;
 
 public class AldeniaManager : MonoBehaviour

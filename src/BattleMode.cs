@@ -1,4 +1,3 @@
-using gzmj;
 using System;
 using UnityEngine;
 
@@ -246,8 +245,8 @@ public class BattleMode : MonoBehaviour
                 }
             case BattleModeEnum.进场:
                 {
-                    if (battlePlayer.GetState() != BattleObject.BattleObjState.等待 &&
-                      battleRival.GetState() != BattleObject.BattleObjState.等待)
+                    if (battlePlayer.GetState() != BattleObject.BattleObjState.进场 &&
+                      battleRival.GetState() != BattleObject.BattleObjState.进场)
                     {//等待两方进场完毕
                         // The tap tutorial opens only on the first entrance into this scene, not
                         // after a revival.

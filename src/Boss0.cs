@@ -81,7 +81,7 @@ public class Boss0 : Enemy
 		}
 	}
 	
-	private void setDead ()
+	protected override void setDead ()
 	{
 		Data.self.curAttackBossNum--;
 		Data.self.endLessAttackEnemy++;

@@ -1,10 +1,6 @@
 using System;
 using UnityEngine;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Core.Enums;
-using DG.Tweening.Plugins.Options;
-using Path = DG.Tweening.Plugins.Core.PathCore.Path;
 
 /// <summary>
 /// Unity saves serialized enums by number, so reordering members remaps values already stored in

@@ -8,13 +8,13 @@ using System;
 [Serializable]
 public class FlowerExchangeData
 {
-    [CNNameAttribute.CNName("兑换物品",false)]
+    [CNName("兑换物品",false)]
     public LogmentItemEnum itemEnum;
 
-    [CNNameAttribute.CNName("兑换数量", false)]
+    [CNName("兑换数量", false)]
     public int exchangeNum;
 
-    [CNNameAttribute.CNName("需要小红花数量", false)]
+    [CNName("需要小红花数量", false)]
     public int needNum;
 }
 
@@ -25,7 +25,7 @@ public class FlowerExchangeData
 [Serializable]
 public class FlowerExchange
 {
-    [CNNameAttribute.CNName("兑换类型", false)]
+    [CNName("兑换类型", false)]
     public ExchangeType exchangeType;
 
     public List<FlowerExchangeData> flowerExchangeDataList = new List<FlowerExchangeData>();

@@ -455,7 +455,7 @@ public class GamePanel : MonoBehaviour
     {
         // Pause is refused during the win animation, during any tutorial, after the player dies
         // and while buttons are disabled.
-        if (beGameWinAni || PanelTeach.self.teachEnum != TeachEnum.NULL)                   //正播放通关动画和播放教学动画时不能停止游戏
+        if (beGameWinAni || PanelTeach.self.teachEnum != TeachEnum.Teach_Null)                   //正播放通关动画和播放教学动画时不能停止游戏
             return;
         if (Player.self.curStateType == Player.StateEnum.Dead)
             return;
@@ -718,7 +718,7 @@ public class GamePanel : MonoBehaviour
 
         // The joystick hint only appears in chapter 0, after 5 seconds without touching the
         // joystick. Touching it resets the timer through SetFreeTeachClose.
-        if (PanelTeach.bePanelActive() || PanelTeach.self.teachEnum != TeachEnum.NULL || beShowFreeTeach || Data.self.selectChapterI != 0)
+        if (PanelTeach.bePanelActive() || PanelTeach.self.teachEnum != TeachEnum.Teach_Null || beShowFreeTeach || Data.self.selectChapterI != 0)
             return;
 
         if (!beShowFreeTeach)

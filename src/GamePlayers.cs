@@ -12,7 +12,7 @@ public class GamePlayers : MonoBehaviour
     public FollowC[] followCs;
     public Player[] playerCombination;
 
-    [CNNameAttribute.CNName("对战裁判",false)]
+    [CNName("对战裁判",false)]
     public GameObject battleJudge;
     public RuntimeAnimatorController[] battleAnimator;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UIWidgets;
 
 /// <summary>
 /// Base for panels: routes registered buttons to OnButtonClick and the phone back key to BtnBack.

@@ -1,5 +1,4 @@
 using System;
-using UIWidgets;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
@@ -179,11 +178,11 @@ public class PanelBuyMonth : PanelBase
     /// </summary>
     private void BtnBuy()
     {
-        Payment.self.SetBuy(BillingPoint.BillingPointName.月特权卡, () =>
+        Payment.self.SetBuy(100, () =>
         {
             BuyBack();
             ShowDetials();
-            ChargeLog chargeLog = new ChargeLog(BillingPoint.BillingPointName.月特权卡, 1);
+            ChargeLog chargeLog = new ChargeLog(100, 1);
             Logment.self.setCharge(chargeLog);
         }, () => { });
     }

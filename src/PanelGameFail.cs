@@ -1,8 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using GMGSDK;
-using UnityEngine.SocialPlatforms;
 
 public class PanelGameFail:PanelBase {
 	private const string panelName="PanelFail";

@@ -3,8 +3,6 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using GMGSDK;
-using UnityEngine.SocialPlatforms;
 
 public class PanelGameSuccess:PanelBase {
 	private const string panelName="PanelSuccess";

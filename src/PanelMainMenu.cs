@@ -1,7 +1,6 @@
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
-using UIWidgets;
 
 /// <summary>
 /// Main menu panel. Runs the startup popups in order once the intro ends: licence panel, then the
@@ -68,7 +67,7 @@ public class PanelMainMenu : MonoBehaviour
         self = this;
         // A version type that matches none of these branches leaves both objects in their scene
         // state.
-        if (InitSet.self.versionType == VersionType.武坦克)
+        if (InitSet.self.versionType == VersionType.Nomal)
         {
             JiXanTF.gameObject.SetActive(false);
             XuanDouTF.gameObject.SetActive(false);

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using Constant;
 
 /// <summary>
 /// Plane upgrade screen. It browses planes by index in Data.self.curFollowCI and plays slide

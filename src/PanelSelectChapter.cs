@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Constant;
+using static Constant;
 using DG.Tweening;
 
 /// <summary>

@@ -136,7 +136,7 @@ public class PanelSelectTank : PanelBase
             // chapter; the tank is auto-selected only while its level is still 0.
             int roleI = Constant.self.GetPushRole(RoleType.T_Tank, Data.self.savePassChapterI + 2);
 
-            if (roleI != -1 && Data.self._savePlayers[roleI - 1].level == (ByteNumber)0) {
+            if (roleI != -1 && Data.self._savePlayers[roleI - 1].level == 0) {
                 pushRoleI = roleI - 1;
                 Data.self.curPlayerI = roleI - 1;
                 Data.self.SetSaveData();

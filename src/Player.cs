@@ -1,11 +1,9 @@
-using GMGSDK;
 using KV;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Serialization;
 using Object = UnityEngine.Object;
 using Vector3 = UnityEngine.Vector3;
 
@@ -2039,7 +2037,7 @@ public class Player : Biont
         }
 
     }
-    public void SetDisappear()
+    public override void SetDisappear()
     {
         IsDisControl = true;
         beDisappear = true;

@@ -140,6 +140,8 @@ public class Pool : MonoBehaviour
 		return targets[targetsI].SetSpawn(position, rotation, parentTF, isRectTransform,isAutoShow);
 	}
 
+	public GameObject SetSpawn(GameObject obj, Vector3 position) => SetSpawn(obj, position, Quaternion.identity);
+
 	public void SetHideAll()
 	{
 		for (int i = 0; i < targets.Count; i++)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GMGSDK;
 
 public class SettleBtnContrl:MonoBehaviour {
 	public Transform btnUnLockTF;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using System;
@@ -210,7 +209,7 @@ public class UiMgr : MonoBehaviour
         // Needs the scene to contain an object named ObjectPool with Pool; otherwise Find or
         // GetComponent fails.
         Data.self.objectPool = GameObject.Find("ObjectPool").GetComponent<Pool>();
-        PanelSelectChapter.OpenPanel();
+        PanelSelectChapter.OpenPanel(false, false);
     }
     IEnumerator loadChapterScene(string str_name)
     {

@@ -1,0 +1,7 @@
+public enum AdPlayResultCode
+{
+    ADPlayED,
+    AdPlayResult_ClickAdClose,
+    LIMIT,
+    PLAY_SIZELIMIT,
+}

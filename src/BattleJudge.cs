@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The referee of the PK battles: waits, paces while the fighters wait, waves the flag at the end.
+/// </summary>
+public class BattleJudge : MonoBehaviour
+{
+    public Animator myAnimator;
+    [System.NonSerialized]
+    public BattleJudgeState curState;
+
+    public void SetState(BattleJudgeState state)
+    {
+        curState = state;
+        myAnimator.SetInteger("StateI", (int)state);
+    }
+}

@@ -1,0 +1,6 @@
+public enum BattleJudgeState
+{
+    待机,
+    踱步,
+    挥旗,
+}

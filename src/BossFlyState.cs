@@ -1,0 +1,4 @@
+public enum BossFlyState
+{
+    T_Escape,
+}

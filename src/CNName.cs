@@ -1,0 +1,13 @@
+using System;
+
+// The Chinese name a field shows in the inspector.
+public class CNName : Attribute
+{
+    public CNName(string name)
+    {
+    }
+
+    public CNName(string name, bool show)
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public enum CameraMoveType
+{
+    NOMAL,
+    QUICK,
+    MOVEIN,
+    MOVEOUT,
+}

@@ -1,0 +1,6 @@
+public enum ChapterBossEnum
+{
+    Boss_QG,
+    Boss_Pig,
+    Boss_Saw,
+}

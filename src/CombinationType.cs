@@ -1,0 +1,6 @@
+public enum CombinationType
+{
+    聚气中,
+    聚气满,
+    使用中,
+}

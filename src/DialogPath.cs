@@ -1,0 +1,7 @@
+public enum DialogPath
+{
+    Path_ChapterStart,
+    Path_ChapterEnd,
+    Path_EndLessStart,
+    Path_PKStart,
+}

@@ -1,0 +1,88 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The endless level: once the player has driven in, waves of pooled enemies follow one another,
+/// each a bit larger and of a higher level; a cleared wave is a won station, then the next comes.
+/// </summary>
+public class EndLessModeMgr : MonoBehaviour
+{
+    public static EndLessModeMgr Instance;
+    // Enemy prefabs (Resources names) spawned in turn.
+    public string[] enemies;
+    public int firstWaveEnemyNum = 3;
+    public int waveAddEnemyNum = 1;
+    public int startEnemyLevel;
+    public float stationTm = 3f;
+    public float enemyCreatDis = 30f;
+    // Shown at the station between two waves.
+    public GameObject stationObj;
+
+    [System.NonSerialized] public int waveNum;
+    [System.NonSerialized] public int curEnemyLevel;
+    [System.NonSerialized] public float moveDistance;
+    [System.NonSerialized] public float playerPosZ;
+
+    List<Biont> liveEnemies = new List<Biont>();
+    bool bePlayerIn;
+    bool beAtStation;
+    int creatEnemyI;
+
+    void Awake()
+    {
+        Instance = this;
+        stationObj.SetActive(false);
+    }
+
+    public void SetPlayerComeIn()
+    {
+        Player.self.StartEndlessModePosCalculation();
+        bePlayerIn = true;
+    }
+
+    void Update()
+    {
+        if (!bePlayerIn || !ChapterMgr.self.GameStart || beAtStation)
+            return;
+        moveDistance = Player.self.GetPlayerMoveDis();
+        for (int i = liveEnemies.Count - 1; i >= 0; i--)
+        {
+            if (liveEnemies[i].isDead || !liveEnemies[i].gameObject.activeInHierarchy)
+                liveEnemies.RemoveAt(i);
+        }
+        if (liveEnemies.Count > 0)
+            return;
+        if (waveNum == 0)
+            CreatWave();
+        else
+            StartCoroutine(Station());
+    }
+
+    IEnumerator Station()
+    {
+        beAtStation = true;
+        stationObj.SetActive(true);
+        GamePanel.self.showGameWin();
+        yield return new WaitForSeconds(stationTm);
+        stationObj.SetActive(false);
+        GamePanel.self.beGameWinAni = false;
+        Data.self.beBtnDisable = false;
+        Player.self.IsDisControl = false;
+        beAtStation = false;
+        CreatWave();
+    }
+
+    void CreatWave()
+    {
+        waveNum++;
+        curEnemyLevel = startEnemyLevel + waveNum - 1;
+        int num = firstWaveEnemyNum + waveAddEnemyNum * (waveNum - 1);
+        for (int i = 0; i < num; i++)
+        {
+            GameObject prefab = Resources.Load(enemies[creatEnemyI++ % enemies.Length]) as GameObject;
+            Vector3 pos = Player.self.myTF.position + new Vector3(0, 0, enemyCreatDis + i * 3f);
+            liveEnemies.Add(Data.self.objectPool.SetSpawn(prefab, pos, Quaternion.Euler(0, 180, 0)).GetComponent<Biont>());
+        }
+    }
+}

@@ -1,0 +1,5 @@
+public enum GameStateEnum
+{
+    ST_MainMenu,
+    ST_GamePanel,
+}

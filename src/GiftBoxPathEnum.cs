@@ -1,0 +1,8 @@
+public enum GiftBoxPathEnum
+{
+    Path_LoginClose,
+    Path_SelectChapter,
+    Path_SelectPlane,
+    Path_SelectTank,
+    Path_Settle,
+}

@@ -1,0 +1,11 @@
+public enum HurtType
+{
+    None,
+    Red,
+    Stun,
+    Forzen,
+    SpecialHurt,
+    HardHurt,
+    Immobilize,
+    BeDamageDebuff,
+}

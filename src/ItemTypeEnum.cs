@@ -1,0 +1,5 @@
+public enum ItemTypeEnum
+{
+    Item_Buy,
+    Item_UpRole,
+}

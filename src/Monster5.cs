@@ -1,0 +1,6 @@
+/// <summary>
+/// The fox enemy (Data.curAttackFox).
+/// </summary>
+public class Monster5 : Enemy
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The snowball (Data.curSnowBall).
+/// </summary>
+public class MonsterSnowBall : MonoBehaviour
+{
+}

@@ -1,0 +1,6 @@
+public enum PageEnum
+{
+    Page_Mian,
+    Page_Btn,
+    Page_Change,
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// What the gift-pack panels share: the price of their payment point, and Buy through the billing, which grants the pack once paid (PaymentData).
+public abstract class PanelGiftBase : PanelBase
+{
+    public Text priceTX;
+    public GameObject btnBuy;
+    public GameObject btnBack;
+
+    protected abstract int PayPoint { get; }
+
+    protected void Awake()
+    {
+        AddEventListener(btnBuy, btnBack);
+        SetControlPhoneBack();
+    }
+
+    public void openPanel()
+    {
+        gameObject.SetActive(true);
+        priceTX.text = PaymentData.self.DicData[PayPoint].Price + "元";
+    }
+
+    protected override void OnButtonClick(GameObject go)
+    {
+        SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
+        if (go == btnBuy)
+            BtnBuy();
+        else if (go == btnBack)
+            BtnBack();
+    }
+
+    public override void BtnBack()
+    {
+        gameObject.SetActive(false);
+    }
+
+    void BtnBuy()
+    {
+        int point = PayPoint;
+        Payment.self.SetBuy(point, () =>
+        {
+            PaymentData.self.BuyPaymentItem(point, 1);
+            Logment.self.setCharge(new ChargeLog(point, 1));
+            BuyOver();
+        });
+    }
+
+    protected virtual void BuyOver()
+    {
+        BtnBack();
+    }
+
+    // Pack contents: a role not owned yet is unlocked.
+    protected static void UnLockRole(RoleType roleType, int roleI)
+    {
+        if ((roleType == RoleType.T_Tank ? Data.self._savePlayers[roleI].level : Data.self._saveFollowC[roleI].level) <= 0)
+            Data.self.UpRoleLv(roleType, roleI, 1);
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+// The birthday gift (point 5): 10000 coins and 50 diamonds, once.
+public class PanelGiftQGLW : PanelGiftBase
+{
+    private const string panelName = "PanelGiftQGLW";
+    public static PanelGiftQGLW self;
+
+    protected override int PayPoint { get { return 5; } }
+
+    public static void OpenPanel()
+    {
+        if (self == null)
+        {
+            Transform obj = UiMgr.self.GetPanel(panelName);
+            self = obj.GetComponent<PanelGiftQGLW>();
+        }
+        self.openPanel();
+    }
+
+    void OnDestroy()
+    {
+        self = null;
+    }
+
+    public static void BuyBack()
+    {
+        Data.self.saveBuyGiftQGLW = true;
+        Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 10000);
+        Data.self.upateGameSaveData(Constant.T_IitemType.Diamonds, 50);
+    }
+}

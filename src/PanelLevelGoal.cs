@@ -1,0 +1,129 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// A chapter's goal before it starts: the goal, the role to take, and Start (which costs 1 energy).
+public class PanelLevelGoal : PanelBase
+{
+    private const string panelName = "PanelLevelGoal";
+    public static PanelLevelGoal self;
+    public GoalPush goalPush;
+    public Text chapterTX;
+    public Text goalTX;
+    public GameObject btnStart;
+    public GameObject btnBack;
+    public GameObject btnUnLock;
+    public GameObject btnUpLv;
+    public GameObject btnRepair;
+    int chapterI;
+
+    public static bool bePanelActive()
+    {
+        if (self == null || !self.gameObject.activeSelf)
+        {
+            return false;
+        }
+        return true;
+    }
+
+    public static void OpenPanel(int chapterI)
+    {
+        if (self == null)
+        {
+            Transform obj = UiMgr.self.GetPanel(panelName);
+            self = obj.GetComponent<PanelLevelGoal>();
+        }
+        self.openPanel(chapterI);
+    }
+
+    void Awake()
+    {
+        AddEventListener(btnStart, btnBack, btnUnLock, btnUpLv, btnRepair);
+        SetControlPhoneBack();
+    }
+
+    void OnDestroy()
+    {
+        self = null;
+    }
+
+    public void openPanel(int chapterI)
+    {
+        this.chapterI = chapterI;
+        gameObject.SetActive(true);
+        chapterTX.text = "第" + (chapterI + 1) + "关";
+        goalTX.text = GetGoalStr(ChapterMgr.self.chaptersCtrl[chapterI]);
+        goalPush.pushRoleShow.roleType = RoleType.T_Tank;
+        goalPush.showPushDetails();
+    }
+
+    static string GetGoalStr(ChapterMgr.ChapterContrl chapter)
+    {
+        switch (chapter.chapterType)
+        {
+            case ChapterTargetType.Resuce_Animal_Mode:
+                return "拯救" + chapter.resuceAnimalModeNums + "波小动物";
+            case ChapterTargetType.Resuce_Animal:
+                return "拯救" + chapter.resuceAnimalNum + "只小动物";
+            case ChapterTargetType.Resuce_Boss:
+                return "击败大头目";
+            case ChapterTargetType.Limit_Time:
+                return "坚守阵地" + chapter.limitTime + "秒";
+        }
+        return "抵达终点";
+    }
+
+    public void exitPanel()
+    {
+        gameObject.SetActive(false);
+    }
+
+    protected override void OnButtonClick(GameObject go)
+    {
+        if (go == btnStart)
+        {
+            SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Click);
+            BtnStart(true, true);
+            return;
+        }
+        SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
+        if (go == btnBack)
+            BtnBack();
+        else if (go == btnUnLock)
+            goalPush.pushRoleShow.pushBtnContrl.BtnUnLock();
+        else if (go == btnRepair)
+            goalPush.pushRoleShow.pushBtnContrl.BtnRepair();
+        else if (go == btnUpLv)
+            goalPush.pushRoleShow.pushBtnContrl.BtnUpLv();
+    }
+
+    public override void BtnBack()
+    {
+        exitPanel();
+    }
+
+    // A wrecked tank or plane (when asked to check it) goes to repair first; no energy opens the energy tip.
+    public void BtnStart(bool showRepairTank, bool showRepairPlane)
+    {
+        if (showRepairTank && Data.self._savePlayers[Data.self.curPlayerI].Hp <= 0)
+        {
+            PanelRepairTips.OpenPanel(RoleType.T_Tank, Data.self.curPlayerI);
+            return;
+        }
+        if (showRepairPlane && Data.self._saveFollowC[Data.self.curFollowCI].Hp <= 0)
+        {
+            PanelRepairTips.OpenPanel(RoleType.T_Plane, Data.self.curFollowCI);
+            return;
+        }
+        if (!EnargyMgr.self.updateEnargy(-1))
+        {
+            PanelHeartTips.OpenPanel();
+            return;
+        }
+        exitPanel();
+        Data.self.curGameMode = GameMode.普通模式;
+        Data.self.selectChapterI = chapterI;
+        Data.self.SetSaveData();
+        PanelSelectChapter.self.exitPanel();
+        ChapterMgr.self.loadGameLevel(chapterI);
+    }
+}

@@ -1,0 +1,51 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The loading screen: loads a scene through the engine while its bar follows the load.
+public class PanelLoading : MonoBehaviour
+{
+    public Image progressIma;
+    public Text progressText;
+
+    public void openPanel()
+    {
+        gameObject.SetActive(true);
+        SetProgress(0f);
+    }
+
+    void SetProgress(float progress)
+    {
+        progressIma.fillAmount = progress;
+        progressText.text = (int)(progress * 100) + "%";
+    }
+
+    // What follows the load (the game panel, the garage) is the caller's.
+    public IEnumerator StartLoadScene(string sceneName)
+    {
+        if (!gameObject.activeSelf)
+            openPanel();
+        AsyncOperation operation = Application.LoadLevelAsync(sceneName);
+        while (!operation.isDone)
+        {
+            SetProgress(operation.progress);
+            yield return null;
+        }
+        SetProgress(1f);
+        gameObject.SetActive(false);
+    }
+
+    // The game pools live in the "Data" scene: load it once, keep its pool, then go on to the chapters.
+    public void SetLoadGamePool()
+    {
+        openPanel();
+        UiMgr.self.StartCoroutine(LoadGamePool());
+    }
+
+    IEnumerator LoadGamePool()
+    {
+        yield return UiMgr.self.StartCoroutine(StartLoadScene("Data"));
+        Data.self.objectPool = GameObject.Find("ObjectPool").GetComponent<Pool>();
+        PanelSelectChapter.OpenPanel(false, false);
+    }
+}

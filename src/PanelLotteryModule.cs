@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// The lottery wheel's tip line; a failed charge puts it back (Payment).
+public class PanelLotteryModule : MonoBehaviour
+{
+    public static PanelLotteryModule self;
+    public Text tipsTX;
+    string initTips;
+
+    void Awake()
+    {
+        self = this;
+        initTips = tipsTX.text;
+    }
+
+    void OnDestroy()
+    {
+        self = null;
+    }
+
+    public static void SetPaymentFailLottery()
+    {
+        if (self)
+            self.tipsTX.text = self.initTips;
+    }
+}

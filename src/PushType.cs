@@ -1,0 +1,9 @@
+public enum PushType
+{
+    CarShow,
+    ChestResult,
+    PushNum_2,
+    SelectVideoShow,
+    VideoShow,
+    selectCapter,
+}

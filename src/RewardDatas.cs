@@ -1,0 +1,10 @@
+using System;
+
+// A reward; percent is its weight in a lucky draw.
+[Serializable]
+public class RewardDatas
+{
+    public Constant.T_IitemType rewardType;
+    public int rewardNums;
+    public int percent;
+}

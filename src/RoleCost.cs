@@ -1,0 +1,11 @@
+using System;
+
+// What unlocking a role costs, and the debris that can unlock it instead.
+[Serializable]
+public class RoleCost
+{
+    public RoleCostData.CostData buyRoleCost;
+    public bool beUseDebris;
+    public int costDedirsNum;
+    public Constant.T_IitemType debrisType;
+}

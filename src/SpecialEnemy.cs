@@ -1,0 +1,4 @@
+public class SpecialEnemy
+{
+    public static int ShowShoesAudioNum;
+}

@@ -1,0 +1,83 @@
+// Stand-in for UnityEngine's Animator: Play sets the state, whose normalizedTime runs 1.0 per scaled second (no controller graph).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        public float speed = 1f;
+        public RuntimeAnimatorController runtimeAnimatorController;
+        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
+        [NonSerialized] string state = "";
+        [NonSerialized] float time;
+
+        static Animator()
+        {
+            Engine.OnFrame += Advance;
+        }
+
+        static void Advance()
+        {
+            foreach (GameObject go in Engine.objects)
+            {
+                if (!go.destroyed && go.activeInHierarchy)
+                {
+                    foreach (Component c in go.components)
+                    {
+                        if (c is Animator a && a.enabled)
+                        {
+                            a.time += Time.deltaTime * a.speed;
+                        }
+                    }
+                }
+            }
+        }
+
+        internal static string ShortName(string stateName) { return stateName.Substring(stateName.LastIndexOf('.') + 1); }
+
+        // As in Unity, playing the state that is already playing does not restart it.
+        public void Play(string stateName, int layer = -1)
+        {
+            string s = ShortName(stateName);
+            if (s != state)
+            {
+                state = s;
+                time = 0f;
+            }
+        }
+
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public void SetBool(string name, bool value) { parameters[name] = value ? 1f : 0f; }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state, time); }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        readonly string state;
+        readonly float time;
+
+        internal AnimatorStateInfo(string state, float time)
+        {
+            this.state = state;
+            this.time = time;
+        }
+
+        public float normalizedTime { get { return time; } }
+
+        public bool IsName(string name) { return Animator.ShortName(name) == state; }
+    }
+
+    public abstract class StateMachineBehaviour : Object
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        {
+        }
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for UnityEngine's Resources and TextAsset: prefab templates made from the game's classes, text from Resources/*.txt.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+        public static Object Load(string path)
+        {
+            if (!loaded.TryGetValue(path, out Object o))
+            {
+                loaded[path] = o = Make(path);
+            }
+            return o;
+        }
+
+        // A template (not in the scene): a blank object carrying the game's MonoBehaviour of the path's last name.
+        static Object Make(string path)
+        {
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            Type type = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "Stubs"))
+                .OrderBy(a => a.GetName().Name != "Assembly-CSharp").SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => t.Name == name && t.IsSubclassOf(typeof(MonoBehaviour)));
+            if (type != null)
+            {
+                GameObject go = new GameObject(name, false);
+                Serializer.Fill(go.AddComponent(type), path);
+                return go;
+            }
+            string file = Path.Combine(Engine.ResourcesFolder, path + ".txt");
+            return File.Exists(file) ? new TextAsset { name = name, text = File.ReadAllText(file) } : null;
+        }
+
+        internal static void Forget() { loaded.Clear(); }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
+        public override string ToString() { return text; }
+    }
+}

@@ -1,0 +1,281 @@
+// Stand-in for Unity's serialization: prefab fields as a finished prefab has them (placeholders, JSON settings), Instantiate's copy.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    internal static class Serializer
+    {
+        static readonly Type[] bases = { typeof(object), typeof(ValueType), typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
+
+        static readonly Dictionary<Type, FieldInfo[]> fields = new Dictionary<Type, FieldInfo[]>();
+
+        // Public or [SerializeField] instance fields, not [NonSerialized] or readonly, of types Unity stores.
+        static FieldInfo[] Fields(Type type)
+        {
+            if (!fields.TryGetValue(type, out FieldInfo[] found))
+            {
+                List<FieldInfo> list = new List<FieldInfo>();
+                for (Type t = type; !bases.Contains(t); t = t.BaseType)
+                {
+                    list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))
+                            && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Storable(f.FieldType)));
+                }
+                fields[type] = found = list.ToArray();
+            }
+            return found;
+        }
+
+        static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
+
+        static bool Storable(Type t)
+        {
+            if (t.IsArray || IsList(t))
+            {
+                return (!t.IsArray || t.GetArrayRank() == 1) && Storable(t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0]);
+            }
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || !t.IsAbstract
+                && !typeof(Delegate).IsAssignableFrom(t) && t.Namespace?.StartsWith("System") != true
+                && (t.IsDefined(typeof(SerializableAttribute), false) || t.IsValueType && t.Assembly == typeof(Engine).Assembly);
+        }
+
+        internal static void Fill(Component c, string prefabPath) { Fill(c, prefabPath, new Type[0]); }
+
+        static void Fill(Component c, string prefabPath, Type[] path)
+        {
+            path = path.Append(c.GetType()).ToArray();
+            FillFields(c, c.gameObject, path);
+            Apply(c, Settings(prefabPath) ?? Settings(c.GetType().Name), c.gameObject, path);
+        }
+
+        static void FillFields(object o, GameObject owner, Type[] path)
+        {
+            foreach (FieldInfo f in Fields(o.GetType()))
+            {
+                if (f.GetValue(o) == null)
+                {
+                    f.SetValue(o, Blank(f.FieldType, f.Name, owner, path));
+                }
+            }
+        }
+
+        static object Blank(Type t, string name, GameObject owner, Type[] path)
+        {
+            if (t == typeof(string) || t.IsArray || IsList(t))
+            {
+                return t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t);
+            }
+            if (t.IsAbstract || path.Contains(t) || path.Length >= 4)
+            {
+                return null;
+            }
+            if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+            {
+                GameObject child = new GameObject(name, false);
+                child.transform.SetParent(owner.transform, false);
+                if (t == typeof(GameObject) || t.IsInstanceOfType(child.transform))
+                {
+                    return t == typeof(GameObject) ? child : (object)child.transform;
+                }
+                Component c = child.AddComponent(t);
+                Fill(c, null, path);
+                return c;
+            }
+            object v = Activator.CreateInstance(t, true);
+            if (v is Object asset)
+            {
+                asset.name = name;
+            }
+            else
+            {
+                FillFields(v, owner, path.Append(t).ToArray());
+            }
+            return v;
+        }
+
+        static JsonElement? Settings(string name)
+        {
+            string file = name == null ? null : Path.Combine(Engine.ResourcesFolder, name + ".json");
+            return file != null && File.Exists(file) ? JsonDocument.Parse(File.ReadAllText(file)).RootElement : (JsonElement?)null;
+        }
+
+        // Like JsonUtility.FromJsonOverwrite; a reference's value is an object of its placeholder's own fields.
+        static void Apply(object target, JsonElement? json, GameObject owner, Type[] path)
+        {
+            if (json == null)
+            {
+                return;
+            }
+            foreach (JsonProperty p in json.Value.EnumerateObject())
+            {
+                FieldInfo f = Fields(target.GetType()).FirstOrDefault(x => x.Name == p.Name);
+                f?.SetValue(target, Read(p.Value, f.FieldType, f.GetValue(target), f.Name, owner, path));
+            }
+        }
+
+        static object Read(JsonElement e, Type t, object cur, string name, GameObject owner, Type[] path)
+        {
+            switch (e.ValueKind)
+            {
+                case JsonValueKind.Null:
+                    return null;
+                case JsonValueKind.Array:
+                    Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                    IList old = cur as IList;
+                    Array a = Array.CreateInstance(et, e.GetArrayLength());
+                    int i = 0;
+                    foreach (JsonElement x in e.EnumerateArray())
+                    {
+                        a.SetValue(Read(x, et, old != null && i < old.Count ? old[i] : null, name + i, owner, path), i++);
+                    }
+                    if (t.IsArray)
+                    {
+                        return a;
+                    }
+                    IList list = (IList)Activator.CreateInstance(t);
+                    foreach (object v in a)
+                    {
+                        list.Add(v);
+                    }
+                    return list;
+                case JsonValueKind.Object:
+                    object target = cur ?? Blank(t, name, owner, path);
+                    if (target is Component c)
+                    {
+                        Apply(c, e, c.gameObject, path.Append(c.GetType()).ToArray());
+                    }
+                    else if (target != null && !(target is GameObject))
+                    {
+                        Apply(target, e, owner, path);
+                    }
+                    return target;
+                default:
+                    return Scalar(e.ValueKind == JsonValueKind.String ? e.GetString() : e.ValueKind == JsonValueKind.Number ? e.GetDouble() : (object)e.GetBoolean(), t);
+            }
+        }
+
+        // Primitives, strings, enums (by name or number), and types that convert implicitly from one (the Obscured types).
+        static object Scalar(object s, Type t)
+        {
+            if (t.IsEnum)
+            {
+                return s is string n ? Enum.Parse(t, n) : Enum.ToObject(t, Convert.ToInt64(s));
+            }
+            if (t.IsPrimitive || t == typeof(string))
+            {
+                return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+            }
+            MethodInfo op = t.GetMethods(BindingFlags.Public | BindingFlags.Static).First(m => m.Name == "op_Implicit" && m.ReturnType == t
+                && (m.GetParameters()[0].ParameterType.IsPrimitive || m.GetParameters()[0].ParameterType == typeof(string)));
+            return op.Invoke(null, new[] { Scalar(s, op.GetParameters()[0].ParameterType) });
+        }
+
+        // Instantiate: the hierarchy with its components' serialized values; references into it point into the clone.
+        internal static Object Clone(Object original, Action<GameObject> place)
+        {
+            if (original == null)
+            {
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            }
+            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
+            if (src == null)
+            {
+                Object copy = original.Copy();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            GameObject root = CloneTree(src, null, map);
+            root.name = src.name + "(Clone)";
+            foreach (KeyValuePair<object, object> pair in map.ToList())
+            {
+                if (pair.Key is Component && !(pair.Key is Transform))
+                {
+                    CopyFields(pair.Key, pair.Value, map);
+                }
+            }
+            place?.Invoke(root);
+            Engine.Enter(root);
+            return (Object)map[original];
+        }
+
+        static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map)
+        {
+            GameObject go = new GameObject(src.name, false) { layer = src.layer, tag = src.tag };
+            go.SetActive(src.activeSelf);
+            RectTransform t = (RectTransform)go.transform, from = (RectTransform)src.transform;
+            t.SetParent(parent, false);
+            t.localPosition = from.localPosition;
+            t.localRotation = from.localRotation;
+            t.localScale = from.localScale;
+            t.sizeDelta = from.sizeDelta;
+            map[src] = go;
+            map[from] = t;
+            foreach (Component c in src.components.Where(c => !(c is Transform)))
+            {
+                Component k = (Component)Activator.CreateInstance(c.GetType(), true);
+                k.go = go;
+                go.components.Add(k);
+                if (c is Behaviour b)
+                {
+                    ((Behaviour)k).enabled = b.enabled;
+                }
+                map[c] = k;
+            }
+            foreach (Transform child in from.children.ToList())
+            {
+                CloneTree(child.gameObject, t, map);
+            }
+            return go;
+        }
+
+        static void CopyFields(object from, object to, Dictionary<object, object> map)
+        {
+            foreach (FieldInfo f in Fields(from.GetType()))
+            {
+                f.SetValue(to, Copy(f.GetValue(from), map));
+            }
+        }
+
+        static object Copy(object v, Dictionary<object, object> map)
+        {
+            if (v == null || v is string || v.GetType().IsValueType)
+            {
+                return v;
+            }
+            if (v is Object o)
+            {
+                return map.TryGetValue(o, out object m) ? m : o;
+            }
+            if (v is Array a)
+            {
+                Array b = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++)
+                {
+                    b.SetValue(Copy(a.GetValue(i), map), i);
+                }
+                return b;
+            }
+            object n = Activator.CreateInstance(v.GetType(), true);
+            if (n is IList list)
+            {
+                foreach (object x in (IList)v)
+                {
+                    list.Add(Copy(x, map));
+                }
+            }
+            else
+            {
+                CopyFields(v, n, map);
+            }
+            return n;
+        }
+    }
+}
