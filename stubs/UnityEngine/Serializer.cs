@@ -106,7 +106,7 @@ namespace UnityEngine
             return file != null && File.Exists(file) ? JsonDocument.Parse(File.ReadAllText(file)).RootElement : (JsonElement?)null;
         }
 
-        // Like JsonUtility.FromJsonOverwrite; a reference's value is an object of its placeholder's own fields.
+        // Like JsonUtility.FromJsonOverwrite; a reference's value is an object of its placeholder's own fields, or a prefab path.
         static void Apply(object target, JsonElement? json, GameObject owner, Type[] path)
         {
             if (json == null)
@@ -156,6 +156,10 @@ namespace UnityEngine
                         Apply(target, e, owner, path);
                     }
                     return target;
+                case JsonValueKind.String when t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t):
+                    // A prefab reference: the template Resources.Load gives for that path.
+                    GameObject prefab = Resources.Load(e.GetString()) as GameObject;
+                    return t == typeof(GameObject) ? prefab : prefab?.GetComponent(t);
                 default:
                     return Scalar(e.ValueKind == JsonValueKind.String ? e.GetString() : e.ValueKind == JsonValueKind.Number ? e.GetDouble() : (object)e.GetBoolean(), t);
             }
