@@ -43,7 +43,7 @@ public class GameHost
         { "Clear", new[] { new[] { "PanelCarport", "PanelCarport" }, new[] { "Main Camera", "UnityEngine.Camera" } } },
         { "Data", new[] { new[] { "ObjectPool", "Pool", "SetDontDestroyOnLoad" } } },
         { "EndLessLevel", new[] { new[] { "Main Camera", "UnityEngine.Camera", "CameraMgr" }, new[] { "WeatherMgr", "WeatherMgr" }, new[] { "EndLessModeMgr", "EndLessModeMgr" }, new[] { "PlayerCombinationMgr", "PlayerCombinationMgr" } } },
-        { "PKLevel", new[] { new[] { "BattleMode", "BattleMode" }, new[] { "pkSpAtt" } } },
+        { "PKLevel", new[] { new[] { "Main Camera", "UnityEngine.Camera" }, new[] { "PlayerCombinationMgr", "PlayerCombinationMgr" }, new[] { "BattleMode", "BattleMode" }, new[] { "pkSpAtt" } } },
     };
 
     static GameHost()
@@ -89,9 +89,10 @@ public class GameHost
         {
             int cut = root[0].LastIndexOf('/');
             GameObject go = Engine.MakeObject(root[0].Substring(cut + 1), root.Skip(1).Select(n => game.GetType(n) ?? typeof(Camera).Assembly.GetType(n, true)).ToArray());
-            if (cut > 0)
+            GameObject parent = cut > 0 ? FindPath(root[0].Substring(0, cut)) : null;
+            if (parent)
             {
-                go.transform.SetParent(FindPath(root[0].Substring(0, cut)).transform, false);
+                go.transform.SetParent(parent.transform, false);
             }
         }
     }
@@ -128,13 +129,23 @@ public class GameHost
                 {
                     return "no active object " + (w.Length > 1 ? w[1] : "") + "\n";
                 }
-                var ev = new PointerEventData();
-                foreach (var h in go.GetComponents<Component>().ToList())
+                // The touch is also seen by Input, at the object's place on the screen.
+                Vector3 at = Camera.main ? Camera.main.WorldToScreenPoint(go.transform.position) : new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+                Input.Tap(new Vector2(at.x, at.y));
+                var ev = new PointerEventData { position = new Vector2(at.x, at.y) };
+                try
                 {
-                    (h as IPointerDownHandler)?.OnPointerDown(ev);
-                    (h as IPointerUpHandler)?.OnPointerUp(ev);
-                    (h as IPointerClickHandler)?.OnPointerClick(ev);
-                    (h as Button)?.onClick.Invoke();
+                    foreach (var h in go.GetComponents<Component>().ToList())
+                    {
+                        (h as IPointerDownHandler)?.OnPointerDown(ev);
+                        (h as IPointerUpHandler)?.OnPointerUp(ev);
+                        (h as IPointerClickHandler)?.OnPointerClick(ev);
+                    }
+                }
+                catch (Exception e)
+                {
+                    // As Unity's event system: the handler's exception is logged and the game goes on.
+                    Debug.LogException(e);
                 }
                 break;
             case "call":

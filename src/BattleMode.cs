@@ -331,8 +331,8 @@ public class BattleMode : MonoBehaviour
     }
 
     /// <summary>
-    /// When battleDownTime has passed, the referee waves the flag once. The switch to combat
-    /// happens later, through SetStartPKReady.
+    /// When battleDownTime has passed, the referee waves the flag once and the ready animation
+    /// starts; combat begins when it is over.
     /// </summary>
     private void UpdateDownTime()
     {
@@ -343,6 +343,7 @@ public class BattleMode : MonoBehaviour
 
             //判官摇旗
             battleJudge.SetState(BattleJudgeState.挥旗);
+            SetStartPKReady();
         }
     }
 

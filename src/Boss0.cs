@@ -27,6 +27,7 @@ public class Boss0 : Enemy
 	private void OnEnable ()
 	{
 		// Paired with setDead, which decrements the count.
+		isDead = false;
 		Data.self.curAttackBossNum++;
 	}
 
@@ -83,6 +84,9 @@ public class Boss0 : Enemy
 	
 	protected override void setDead ()
 	{
+		if (isDead)
+			return;
+		isDead = true;
 		Data.self.curAttackBossNum--;
 		Data.self.endLessAttackEnemy++;
 	}

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The endless level: once the player has driven in, waves of pooled enemies follow one another,
-/// each a bit larger and of a higher level; a cleared wave is a won station, then the next comes.
+/// each a bit larger and of a higher level; a cleared wave is a won station that adds its reward, then the next comes.
 /// </summary>
 public class EndLessModeMgr : MonoBehaviour
 {
@@ -18,6 +18,8 @@ public class EndLessModeMgr : MonoBehaviour
     public float enemyCreatDis = 30f;
     // Shown at the station between two waves.
     public GameObject stationObj;
+    // Earned at each station: coins, debris, diamonds (PanelEndLessSettle's first slots); flowers come from the flower event.
+    public int[] stationReward;
 
     [System.NonSerialized] public int waveNum;
     [System.NonSerialized] public int curEnemyLevel;
@@ -33,6 +35,7 @@ public class EndLessModeMgr : MonoBehaviour
     {
         Instance = this;
         stationObj.SetActive(false);
+        Data.self.endLessRewardItemData = new int[4];
     }
 
     public void SetPlayerComeIn()
@@ -64,6 +67,9 @@ public class EndLessModeMgr : MonoBehaviour
         beAtStation = true;
         stationObj.SetActive(true);
         GamePanel.self.showGameWin();
+        for (int i = 0; i < stationReward.Length; i++)
+            Data.self.endLessRewardItemData[i] += stationReward[i];
+        Data.self.endLessRewardItemData[3] += PanelFlowerExchange.GetFlowerForEndLevel(Data.self.selectChapterI, true);
         yield return new WaitForSeconds(stationTm);
         stationObj.SetActive(false);
         GamePanel.self.beGameWinAni = false;
@@ -76,6 +82,7 @@ public class EndLessModeMgr : MonoBehaviour
     void CreatWave()
     {
         waveNum++;
+        GamePanel.self.tipRewardRole.SetShowTipRewardRole();
         curEnemyLevel = startEnemyLevel + waveNum - 1;
         int num = firstWaveEnemyNum + waveAddEnemyNum * (waveNum - 1);
         for (int i = 0; i < num; i++)

@@ -50,6 +50,12 @@ public class Enemy : Biont
         Data.self.curGroundEnemyBionts.Add(this);
     }
 
+    // A hidden (pooled) enemy is no longer a live one.
+    void OnDisable()
+    {
+        Data.self.curGroundEnemyBionts.Remove(this);
+    }
+
     void Update()
     {
         bodyCenterV3 = myTF.position + capsuleColliderCenterV3;

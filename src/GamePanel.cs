@@ -48,6 +48,7 @@ public class GamePanel : MonoBehaviour
     public BossHp bossHp;
     public Transform skillTipAni;
     public GameObject taskTopShow;//关卡进度UI
+    public TipRewardRole tipRewardRole; //无尽模式奖励角色提示
     public GameObject pauseObj;//暂停按钮
     public CombinationLab combinationLab; //合体进度条
     public GameObject btnCombination; //合体按钮

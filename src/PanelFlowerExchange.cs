@@ -276,7 +276,7 @@ public class PanelFlowerExchange : PanelBase
                     UiMgr.self.panelShowTips.ShowWordTips("您拥有的小红花不足，请继续收集！");
                     break;
                 }
-                ItemManager.GetInstance.AddItem(flowerExchangeData.itemEnum, 1);
+                ItemManager.GetInstance.AddItem(flowerExchangeData.itemEnum, flowerExchangeData.exchangeNum);
                 UiMgr.self.panelShowTips.ShowFlowerChangePropAni();
                 break;
         }

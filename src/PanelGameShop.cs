@@ -5,6 +5,8 @@ public class PanelGameShop : PanelBase
 {
     public static PanelGameShop self;
     public GiftScrollView giftScrollView;
+    public DiamondScrollView diamondScrollView;
+    public CardScrollView cardScrollView;
 
     void Awake()
     {

@@ -486,6 +486,11 @@ public class PanelSelectChapter : PanelBase
         }
         PageLog page = new PageLog(PageEnum.Page_Btn, "对战模式", LogmentPathEnum.对战模式准备界面);
         Logment.self.setPageGoto(page);
+        if (!AldeniaManager.beUpdateNickName)
+        {
+            PanelSetNickName.OpenPanel();
+            return;
+        }
         PanelBattlePKGoal.OpenPanel();
     }
 

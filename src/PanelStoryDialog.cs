@@ -52,7 +52,10 @@ public class PanelStoryDialog : PanelBase
                 curDialog = dialog;
         }
         if (curDialog == null)
+        {
+            gameObject.SetActive(false);
             return false;
+        }
         wordI = 0;
         dialogTX.text = curDialog.words[0];
         gameObject.SetActive(true);

@@ -23,6 +23,8 @@ public class PanelTeach : PanelBase
     {
         self = this;
         AddEventListener(btnScene);
+        // Hidden until a step opens it.
+        gameObject.SetActive(false);
     }
 
     void OnDestroy()

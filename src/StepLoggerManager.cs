@@ -76,6 +76,10 @@ public class StepLoggerManager : MonoBehaviour
                             version = packageManager.Call<AndroidJavaObject>("getPackageInfo", packageName, 0)
                                 .Get<int>("versionCode");
                         }
+                        using (AndroidJavaClass sdk = new AndroidJavaClass("com.dorteza.gamecenter.sdk.offline.api.SdkAPI"))
+                        {
+                            channelId = sdk.CallStatic<string>("getChannelId");
+                        }
                         var telephonyMgr = jo.Call<AndroidJavaObject>("getSystemService", "phone");
                         if (telephonyMgr != null)
                         {
@@ -101,6 +105,19 @@ public class StepLoggerManager : MonoBehaviour
 
     public void SendStep(int step)
     {
+        // Each step is sent once per version.
+        if (IsStepSend(step))
+        {
+            return;
+        }
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            using (AndroidJavaClass log = new AndroidJavaClass("com.dorteza.gamecenter.sdk.offline.api.LogAPI"))
+            {
+                log.CallStatic("sendStepLogT", step, version, channelId, imei);
+            }
+        }
+        SaveStepSaved(step);
     }
 
     void SaveStepSaved(int step)

@@ -50,9 +50,13 @@ public class TanksBtnCntrl : MonoBehaviour
 
     IEnumerator showBtnAni()
     {
-        btnUpdate.gameObject.SetActive(true);
-        yield return new WaitForSeconds(0.2f);
-        btnMaxLevelTF.gameObject.SetActive(true);
+        // curPlayerLv is clamped below MaxLevel, so the saved level decides whether a maxed tank hides them.
+        if ((int)Data.self._savePlayers[curPlayer].level < RoleCostData.self.MaxLevel || !beHideUpLvBtn)
+        {
+            btnUpdate.gameObject.SetActive(true);
+            yield return new WaitForSeconds(0.2f);
+            btnMaxLevelTF.gameObject.SetActive(true);
+        }
     }
 
     public void showBtn(bool beHideUpLVBtn)

@@ -1,5 +1,6 @@
 // Stand-in for the carrier billing SDK's Java class com.dorteza.PaymentSdkV2.PaymentJoy: it never pays; every charge is answered unpaid ("2").
 using System.Collections.Generic;
+using LitJson;
 using UnityEngine;
 using android.app;
 using com.unity3d.player;
@@ -15,6 +16,7 @@ namespace com.dorteza.PaymentSdkV2
         public string handleName;
         public int mapId;
         public List<int> charges = new List<int>(); // charge indices asked for, in order
+        public Dictionary<string, string> missedOrders = new Dictionary<string, string>(); // payment point -> count paid but not delivered; only a test sets it
         public string simType = "NOSIM"; // CM, CT, CU or NOSIM
         public string payType = "SMS";
         public bool bwc;
@@ -41,6 +43,11 @@ namespace com.dorteza.PaymentSdkV2
         public void setHandleName(string name)
         {
             handleName = name;
+            // Orders paid but not delivered are reported to the handle on each start.
+            if (missedOrders.Count > 0)
+            {
+                UnityPlayer.UnitySendMessage(name, "MissionOrders", JsonMapper.ToJson(missedOrders));
+            }
         }
 
         public void doCharge(int index)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Animator: Play sets the state, whose normalizedTime runs 1.0 per scaled second (no controller graph).
+// Stand-in for UnityEngine's Animator: starts in its controller's default state, Play sets the state, whose normalizedTime runs 1.0 per scaled second (no controller graph).
 using System;
 using System.Collections.Generic;
 
@@ -9,7 +9,7 @@ namespace UnityEngine
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
-        [NonSerialized] string state = "";
+        [NonSerialized] string state;
         [NonSerialized] float time;
 
         static Animator()
@@ -40,18 +40,28 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1)
         {
             string s = ShortName(stateName);
-            if (s != state)
+            if (s != State)
             {
                 state = s;
                 time = 0f;
             }
         }
 
-        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetInteger(string name, int value)
+        {
+            parameters[name] = value;
+            if (runtimeAnimatorController && runtimeAnimatorController.parameter == name && value >= 0 && value < runtimeAnimatorController.states.Length)
+            {
+                Play(runtimeAnimatorController.states[value]);
+            }
+        }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetBool(string name, bool value) { parameters[name] = value ? 1f : 0f; }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state, time); }
+        // Until a Play, the controller's default state, playing since the animator was made.
+        string State { get { return state ?? (state = runtimeAnimatorController ? runtimeAnimatorController.defaultState : ""); } }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(State, time); }
     }
 
     public struct AnimatorStateInfo

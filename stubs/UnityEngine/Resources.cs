@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -22,10 +23,17 @@ namespace UnityEngine
         // A template (not in the scene): a blank object carrying the game's MonoBehaviour of the path's last name.
         static Object Make(string path)
         {
-            string name = path.Substring(path.LastIndexOf('/') + 1);
+            string name = path.Substring(path.LastIndexOf('/') + 1), script = name;
+            // A prefab not named after its script names it in its settings file, as Unity's m_Script does.
+            string json = Path.Combine(Engine.ResourcesFolder, path + ".json");
+            JsonElement? root = File.Exists(json) ? JsonDocument.Parse(File.ReadAllText(json)).RootElement : (JsonElement?)null;
+            if (root != null && root.Value.TryGetProperty("m_Script", out JsonElement s))
+            {
+                script = s.GetString();
+            }
             Type type = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "Stubs"))
                 .OrderBy(a => a.GetName().Name != "Assembly-CSharp").SelectMany(a => a.GetTypes())
-                .FirstOrDefault(t => t.Name == name && t.IsSubclassOf(typeof(MonoBehaviour)));
+                .FirstOrDefault(t => t.Name == script && t.IsSubclassOf(typeof(MonoBehaviour)));
             if (type != null)
             {
                 GameObject go = new GameObject(name, false);

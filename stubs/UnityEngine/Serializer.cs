@@ -48,6 +48,14 @@ namespace UnityEngine
 
         internal static void Fill(Component c, string prefabPath) { Fill(c, prefabPath, new Type[0]); }
 
+        // A further component of a prefab, its field values given with it.
+        internal static void Fill(Component c, JsonElement settings)
+        {
+            Type[] path = { c.GetType() };
+            FillFields(c, c.gameObject, path);
+            Apply(c, settings, c.gameObject, path);
+        }
+
         static void Fill(Component c, string prefabPath, Type[] path)
         {
             path = path.Append(c.GetType()).ToArray();
@@ -71,6 +79,14 @@ namespace UnityEngine
             if (t == typeof(string) || t.IsArray || IsList(t))
             {
                 return t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t);
+            }
+            for (Transform up = owner.transform.parent; up && path.Contains(t) && typeof(Component).IsAssignableFrom(t); up = up.parent)
+            {
+                // A reference back to an enclosing object of that class, as a prefab wires it.
+                if (up.GetComponent(t))
+                {
+                    return up.GetComponent(t);
+                }
             }
             if (t.IsAbstract || path.Contains(t) || path.Length >= 4)
             {
@@ -115,6 +131,36 @@ namespace UnityEngine
             }
             foreach (JsonProperty p in json.Value.EnumerateObject())
             {
+                // Named blank children of a placeholder, as a prefab's Transform lists its m_Children.
+                if (p.Name == "m_Children" && target is Component)
+                {
+                    foreach (JsonElement n in p.Value.EnumerateArray())
+                    {
+                        new GameObject(n.GetString(), false).transform.SetParent(owner.transform, false);
+                    }
+                }
+                // The object's other components (colliders, bodies, animators, scripts), each a type name or {"Type": {field values}}.
+                if (p.Name == "m_Components" && target is Component)
+                {
+                    foreach (JsonElement c in p.Value.EnumerateArray())
+                    {
+                        JsonElement one = c.ValueKind == JsonValueKind.Object ? c : JsonDocument.Parse("{\"" + c.GetString() + "\": {}}").RootElement;
+                        foreach (JsonProperty q in one.EnumerateObject())
+                        {
+                            Fill(owner.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "Stubs"))
+                                .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == q.Name) ?? typeof(Object).Assembly.GetType("UnityEngine." + q.Name, true)), q.Value);
+                        }
+                    }
+                }
+                if (p.Name == "m_Layer" && target is Component)
+                {
+                    owner.layer = LayerMask.NameToLayer(p.Value.GetString());
+                }
+                // The placeholder's own active state, as a prefab's GameObject keeps m_IsActive.
+                if (p.Name == "m_IsActive" && target is Component)
+                {
+                    owner.SetActive(p.Value.GetBoolean());
+                }
                 FieldInfo f = Fields(target.GetType()).FirstOrDefault(x => x.Name == p.Name);
                 f?.SetValue(target, Read(p.Value, f.FieldType, f.GetValue(target), f.Name, owner, path));
             }
@@ -151,7 +197,11 @@ namespace UnityEngine
                     {
                         Apply(c, e, c.gameObject, path.Append(c.GetType()).ToArray());
                     }
-                    else if (target != null && !(target is GameObject))
+                    else if (target is GameObject g)
+                    {
+                        Apply(g.transform, e, g, path);
+                    }
+                    else if (target != null)
                     {
                         Apply(target, e, owner, path);
                     }

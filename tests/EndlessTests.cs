@@ -1,0 +1,85 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class EndlessTests
+{
+    // From the menu of a save with seven chapters passed (the endless button shows) into the running endless level.
+    static GameHost StartEndless(string data)
+    {
+        GameHost host = TestGame.Boot(data, "--seed", "1");
+        TestGame.Run(host, "wait 20", "call PanelMainMenu BtnStart", "wait 3");
+        return FromGarage(host);
+    }
+
+    static GameHost FromGarage(GameHost host)
+    {
+        TestGame.Run(host, "click PanelSelectTank/btnStart", "wait 3",
+            "click PanelSelectPlane/btnStart", "wait 3", "click PanelSelectChapter/btnWuJin", "wait 2",
+            "click PanelLevelGoalEndLess/btnStart", "wait 5", "click PanelStoryDialog/btnNext", "wait 5");
+        Assert.Equal(GameMode.无尽模式, Data.self.curGameMode);
+        Assert.True(ChapterMgr.self.GameStart);
+        return host;
+    }
+
+    static void ClearWaves(GameHost host, int waves)
+    {
+        Input.SetKey(KeyCode.J, true);
+        Input.SetKey(KeyCode.D, true);
+        for (int i = 0; i < 60 && EndLessModeMgr.Instance.waveNum <= waves; i++)
+        {
+            TestGame.Run(host, "wait 0.5");
+        }
+        Input.SetKey(KeyCode.J, false);
+        Input.SetKey(KeyCode.D, false);
+        Assert.Equal(waves + 1, EndLessModeMgr.Instance.waveNum);
+    }
+
+    static string NewSave()
+    {
+        string data = TestGame.NewDataFolder();
+        File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"ints\":{\"savePassChapterI\":6}}");
+        return data;
+    }
+
+    [Fact]
+    public void TwoWavesThenDeathSettleTheWaveRewardsAndSaveThem()
+    {
+        string data = NewSave();
+        GameHost host = StartEndless(data);
+        int coins = Data.self.saveCoin;
+        ClearWaves(host, 2);
+        Assert.True(GamePanel.self.tipRewardRole.gameObject.activeSelf);
+        Player.self.SetReceiveAttack(100000, Vector3.zero, false, HurtType.Red, 0, HurtEffectType.Normal);
+        TestGame.Run(host, "wait 2", "click PanelGameRelive/btnBack", "wait 2");
+        Assert.True(PanelEndLessSettle.self.gameObject.activeSelf);
+        Assert.Contains("2.通过第3站", host.Execute("show"));
+        Assert.Equal(coins + 100, (int)Data.self.saveCoin);
+        TestGame.Run(host, "click PanelEndLessSettle/btnBack", "wait 5");
+        host.Execute("quit");
+        TestGame.Run(TestGame.Boot(data), "wait 20");
+        Assert.Equal(coins + 100, (int)Data.self.saveCoin);
+    }
+
+    [Fact]
+    public void ExitAfterOneStationPaysOneAndTheNextRunStartsFromNothing()
+    {
+        GameHost host = StartEndless(NewSave());
+        int coins = Data.self.saveCoin;
+        ClearWaves(host, 1);
+        TestGame.Run(host, "wait 4", "call GamePanel stopGame", "wait 1", "click PanelGamePause/btnBackMenu", "wait 1",
+            "click PanelBackMainMenuTip/btnOK", "wait 2");
+        Assert.True(PanelEndLessSettle.self.gameObject.activeSelf);
+        Assert.Equal(new[] { 50, 1, 1, 0 }, Data.self.endLessRewardItemData);
+        Assert.Equal(coins + 50, (int)Data.self.saveCoin);
+        TestGame.Run(host, "click PanelEndLessSettle/btnBack", "wait 5");
+        FromGarage(host);
+        Player.self.SetReceiveAttack(100000, Vector3.zero, false, HurtType.Red, 0, HurtEffectType.Normal);
+        TestGame.Run(host, "wait 2", "click PanelGameRelive/btnBack", "wait 2");
+        Assert.True(PanelEndLessSettle.self.gameObject.activeSelf);
+        Assert.Equal(new[] { 0, 0, 0, 0 }, Data.self.endLessRewardItemData);
+        Assert.DoesNotContain("rewardItems", host.Execute("show"));
+        Assert.Equal(coins + 50, (int)Data.self.saveCoin);
+        host.Execute("quit");
+    }
+}

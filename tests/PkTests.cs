@@ -1,0 +1,88 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PkTests
+{
+    static GameHost ToPkGoal(string data)
+    {
+        GameHost host = TestGame.Boot(data, "--seed", "1");
+        TestGame.Run(host, "wait 20");
+        PanelSelectChapter.OpenPanel(false, false, true);
+        TestGame.Run(host, "wait 2");
+        Assert.True(PanelBattlePKGoal.bePanelActive());
+        return host;
+    }
+
+    [Fact]
+    public void DuelFromGoalPanelEndsInSettlementWithPointsAndCoins()
+    {
+        string data = TestGame.NewDataFolder();
+        GameHost host = ToPkGoal(data);
+        int coins = Data.self.saveCoin;
+        TestGame.Run(host, "click PanelEndPKGotready/btnStart", "wait 8", "click PanelStoryDialog/btnNext", "wait 3", "click PanelTeach/btnScene", "wait 3");
+        Assert.Equal(BattleMode.BattleModeEnum.战斗, BattleMode.Instance.curBattleModeEnum);
+        for (int i = 0; i < 30 && !PanelBattleSettle.bePanelActive(); i++)
+        {
+            Input.Tap(new Vector2(480, 270));
+            TestGame.Run(host, "wait 0.5");
+        }
+        Assert.True(PanelBattleSettle.bePanelActive());
+        Assert.True(Data.self.isGameWin);
+        Assert.Equal(0, BattleMode.Instance.battleRival.curHp);
+        Assert.Equal("+1分", PanelBattleSettle.self.rewardChampionshipPoint.text);
+        Assert.Equal(coins + 200, (int)Data.self.saveCoin);
+        Assert.Equal(1, BattleModeManager.Instance.playerChampionshipPoint);
+        host.Execute("quit");
+        ToPkGoal(data);
+        Assert.Equal(1, BattleModeManager.Instance.playerChampionshipPoint);
+        Assert.Equal(coins + 200, (int)Data.self.saveCoin);
+    }
+
+    [Fact]
+    public void NickNameIsAskedFirstRefusedWhenEmptyAndCutToFive()
+    {
+        string data = TestGame.NewDataFolder();
+        GameHost host = ToPkGoal(data);
+        PanelBattlePKGoal.self.exitPanel();
+        PanelSelectChapter.self.BtnBattleMode();
+        Assert.True(PanelSetNickName.bePanelActive());
+        PanelSetNickName.self.nickNameField.text = "";
+        var sdk = (com.dorteza.gamecenter.sdk.offline.api.SdkAPI)JavaClassAttribute.Instance("com.dorteza.gamecenter.sdk.offline.api.SdkAPI");
+        sdk.nickName = "";
+        TestGame.Run(host, "click PanelSetNickName/btnOK", "wait 1");
+        Assert.True(PanelSetNickName.bePanelActive());
+        Assert.Equal("", sdk.nickName);
+        PanelSetNickName.self.nickNameField.text = "熊大熊二光头强";
+        TestGame.Run(host, "wait 0.1", "click PanelSetNickName/btnOK", "wait 1");
+        Assert.False(PanelSetNickName.bePanelActive());
+        Assert.True(PanelBattlePKGoal.bePanelActive());
+        Assert.Equal("熊大熊二光", sdk.nickName);
+        host.Execute("quit");
+        host = ToPkGoal(data);
+        PanelBattlePKGoal.self.exitPanel();
+        PanelSelectChapter.self.BtnBattleMode();
+        Assert.False(PanelSetNickName.bePanelActive());
+        Assert.True(PanelBattlePKGoal.bePanelActive());
+    }
+
+    [Fact]
+    public void RankRewardIsClaimedOnlyOnce()
+    {
+        string data = TestGame.NewDataFolder();
+        GameHost host = ToPkGoal(data);
+        PlayerPrefs.SetInt("playerBattleRankRewardIndex", 0);
+        host.Execute("quit");
+        host = ToPkGoal(data);
+        int diamonds = Data.self.saveDiamond;
+        TestGame.Run(host, "wait 2", "click PanelEndPKGotready/btnRank", "click PanelBattleRank/btnReward");
+        Assert.Equal(diamonds + 50, (int)Data.self.saveDiamond);
+        PanelBattleRank.self.BtnReward();
+        Assert.Equal(diamonds + 50, (int)Data.self.saveDiamond);
+        Assert.False(PanelBattleRank.self.btnReward.activeSelf);
+        host.Execute("quit");
+        host = ToPkGoal(data);
+        Assert.Equal(-1, BattleModeManager.Instance.playerBattleRankRewardIndex);
+        Assert.Equal(diamonds + 50, (int)Data.self.saveDiamond);
+    }
+}
