@@ -49,7 +49,10 @@ public class EndlessTests
         GameHost host = StartEndless(data);
         int coins = Data.self.saveCoin;
         ClearWaves(host, 2);
-        Assert.True(GamePanel.self.tipRewardRole.gameObject.activeSelf);
+        TipRewardRole tip = GamePanel.self.tipRewardRole;
+        Assert.True(tip.gameObject.activeSelf);
+        Assert.Equal(8f, tip.waveNum.number);
+        Assert.Same(tip.rewardRoleIMG[0], tip.roleIMG.sprite);
         Player.self.SetReceiveAttack(100000, Vector3.zero, false, HurtType.Red, 0, HurtEffectType.Normal);
         TestGame.Run(host, "wait 2", "click PanelGameRelive/btnBack", "wait 2");
         Assert.True(PanelEndLessSettle.self.gameObject.activeSelf);

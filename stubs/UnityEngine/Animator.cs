@@ -34,6 +34,13 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity, an animator that is enabled again starts over from its default state.
+        void OnEnable()
+        {
+            state = null;
+            time = 0f;
+        }
+
         internal static string ShortName(string stateName) { return stateName.Substring(stateName.LastIndexOf('.') + 1); }
 
         // As in Unity, playing the state that is already playing does not restart it.

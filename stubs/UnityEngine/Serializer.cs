@@ -60,7 +60,13 @@ namespace UnityEngine
         {
             path = path.Append(c.GetType()).ToArray();
             FillFields(c, c.gameObject, path);
-            Apply(c, Settings(prefabPath) ?? Settings(c.GetType().Name), c.gameObject, path);
+            JsonElement? settings = Settings(prefabPath) ?? Settings(c.GetType().Name);
+            // A prefab variant: its source prefab's values first, then its own, as Unity's m_SourcePrefab.
+            if (settings != null && settings.Value.TryGetProperty("m_SourcePrefab", out JsonElement source))
+            {
+                Apply(c, Settings(source.GetString()), c.gameObject, path);
+            }
+            Apply(c, settings, c.gameObject, path);
         }
 
         static void FillFields(object o, GameObject owner, Type[] path)
