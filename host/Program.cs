@@ -10,7 +10,14 @@ public static class Program
         string line;
         while (!host.Quitted && (line = Console.ReadLine()) != null)
         {
-            Console.Write(host.Execute(line));
+            try
+            {
+                Console.Write(host.Execute(line));
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException || e is OverflowException)
+            {
+                Console.WriteLine("bad command: " + line);
+            }
         }
         if (!host.Quitted)
         {
