@@ -173,7 +173,15 @@ public class GameHost
                 {
                     return "unknown key\n";
                 }
-                Input.PressKey(key);
+                // The back key is pressed once; a key that the game holds (A, D, J...) stays down until typed again.
+                if (key == KeyCode.Escape)
+                {
+                    Input.PressKey(key);
+                }
+                else
+                {
+                    Input.SetKey(key, !Input.GetKey(key));
+                }
                 break;
             case "net":
                 Engine.NetworkOn = w.Length > 1 && w[1] == "on";

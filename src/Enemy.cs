@@ -59,6 +59,7 @@ public class Enemy : Biont
     void Update()
     {
         bodyCenterV3 = myTF.position + capsuleColliderCenterV3;
+        SetBeInCamera();
     }
 
     public override void SetReceiveAttack(int attack, Vector3 force, bool isCrit, HurtType hurtType = HurtType.Red, float debuffTm = 0, HurtEffectType hurtEffectType = HurtEffectType.Normal)
@@ -86,6 +87,7 @@ public class Enemy : Biont
         Data.self.curSkyEnemyBionts.Remove(this);
         Data.self.curKillEnemyNum++;
         Data.self.endLessAttackEnemy++;
+        PlayerCombinationMgr.Instance.AddCombinationCollect(PlayerCombinationMgr.Instance.killEnemyCollectN);
         if (DeadAudioClip != null)
         {
             SoundEffectMgr.self.SetPlayEffectAC(DeadAudioClip);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using com.dorteza.gamecenter.sdk.offline.api;
 using UnityEngine;
@@ -19,19 +20,29 @@ public class AnalyticsTests
     {
         int steps = Log.steps.Count, logs = Log.pageLogs.Count;
         string data = TestGame.NewDataFolder();
+        File.WriteAllText(Path.Combine(data, "playerprefs.json"), PlayTests.NoTutorials);
         GameHost host = TestGame.Boot(data);
-        TestGame.Run(host, "wait 20", "call PanelBanHao BtnStart", "wait 3", "click PanelSevenLogin/btnBack", "wait 1");
+        TestGame.Run(host, "wait 20", "call PanelBanHao BtnStart", "wait 3", "click PanelSevenLogin/btnBack", "wait 1", "click PanelVip_Gold/btnBack");
         Data.self.saveCoin = 5000;
         TestGame.Run(host, "call PanelMainMenu BtnStart", "wait 1", "click PanelSelectTank/btnUpgrade", "wait 1",
             "click PanelTankUpdate/btnUpLv", "wait 1", "click PanelTankUpdate/btnBack", "wait 1", "click PanelSelectTank/btnBack", "wait 1",
             "call PanelMainMenu BtnStart", "wait 1", "click PanelSelectTank/btnStart", "wait 1", "click PanelSelectPlane/btnStart", "wait 2",
-            "click PanelSelectChapter/btnStart", "wait 1", "click PanelLevelGoal/btnStart", "wait 8");
+            "click PanelSelectChapter/btnStart", "wait 1", "click PanelLevelGoal/btnStart", "wait 5");
+        for (int i = 0; i < 10 && PanelStoryDialog.self.gameObject.activeInHierarchy; i++)
+        {
+            TestGame.Run(host, "click PanelStoryDialog/btnNext", "wait 1");
+        }
+        TestGame.Run(host, "wait 3");
+        Assert.True(ChapterMgr.self.GameStart);
+        TestGame.Run(host, "call GamePanel stopGame", "click PanelGamePause/btnBackMenu", "click PanelBackMainMenuTip/btnOK", "wait 3");
+        Assert.False(GamePanel.bePanelActive());
+        Assert.True(PanelSelectTank.bePanelActive());
         Assert.Single(Since(logs, 2));
         Assert.Empty(Since(logs, 10));
-        TestGame.Run(host, "pause", "resume");
+        TestGame.Run(host, "click PanelSelectTank/btnBack", "wait 1", "call PanelMainMenu BtnExit");
         Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Log.steps.Skip(steps).Select(s => int.Parse(s.Split(' ')[0])));
         Assert.Equal("5 1 0000000 860000000000001", Log.steps.Last());
-        Assert.Equal("{\"logid\":10,\"data\":\"1_1,3_3,2_1\"}", Since(logs, 10).Single().Value);
+        Assert.Equal("{\"logid\":10,\"data\":\"1_1,3_4,2_1\"}", Since(logs, 10).Single().Value);
         host.Execute("quit");
         TestGame.Run(TestGame.Boot(data), "wait 20", "call PanelBanHao BtnStart", "wait 3");
         Assert.Equal(steps + 5, Log.steps.Count);

@@ -18,6 +18,10 @@ public class MenuTests
         Assert.True(PanelSevenLogin.bePanelActive());
         TestGame.Run(host, "key escape", "wait 1");
         Assert.False(PanelSevenLogin.bePanelActive());
+        // Last, the gift box that the SDK's shipped table offers at login close.
+        Assert.True(PanelVip_Gold.self.gameObject.activeSelf);
+        TestGame.Run(host, "click PanelVip_Gold/btnBack");
+        Assert.False(PanelVip_Gold.self.gameObject.activeSelf);
         TestGame.Run(host, "call PanelMainMenu BtnOption", "call PanelGameOption BtnHelp");
         Assert.Contains(Billing.helpText, host.Execute("show"));
         TestGame.Run(host, "key escape", "key escape", "wait 1");

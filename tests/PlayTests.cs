@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -74,6 +75,74 @@ public class PlayTests
         Assert.Equal(1, Player.self.id);
         Assert.Equal(1, FollowC.self.id);
         Assert.Equal(Data.self.PlayerPropertys[1].BaseHp + Data.self.PlayerPropertys[1].HpAddWithLevel, Player.self.maxHp);
+        host.Execute("quit");
+    }
+
+    [Fact]
+    public void TheBossComesOnceAndItsHpBarFallsWithHits()
+    {
+        string data = TestGame.NewDataFolder();
+        File.WriteAllText(Path.Combine(data, "playerprefs.json"), NoTutorials.Replace("}}", ",\"savePassChapterI\":3}}"));
+        GameHost host = TestGame.Boot(data, "--seed", "1");
+        TestGame.Run(host, "wait 20", "call PanelMainMenu BtnStart", "wait 3", "click PanelSelectTank/btnStart", "wait 3", "click PanelSelectPlane/btnLeft",
+            "wait 1", "click PanelSelectPlane/btnStart", "wait 3", "click PanelSelectChapter/btnStart", "wait 2", "click PanelLevelGoal/btnStart", "wait 12");
+        Assert.Equal(ChapterTargetType.Resuce_Boss, ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI].chapterType);
+        Input.SetKey(KeyCode.J, true);
+        TestGame.Run(host, "wait 15");
+        Input.SetKey(KeyCode.J, false);
+        Boss0_0 boss = (Boss0_0)ChapterMgr.self.CurLockBoss;
+        Assert.Equal(1, Data.self.curAttackBossNum);
+        Assert.True(boss.curHp < boss.maxHp && GamePanel.self.bossHp.gameObject.activeSelf);
+        Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
+        host.Execute("quit");
+    }
+
+    [Fact]
+    public void AnOwnedShieldCardIsUsedAndWardsOffHitsUntilItRunsOut()
+    {
+        GameHost host = ChapterTests.StartChapter(NoTutorials.Replace("}}", ",\"Item15\":1}}"));
+        Assert.Equal(0, ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Card_Shield).Count);
+        int hp = Player.self.curHp;
+        Player.self.SetReceiveAttack(10, Vector3.zero);
+        Assert.Equal(hp, Player.self.curHp);
+        Input.SetKey(KeyCode.D, true);
+        TestGame.Run(host, "wait 2");
+        Input.SetKey(KeyCode.D, false);
+        TestGame.Run(host, "wait 10");
+        Player.self.SetReceiveAttack(10, Vector3.zero);
+        Assert.Equal(hp - 10, Player.self.curHp);
+        host.Execute("quit");
+    }
+
+    [Fact]
+    public void LeavingThroughPauseReturnsToTheGarage()
+    {
+        GameHost host = ChapterTests.StartChapter(NoTutorials);
+        TestGame.Run(host, "call GamePanel stopGame", "wait 0.5", "click PanelGamePause/btnBackMenu", "wait 0.5");
+        Assert.True(BackMainMenuTip.bePanelActive());
+        TestGame.Run(host, "click PanelBackMainMenuTip/btnOK", "wait 5");
+        Assert.True(PanelSelectTank.bePanelActive());
+        Assert.False(GamePanel.bePanelActive() || Player.self || PanelGamePause.self.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        host.Execute("quit");
+    }
+
+    [Fact]
+    public void KillsFillTheCombineGaugeAndAFullGaugeTransformsTheTank()
+    {
+        GameHost host = ChapterTests.StartChapter(NoTutorials.Replace("}}", ",\"Player4Level\":1,\"Player4Hp\":296,\"Player4MaxHp\":296,\"curPlayerI\":4,\"beHasTeachBtnTransform\":1}}"));
+        CombinationLab lab = GamePanel.self.combinationLab;
+        Assert.True(lab.gameObject.activeInHierarchy);
+        Input.SetKey(KeyCode.J, true);
+        TestGame.Run(host, "wait 1");
+        Assert.InRange(lab.combinationProgressImg.fillAmount, 0.01f, 0.99f);
+        TestGame.Run(host, "wait 3");
+        Input.SetKey(KeyCode.J, false);
+        Assert.Equal(CombinationType.聚气满, lab.combinationType);
+        Player tank = Player.self;
+        TestGame.Run(host, "call GamePanel BtnCombination", "wait 5");
+        Assert.True(PlayerCombinationMgr.Instance.BeCombinationIng() && Player.self.bePlayerCombination);
+        Assert.Same(tank, PlayerCombinationMgr.Instance.combPlayer);
         host.Execute("quit");
     }
 }

@@ -1,10 +1,11 @@
 using System.Collections.Generic;
+using System.IO;
 using com.dorteza.gamecenter.sdk.offline.api;
 using com.dorteza.PaymentSdkV2;
 using UnityEngine;
 using Xunit;
 
-// Issue 24: the SDKs' callbacks reach the game: missed orders, CD keys.
+// Issue 24: the SDKs' callbacks reach the game: missed orders, CD keys, the gift-pack list.
 public class SdkCallbackTests
 {
     static PaymentJoy Billing { get { return (PaymentJoy)JavaClassAttribute.Instance("com.dorteza.PaymentSdkV2.PaymentJoy"); } }
@@ -74,5 +75,38 @@ public class SdkCallbackTests
         TestGame.Run(host, "wait 3");
         Assert.Equal("兑换码错误！", EnterKey(host, "NOSUCHKEY"));
         Assert.Equal(diamonds + 100, (int)Data.self.saveDiamond);
+    }
+
+    static SdkAPI Sdk { get { return (SdkAPI)JavaClassAttribute.Instance("com.dorteza.gamecenter.sdk.offline.api.SdkAPI"); } }
+
+    static GameHost CloseLogin(string prefs)
+    {
+        string data = TestGame.NewDataFolder();
+        File.WriteAllText(Path.Combine(data, "playerprefs.json"), prefs);
+        GameHost host = TestGame.Boot(data);
+        TestGame.Run(host, "wait 20", "call PanelBanHao BtnStart", "wait 3", "click PanelSevenLogin/btnBack", "wait 1");
+        return host;
+    }
+
+    [Fact]
+    public void PackListChoosesTheGiftOfferedAtLoginClose()
+    {
+        Dictionary<string, string> shipped = Sdk.packs;
+        // VIP1 on the chapter select only, the birthday gift at login close.
+        Sdk.packs = new Dictionary<string, string> { { "ShowGiftsbox", "1_1_100_1,6_0_100_1" } };
+        try
+        {
+            GameHost host = CloseLogin("{}");
+            Assert.True(PanelGiftQGLW.self && PanelGiftQGLW.self.gameObject.activeSelf);
+            Assert.False(PanelVip_Gold.self && PanelVip_Gold.self.gameObject.activeSelf);
+            host.Execute("quit");
+            host = CloseLogin("{\"ints\":{\"saveBuyGiftQGLW\":1}}");
+            Assert.False(PanelGiftQGLW.self && PanelGiftQGLW.self.gameObject.activeSelf);
+            host.Execute("quit");
+        }
+        finally
+        {
+            Sdk.packs = shipped;
+        }
     }
 }

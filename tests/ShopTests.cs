@@ -81,4 +81,21 @@ public class ShopTests
         Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("InitBuyMonthDay"));
         Assert.Equal(0, PlayerPrefs.GetInt("CurGetMonthGiftNum"));
     }
+
+    [Fact]
+    public void PaidMonthCardIsClaimedOnceOnItsDay()
+    {
+        GameHost host = Boot(TestGame.NewDataFolder(), "{}");
+        PanelBuyMonth.OpenPanel(false);
+        TestGame.Run(host, "wait 2", "click PanelMonthGift/btnBuy_YG");
+        Payment.self.handleResult("1");
+        TestGame.Run(host, "wait 2");
+        int coins = Data.self.saveCoin, diamonds = Data.self.saveDiamond;
+        TestGame.Run(host, "click PanelMonthGift/btnGet");
+        Assert.Equal(diamonds + 5, (int)Data.self.saveDiamond);
+        Assert.Equal(coins + 1000 + 5000, (int)Data.self.saveCoin);
+        Assert.Contains("还可领取29天", host.Execute("show"));
+        Assert.False(PanelBuyMonth.self.btnGet.gameObject.activeSelf);
+        Assert.True(PanelBuyMonth.self.btnHasGet.gameObject.activeSelf);
+    }
 }

@@ -22,7 +22,7 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         public string nickName = "";
         public Dictionary<string, string[]> cdKeys = new Dictionary<string, string[]> { { "UNLOCK05", new string[] { "3_1_5" } } };
         public HashSet<string> usedCdKeys = new HashSet<string>();
-        public Dictionary<string, string> packs = new Dictionary<string, string>(); // the switches getPacksListT answers in "param"
+        public Dictionary<string, string> packs = new Dictionary<string, string> { { "ShowGiftsbox", "1_0_100_1" } }; // the switches getPacksListT answers in "param"; gift rows "pack_screen_chance_shows"
         public GameData game; // what setGame* last set
         public List<GameData> ranks = new List<GameData>(); // each upload, in order
         public int playerScore, playerDayCharge, playerTotalPrice, playerLevel;

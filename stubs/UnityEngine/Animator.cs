@@ -57,9 +57,16 @@ namespace UnityEngine
         public void SetInteger(string name, int value)
         {
             parameters[name] = value;
-            if (runtimeAnimatorController && runtimeAnimatorController.parameter == name && value >= 0 && value < runtimeAnimatorController.states.Length)
+            if (!runtimeAnimatorController)
             {
-                Play(runtimeAnimatorController.states[value]);
+                return;
+            }
+            foreach (RuntimeAnimatorController.IntParameter p in runtimeAnimatorController.parameters)
+            {
+                if (p.name == name && value >= 0 && value < p.states.Length && p.states[value] != "")
+                {
+                    Play(p.states[value]);
+                }
             }
         }
         public void SetFloat(string name, float value) { parameters[name] = value; }
