@@ -111,19 +111,11 @@ public class ChapterMgr : MonoBehaviour
             Instantiate(GamePlayers.self.followCs[Data.self.curFollowCI], Vector3.zero, Quaternion.identity);
         }
         GamePanel.OpenPanel();
-        // A chapter uses one of each owned card (coins, shield, time); the card tip shows them.
+        // The card tip shows the cards picked on the goal panel (the shield card raises its shield here).
         if (Data.self.curGameMode == GameMode.普通模式)
         {
-            Data.self.beUseCardAddCoin = UseCard(LogmentItemEnum.Item_Card_Cion);
-            Data.self.beUseCardShield = UseCard(LogmentItemEnum.Item_Card_Shield);
-            Data.self.beUseCardAddTime = UseCard(LogmentItemEnum.Item_Card_Time);
             GamePanel.self.SetShowCardTip(true);
         }
-    }
-
-    bool UseCard(LogmentItemEnum card)
-    {
-        return ItemManager.GetInstance.UseItem(card, 1, new LogData(ItemTypeEnum.Item_Buy, (int)card, 1, CostTypeEnum.Cost_Coins, PageEnum.Page_Mian.GetHashCode()));
     }
 
     public void ShowDialogue(RoleType roleType, Vector3 pos)

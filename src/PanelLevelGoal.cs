@@ -14,6 +14,12 @@ public class PanelLevelGoal : PanelBase
     public GameObject btnUnLock;
     public GameObject btnUpLv;
     public GameObject btnRepair;
+    // The cards the player may take into the chapter; a card's mark shows it picked (0 coin, 1 shield, 2 time).
+    public GameObject btnCardCoin;
+    public GameObject btnCardShield;
+    public GameObject btnCardTime;
+    public GameObject[] cardPicked;
+    static readonly LogmentItemEnum[] cards = { LogmentItemEnum.Item_Card_Cion, LogmentItemEnum.Item_Card_Shield, LogmentItemEnum.Item_Card_Time };
     int chapterI;
 
     public static bool bePanelActive()
@@ -37,7 +43,7 @@ public class PanelLevelGoal : PanelBase
 
     void Awake()
     {
-        AddEventListener(btnStart, btnBack, btnUnLock, btnUpLv, btnRepair);
+        AddEventListener(btnStart, btnBack, btnUnLock, btnUpLv, btnRepair, btnCardCoin, btnCardShield, btnCardTime);
         SetControlPhoneBack();
     }
 
@@ -54,6 +60,10 @@ public class PanelLevelGoal : PanelBase
         goalTX.text = GetGoalStr(ChapterMgr.self.chaptersCtrl[chapterI]);
         goalPush.pushRoleShow.roleType = RoleType.T_Tank;
         goalPush.showPushDetails();
+        for (int i = 0; i < cardPicked.Length; i++)
+        {
+            cardPicked[i].SetActive(false);
+        }
     }
 
     static string GetGoalStr(ChapterMgr.ChapterContrl chapter)
@@ -83,6 +93,17 @@ public class PanelLevelGoal : PanelBase
         {
             SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Click);
             BtnStart(true, true);
+            return;
+        }
+        int card = go == btnCardCoin ? 0 : go == btnCardShield ? 1 : go == btnCardTime ? 2 : -1;
+        if (card >= 0)
+        {
+            // Only an owned card can be picked; a second click puts it back.
+            SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Click);
+            if (ItemManager.GetInstance.GetItem(cards[card]).Count > 0)
+            {
+                cardPicked[card].SetActive(!cardPicked[card].activeSelf);
+            }
             return;
         }
         SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
@@ -124,6 +145,15 @@ public class PanelLevelGoal : PanelBase
         Data.self.selectChapterI = chapterI;
         Data.self.SetSaveData();
         PanelSelectChapter.self.exitPanel();
+        Data.self.beUseCardAddCoin = UseCard(0);
+        Data.self.beUseCardShield = UseCard(1);
+        Data.self.beUseCardAddTime = UseCard(2);
         ChapterMgr.self.loadGameLevel(chapterI);
+    }
+
+    // A picked card is spent as the chapter starts.
+    bool UseCard(int i)
+    {
+        return cardPicked[i].activeSelf && ItemManager.GetInstance.UseItem(cards[i], 1, new LogData(ItemTypeEnum.Item_Buy, (int)cards[i], 1, CostTypeEnum.Cost_Coins, PageEnum.Page_Mian.GetHashCode()));
     }
 }

@@ -100,8 +100,15 @@ public class PlayTests
     [Fact]
     public void AnOwnedShieldCardIsUsedAndWardsOffHitsUntilItRunsOut()
     {
-        GameHost host = ChapterTests.StartChapter(NoTutorials.Replace("}}", ",\"Item15\":1}}"));
+        GameHost host = ChapterTests.ToGoal(NoTutorials.Replace("}}", ",\"Item15\":1}}"));
+        TestGame.Run(host, "click PanelLevelGoal/btnCardShield", "click PanelLevelGoal/btnCardTime", "click PanelLevelGoal/btnStart", "wait 5");
+        for (int i = 0; i < 10 && PanelStoryDialog.self && PanelStoryDialog.self.gameObject.activeInHierarchy; i++)
+        {
+            TestGame.Run(host, "click PanelStoryDialog/btnNext", "wait 1");
+        }
+        TestGame.Run(host, "wait 6");
         Assert.Equal(0, ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Card_Shield).Count);
+        Assert.False(Data.self.beUseCardAddTime);
         int hp = Player.self.curHp;
         Player.self.SetReceiveAttack(10, Vector3.zero);
         Assert.Equal(hp, Player.self.curHp);
@@ -143,6 +150,11 @@ public class PlayTests
         TestGame.Run(host, "call GamePanel BtnCombination", "wait 5");
         Assert.True(PlayerCombinationMgr.Instance.BeCombinationIng() && Player.self.bePlayerCombination);
         Assert.Same(tank, PlayerCombinationMgr.Instance.combPlayer);
+        TestGame.Run(host, "wait 5");
+        Assert.InRange(lab.combinationProgressImg.fillAmount, 0.01f, 0.99f);
+        TestGame.Run(host, "wait 15");
+        Assert.Same(tank, Player.self);
+        Assert.Equal(CombinationType.聚气中, lab.combinationType);
         host.Execute("quit");
     }
 }
