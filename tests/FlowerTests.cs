@@ -26,21 +26,37 @@ public class FlowerTests
         return UiMgr.self.panelShowTips.GetComponentInChildren<ShowWordTips>().wordTip.text;
     }
 
-    [Fact]
-    public void ChapterEndDropsFlowersOnlyWhileTheEventIsOn()
+    // The event switch of InitSet set on the first frame after boot, before the main menu reads it.
+    static void EventOn()
     {
-        GameHost host = TestGame.Boot();
-        TestGame.Run(host, "wait 20");
-        SettleReward settle = UiMgr.self.GetPanel("PanelEndLessSettle").GetComponent<PanelEndLessSettle>().settleReward;
-        Data.self.selectChapterI = 5;
-        settle.GetRewardData();
-        Assert.Equal(0, Count(LogmentItemEnum.Item_Prop_Flower));
-        AldeniaManager.self.beLaborDay = true;
-        settle.GetRewardData();
-        int got = Count(LogmentItemEnum.Item_Prop_Flower);
-        Assert.InRange(got, 2, 3);
-        Assert.Equal("x" + got, settle.rewardNums[3].text);
-        Assert.Equal(got, PlayerPrefs.GetInt("getFlowerNumInDay"));
+        InitSet.self.beShowLabourDay = true;
+        Engine.OnFrame -= EventOn;
+    }
+
+    [Fact]
+    public void WinningChapterOneAddsFlowersOnlyWhileTheEventIsOn()
+    {
+        foreach (bool on in new[] { true, false })
+        {
+            if (on)
+            {
+                Engine.OnFrame += EventOn;
+            }
+            GameHost host = ChapterTests.StartChapter(PlayTests.NoTutorials);
+            Input.SetKey(KeyCode.D, true);
+            TestGame.Run(host, "wait 35");
+            Input.SetKey(KeyCode.D, false);
+            TestGame.Run(host, "wait 8");
+            Assert.True(PanelGameSuccess.bePanelActive());
+            SettleReward settle = PanelGameSuccess.self.settleReward;
+            int got = Count(LogmentItemEnum.Item_Prop_Flower);
+            // Chapter 1 (section 0) drops 1 or 2, none being collected yet today.
+            Assert.InRange(got, on ? 1 : 0, on ? 2 : 0);
+            Assert.Equal(on, settle.rewardItems[3].gameObject.activeSelf);
+            Assert.Equal(on ? "x" + got : "", settle.rewardNums[3].text);
+            Assert.Equal(got, PlayerPrefs.GetInt("getFlowerNumInDay"));
+            host.Execute("quit");
+        }
     }
 
     [Fact]

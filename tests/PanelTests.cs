@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -41,5 +42,19 @@ public class PanelTests
         Assert.Equal((int)tank.MaxHp, (int)tank.Hp);
         Assert.Equal(100, (int)Data.self.saveCoin);
         Assert.False(PanelRepairTips.self.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ChapterGiftButtonOffersTheFirstPackNotBought()
+    {
+        string data = TestGame.NewDataFolder();
+        File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"ints\":{\"saveBuyGiftQGLW\":1}}");
+        GameHost host = TestGame.Boot(data);
+        TestGame.Run(host, "wait 20");
+        PanelSelectChapter.OpenPanel(false, false);
+        TestGame.Run(host, "click PanelSelectChapter/btnGift", "wait 1");
+        Assert.False(PanelGiftQGLW.self && PanelGiftQGLW.self.gameObject.activeSelf);
+        Assert.True(PanelGiftRole1CJ.self && PanelGiftRole1CJ.self.gameObject.activeSelf);
+        host.Execute("quit");
     }
 }
