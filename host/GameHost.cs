@@ -17,6 +17,8 @@ public class GameHost
         { "Start", new[]
             {
                 new[] { "InitSet", "InitSet" },
+                new[] { "LogPageManager", "LogPageManager" },
+                new[] { "StepLoggerManager", "StepLoggerManager" },
                 new[] { "Data", "Data" },
                 new[] { "JavaInterface", "Payment", "SDKBaseLink", "SetDontDestroyOnLoad" },
                 new[] { "AldeniaManager", "AldeniaManager" },
@@ -24,8 +26,6 @@ public class GameHost
                 new[] { "EnargyMgr", "EnargyMgr" },
                 new[] { "GamePlayers", "GamePlayers" },
                 new[] { "BattleModeManager", "BattleModeManager" },
-                new[] { "LogPageManager", "LogPageManager" },
-                new[] { "StepLoggerManager", "StepLoggerManager" },
                 new[] { "CommonObj", "CommonObj" },
                 new[] { "GameData", "Constant", "RoleCostData", "PaymentData", "LuckyData", "ItemManager", "TeachMgr", "StoryDialogMgr", "Logment", "LogmentMgr" },
                 new[] { "ChapterMgr", "ChapterMgr" },
