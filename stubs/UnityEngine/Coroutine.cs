@@ -33,17 +33,24 @@ namespace UnityEngine
     {
     }
 
-    // A scene load: the old scene goes and the new one is made at the start of the next frame.
+    // A scene load: its progress climbs over a few frames to 0.9, then the old scene goes and the new one is made.
     public class AsyncOperation : YieldInstruction
     {
         internal string scene;
+        float loaded;
         public bool isDone { get; private set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
+        public float progress { get { return isDone ? 1f : loaded; } }
 
-        internal void Load()
+        internal bool Load()
         {
+            loaded += 0.15f;
+            if (loaded < 0.9f)
+            {
+                return false;
+            }
             Engine.LoadScene(scene);
             isDone = true;
+            return true;
         }
     }
 }

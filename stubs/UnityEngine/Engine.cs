@@ -38,8 +38,10 @@ namespace UnityEngine
             Time.Advance();
             foreach (AsyncOperation op in loads.ToList())
             {
-                loads.Remove(op);
-                op.Load();
+                if (op.Load())
+                {
+                    loads.Remove(op);
+                }
             }
             foreach (MonoBehaviour m in Live())
             {
