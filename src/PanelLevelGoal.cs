@@ -9,6 +9,7 @@ public class PanelLevelGoal : PanelBase
     public GoalPush goalPush;
     public Text chapterTX;
     public Text goalTX;
+    public Text enargyTX;
     public GameObject btnStart;
     public GameObject btnBack;
     public GameObject btnUnLock;
@@ -64,6 +65,13 @@ public class PanelLevelGoal : PanelBase
         {
             cardPicked[i].SetActive(false);
         }
+    }
+
+    // The energy a chapter costs, and the time to the next point while it is below the cap.
+    void Update()
+    {
+        EnargyMgr enargy = EnargyMgr.self;
+        enargyTX.text = enargy.curEnargy + "/" + enargy.MAX_NUM + (enargy.curEnargy < enargy.MAX_NUM ? " " + enargy.getSubTime() : "");
     }
 
     static string GetGoalStr(ChapterMgr.ChapterContrl chapter)
