@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -72,6 +73,7 @@ public class GameHost
         Engine.Reset();
         Engine.DataFolder = data;
         Assembly game = typeof(UiMgr).Assembly;
+        ResetStatics(game);
         foreach (var scene in SceneTable)
         {
             string[][] roots = scene.Value;
@@ -81,6 +83,27 @@ public class GameHost
         Make(game, new[] { loader == "Init" ? new[] { "Init", "Init" } : new[] { "UiMgr", "UiMgr", "UiDepth", "SpriterNumberMgr" } });
         Engine.Step();
         return "";
+    }
+
+    static Dictionary<FieldInfo, object> firstStatics;
+
+    // A start is a new process: the game's static fields go back to the values they first had.
+    static void ResetStatics(Assembly game)
+    {
+        if (firstStatics == null)
+        {
+            firstStatics = game.GetTypes().Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t =>
+                {
+                    RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                    return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                })
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+        }
+        foreach (var first in firstStatics)
+        {
+            first.Key.SetValue(null, first.Value is Array a ? a.Clone() : first.Value);
+        }
     }
 
     static void Make(Assembly game, string[][] roots)

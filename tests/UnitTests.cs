@@ -8,6 +8,7 @@ public class UnitTests
     public void DamageLowersEnemyHpToOneCountedDeathThatLeavesThePlay()
     {
         GameHost host = TestGame.Boot();
+        Engine.MakeObject("PlayerCombinationMgr", typeof(PlayerCombinationMgr)); // as every level scene has
         var go = new GameObject("enemy");
         go.SetActive(false);
         Enemy enemy = go.AddComponent<Enemy>();
