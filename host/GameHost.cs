@@ -172,7 +172,8 @@ public class GameHost
                 }
                 break;
             case "call":
-                if (w.Length < 3 || (go = FindPath(w[1])) == null)
+                // A button's OnClick: only objects of the UI reach it, not the SDKs' callback objects (billing answers stay theirs).
+                if (w.Length < 3 || (go = FindPath(w[1])) == null || !OnCanvas(go.transform))
                 {
                     return "no object " + (w.Length > 1 ? w[1] : "") + "\n";
                 }
@@ -222,6 +223,18 @@ public class GameHost
         }
         Engine.Step();
         return "";
+    }
+
+    static bool OnCanvas(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            if (UiMgr.self && t == UiMgr.self.uiCanvas.transform)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     static MethodInfo FindMethod(Type t, string name)

@@ -84,8 +84,6 @@ public class Boss0 : Enemy
 	
 	protected override void setDead ()
 	{
-		if (isDead)
-			return;
 		isDead = true;
 		Data.self.curAttackBossNum--;
 		Data.self.endLessAttackEnemy++;

@@ -49,9 +49,10 @@ public class StartTests
     {
         GameHost host = TestGame.Boot();
         Assert.Equal("no active object Nothing\n", host.Execute("click Nothing"));
-        Assert.Equal("no method Nothing on InitSet\n", host.Execute("call InitSet Nothing"));
         Assert.Equal("unknown command fly\n", host.Execute("fly"));
+        Assert.Equal("no object JavaInterface\n", host.Execute("call JavaInterface handleResult 1"));
         TestGame.Run(host, "wait 20");
         Assert.True(PanelMainMenu.bePanelActive());
+        Assert.Equal("no method Nothing on PanelMainMenu\n", host.Execute("call PanelMainMenu Nothing"));
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine.EventSystems
     {
         public Vector2 position;
         public Vector2 delta;
-        public int pointerId;
     }
 
     public interface IEventSystemHandler
@@ -31,11 +30,6 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public interface IBeginDragHandler : IEventSystemHandler
-    {
-        void OnBeginDrag(PointerEventData eventData);
-    }
-
     public interface IDragHandler : IEventSystemHandler
     {
         void OnDrag(PointerEventData eventData);
@@ -47,7 +41,7 @@ namespace UnityEngine.EventSystems
     }
 
     // Receives every pointer event; subclasses override the ones they need.
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler, IDragHandler, IEndDragHandler
     {
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -58,10 +52,6 @@ namespace UnityEngine.EventSystems
         }
 
         public virtual void OnPointerUp(PointerEventData eventData)
-        {
-        }
-
-        public virtual void OnBeginDrag(PointerEventData eventData)
         {
         }
 

@@ -1,23 +1,7 @@
-// Stand-in for UnityEngine.UI's Button: a click on it invokes onClick.
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
-
+// Stand-in for UnityEngine.UI's Button: a clickable UI element (the game routes its clicks through EventTriggerListener).
 namespace UnityEngine.UI
 {
-    public class Button : MonoBehaviour, IPointerClickHandler
+    public class Button : MonoBehaviour
     {
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (enabled && gameObject.activeInHierarchy)
-            {
-                onClick.Invoke();
-            }
-        }
     }
 }
