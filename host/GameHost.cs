@@ -192,6 +192,15 @@ public class GameHost
                     go.SendMessage(w[2], Convert.ChangeType(w.Length > 3 ? w[3] : "", ps[0].ParameterType, CultureInfo.InvariantCulture));
                 }
                 break;
+            case "type":
+                // The phone's keyboard: the text goes into that input field.
+                InputField field = w.Length > 1 ? FindPath(w[1])?.GetComponent<InputField>() : null;
+                if (!field || !field.gameObject.activeInHierarchy)
+                {
+                    return "no active input field " + (w.Length > 1 ? w[1] : "") + "\n";
+                }
+                field.text = string.Join(" ", w.Skip(2));
+                break;
             case "key":
                 if (w.Length < 2 || !Enum.TryParse(w[1], true, out KeyCode key))
                 {

@@ -53,8 +53,7 @@ public class PkTests
         TestGame.Run(host, "click PanelSetNickName/btnOK", "wait 1");
         Assert.True(PanelSetNickName.bePanelActive());
         Assert.Equal("", sdk.nickName);
-        PanelSetNickName.self.nickNameField.text = "熊大熊二光头强";
-        TestGame.Run(host, "wait 0.1", "click PanelSetNickName/btnOK", "wait 1");
+        TestGame.Run(host, "type PanelSetNickName/nickNameField 熊大熊二光头强", "click PanelSetNickName/btnOK", "wait 1");
         Assert.False(PanelSetNickName.bePanelActive());
         Assert.True(PanelBattlePKGoal.bePanelActive());
         Assert.Equal("熊大熊二光", sdk.nickName);
