@@ -78,20 +78,13 @@ public class Enemy : Biont
 
     protected virtual void setDead()
     {
-        if (isDead)
-        {
-            return;
-        }
         isDead = true;
         Data.self.curGroundEnemyBionts.Remove(this);
         Data.self.curSkyEnemyBionts.Remove(this);
         Data.self.curKillEnemyNum++;
         Data.self.endLessAttackEnemy++;
         PlayerCombinationMgr.Instance.AddCombinationCollect(PlayerCombinationMgr.Instance.killEnemyCollectN);
-        if (DeadAudioClip != null)
-        {
-            SoundEffectMgr.self.SetPlayEffectAC(DeadAudioClip);
-        }
+        SoundEffectMgr.self.SetPlayEffectAC(DeadAudioClip);
         StartCoroutine(StartDead());
     }
 
@@ -100,10 +93,7 @@ public class Enemy : Biont
         for (int i = 0; i < _Dead.Length; i++)
         {
             Data.self.objectPool.SetSpawn(_Dead[i].EffectObj, _Dead[i].effectPointTF != null ? _Dead[i].effectPointTF.position : bodyCenterV3, Quaternion.identity);
-            if (_Dead[i].effectAC != null)
-            {
-                SoundEffectMgr.self.SetPlayEffectAC(_Dead[i].effectAC);
-            }
+            SoundEffectMgr.self.SetPlayEffectAC(_Dead[i].effectAC);
             if (_Dead[i].isShakeCamera)
             {
                 CameraMgr.self.shakeScreen(ShakeType.shakeType1);

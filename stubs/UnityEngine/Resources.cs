@@ -25,15 +25,12 @@ namespace UnityEngine
         {
             string name = path.Substring(path.LastIndexOf('/') + 1), script = name;
             // A prefab not named after its script names it in its settings file, as Unity's m_Script does.
-            string json = Path.Combine(Engine.ResourcesFolder, path + ".json");
-            JsonElement? root = File.Exists(json) ? JsonDocument.Parse(File.ReadAllText(json)).RootElement : (JsonElement?)null;
+            JsonElement? root = Serializer.Settings(path);
             if (root != null && root.Value.TryGetProperty("m_Script", out JsonElement s))
             {
                 script = s.GetString();
             }
-            Type type = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "Stubs"))
-                .OrderBy(a => a.GetName().Name != "Assembly-CSharp").SelectMany(a => a.GetTypes())
-                .FirstOrDefault(t => t.Name == script && t.IsSubclassOf(typeof(MonoBehaviour)));
+            Type type = Serializer.GameTypes().FirstOrDefault(t => t.Name == script && t.IsSubclassOf(typeof(MonoBehaviour)));
             if (type != null)
             {
                 GameObject go = new GameObject(name, false);
@@ -44,7 +41,11 @@ namespace UnityEngine
             return File.Exists(file) ? new TextAsset { name = name, text = File.ReadAllText(file) } : null;
         }
 
-        internal static void Forget() { loaded.Clear(); }
+        internal static void Forget()
+        {
+            loaded.Clear();
+            Serializer.Forget();
+        }
     }
 
     public class TextAsset : Object

@@ -122,10 +122,32 @@ namespace UnityEngine
             return v;
         }
 
-        static JsonElement? Settings(string name)
+        static readonly Dictionary<string, JsonElement?> settingsRead = new Dictionary<string, JsonElement?>();
+
+        // Resources/<name>.json, read once per start.
+        internal static JsonElement? Settings(string name)
         {
-            string file = name == null ? null : Path.Combine(Engine.ResourcesFolder, name + ".json");
-            return file != null && File.Exists(file) ? JsonDocument.Parse(File.ReadAllText(file)).RootElement : (JsonElement?)null;
+            if (name == null)
+            {
+                return null;
+            }
+            if (!settingsRead.TryGetValue(name, out JsonElement? settings))
+            {
+                string file = Path.Combine(Engine.ResourcesFolder, name + ".json");
+                settingsRead[name] = settings = File.Exists(file) ? JsonDocument.Parse(File.ReadAllText(file)).RootElement : (JsonElement?)null;
+            }
+            return settings;
+        }
+
+        internal static void Forget() { settingsRead.Clear(); }
+
+        static Type[] gameTypes;
+
+        // The types of the assemblies built on the stand-ins, the game's own (Assembly-CSharp) first.
+        internal static IEnumerable<Type> GameTypes()
+        {
+            return gameTypes ?? (gameTypes = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "Stubs"))
+                .OrderBy(a => a.GetName().Name != "Assembly-CSharp").SelectMany(a => a.GetTypes()).ToArray());
         }
 
         // Like JsonUtility.FromJsonOverwrite; a reference's value is an object of its placeholder's own fields, or a prefab path.
@@ -153,8 +175,7 @@ namespace UnityEngine
                         JsonElement one = c.ValueKind == JsonValueKind.Object ? c : JsonDocument.Parse("{\"" + c.GetString() + "\": {}}").RootElement;
                         foreach (JsonProperty q in one.EnumerateObject())
                         {
-                            Fill(owner.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "Stubs"))
-                                .SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == q.Name) ?? typeof(Object).Assembly.GetType("UnityEngine." + q.Name, true)), q.Value);
+                            Fill(owner.AddComponent(GameTypes().FirstOrDefault(t => t.Name == q.Name) ?? typeof(Object).Assembly.GetType("UnityEngine." + q.Name, true)), q.Value);
                         }
                     }
                 }
