@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The VIP hub: the three tiers, each bought on its own panel (PanelVip_Gold, _Diamond, _ZhiZun).
+// The VIP hub: the three tiers, each bought on its own panel (PanelVip_Gold, _Diamond, _ZhiZun), and the shop.
 public class PanelVip : PanelBase
 {
     private const string panelName = "PanelVip";
@@ -8,6 +8,7 @@ public class PanelVip : PanelBase
     public GameObject btnVip1;
     public GameObject btnVip2;
     public GameObject btnVip3;
+    public GameObject btnShop;
     public GameObject btnBack;
 
     // Every caller opens it outside a win (false).
@@ -35,7 +36,7 @@ public class PanelVip : PanelBase
 
     void Awake()
     {
-        AddEventListener(btnVip1, btnVip2, btnVip3, btnBack);
+        AddEventListener(btnVip1, btnVip2, btnVip3, btnShop, btnBack);
         SetControlPhoneBack();
     }
 
@@ -53,6 +54,8 @@ public class PanelVip : PanelBase
             PanelVip_Diamond.OpenPanel(false);
         else if (go == btnVip3)
             PanelVip_ZhiZun.OpenPanel(false);
+        else if (go == btnShop)
+            PanelGameShop.OpenPanel();
         else if (go == btnBack)
             BtnBack();
     }

@@ -24,18 +24,22 @@ public class ShopTests
     {
         string data = TestGame.NewDataFolder();
         GameHost host = Boot(data, "{\"ints\":{\"Diamond\":12}}");
-        // Nothing in the code opens the shop panel; the test opens it as its button would.
-        UiMgr.self.GetPanel("PanelGameShop");
-        TestGame.Run(host, "click PanelGameShop/cardScrollView/shopCardBuy2", "wait 1");
+        PaymentJoy billing = (PaymentJoy)JavaClassAttribute.Instance("com.dorteza.PaymentSdkV2.PaymentJoy");
+        int coins = Data.self.saveCoin;
+        TestGame.Run(host, "click PanelSelectTank/btnVip", "wait 1", "click PanelVip/btnShop", "wait 1", "click PanelGameShop/cardScrollView/shopCardBuy2", "wait 1");
         Assert.Contains("shopCardNums2 \"拥有1个\"", host.Execute("show"));
         Assert.Equal(7, (int)Data.self.saveDiamond);
         TestGame.Run(host, "click PanelGameShop/cardScrollView/shopCardBuy0", "wait 1");
         Assert.True(PanelRMBTips.bePanelActive());
         Assert.Equal(7, (int)Data.self.saveDiamond);
+        TestGame.Run(host, "click PanelRMBTips/btnBuy", "wait 1.5");
+        Assert.Equal(AldeniaManager.self.ShowBigGold ? 18 : 11, billing.charges[billing.charges.Count - 1]);
+        Assert.False(PanelRMBTips.bePanelActive());
         host.Execute("quit");
         TestGame.Run(TestGame.Boot(data), "wait 20");
         Assert.Equal(1, Cards());
         Assert.Equal(7, (int)Data.self.saveDiamond);
+        Assert.Equal(coins, (int)Data.self.saveCoin);
         Assert.Equal(0, ItemManager.GetInstance.GetItem(LogmentItemEnum.Item_Card_Repair_RoleT).Count);
     }
 
@@ -49,9 +53,17 @@ public class ShopTests
         Assert.Equal(25, billing.charges[billing.charges.Count - 1]);
         Assert.False(Payment.self.isPaying);
         Assert.True(PanelVip_Gold.self.btnVIP_YG.gameObject.activeSelf);
-        UiMgr.self.GetPanel("PanelGameShop");
-        TestGame.Run(host, "click PanelGameShop/diamondScrollView/btnBuyTF0", "wait 1.5");
-        Assert.Equal(12, billing.charges[billing.charges.Count - 1]);
+        Assert.Contains("uiPriceTX_YG \"黄金特权，仅需10元\"", host.Execute("show"));
+        TestGame.Run(host, "key escape", "wait 1", "click PanelVip/btnVip3", "wait 1");
+        Assert.Contains("uiBuyTX \"点击即为确认花费30元购买至尊特权\"", host.Execute("show"));
+        TestGame.Run(host, "key escape", "wait 1", "click PanelVip/btnShop", "wait 1");
+        // Each diamond pack goes to the billing SDK, which answers unpaid.
+        for (int i = 0; i < 3; i++)
+        {
+            TestGame.Run(host, "click PanelGameShop/diamondScrollView/btnBuyTF" + i, "wait 1.5");
+            Assert.Equal(12 + i, billing.charges[billing.charges.Count - 1]);
+            Assert.False(Payment.self.isPaying);
+        }
         host.Execute("quit");
         TestGame.Run(TestGame.Boot(data), "wait 20");
         Assert.False(Data.self.saveVip1);
