@@ -159,12 +159,19 @@ namespace UnityEngine
             }
             foreach (JsonProperty p in json.Value.EnumerateObject())
             {
-                // Named blank children of a placeholder, as a prefab's Transform lists its m_Children.
+                // Named blank children of a placeholder, as a prefab's Transform lists its m_Children; an entry
+                // {"m_Name": name, ...} gives the child its own m_Children, m_Components and m_IsActive.
                 if (p.Name == "m_Children" && target is Component)
                 {
                     foreach (JsonElement n in p.Value.EnumerateArray())
                     {
-                        new GameObject(n.GetString(), false).transform.SetParent(owner.transform, false);
+                        bool own = n.ValueKind == JsonValueKind.Object;
+                        GameObject child = new GameObject(own ? n.GetProperty("m_Name").GetString() : n.GetString(), false);
+                        child.transform.SetParent(owner.transform, false);
+                        if (own)
+                        {
+                            Apply(child.transform, n, child, path);
+                        }
                     }
                 }
                 // The object's other components (colliders, bodies, animators, scripts), each a type name or {"Type": {field values}}.
