@@ -566,6 +566,8 @@ public class AldeniaManager : MonoBehaviour
         {
             dataTime = backData["datetime"].ToString();
             beGetDateTime = true;
+            // Data loaded the month card before this reply; its days count from the server date.
+            PanelBuyMonth.SetReadData();
         }
         else
         {

@@ -66,22 +66,35 @@ public class PkTests
     }
 
     [Fact]
-    public void RankRewardIsClaimedOnlyOnce()
+    public void RankBoardPlacesThePlayerAndTheNextDayPaysItsRewardOnce()
     {
         string data = TestGame.NewDataFolder();
         GameHost host = ToPkGoal(data);
-        PlayerPrefs.SetInt("playerBattleRankRewardIndex", 0);
+        PlayerPrefs.SetInt("playerChampionshipPoint", 9);
+        host.Execute("quit");
+        host = ToPkGoal(data);
+        TestGame.Run(host, "wait 2", "click PanelEndPKGotready/btnRank");
+        string board = host.Execute("show");
+        int place = BattleModeManager.Instance.playerBattleRankIndex;
+        BattleObjData first = BattleModeManager.Instance.GetBattleRankItem(0);
+        Assert.InRange(place, 4, 20);
+        Assert.Contains("rankItem1\n        num \"1\"\n        name \"" + first.name + "\"\n        ChampionshipPoints \"" + first.championshipPoints + "\"", board);
+        Assert.Contains("rankItem" + place + "\n        num \"" + place + "\"\n        name \"玩家_10000001\"\n        ChampionshipPoints \"9\"", board);
+        Assert.Contains("numRank \"" + place + "\"", board);
+        Assert.Contains("numRange \"4~20\"\n    reward \"20\"", board);
+        // The saved date of the last PK day goes back one day: the next start offers the reward of places 4~20.
+        PlayerPrefs.SetString("BattleModeCurDataTime", System.DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd"));
         host.Execute("quit");
         host = ToPkGoal(data);
         int diamonds = Data.self.saveDiamond;
         TestGame.Run(host, "wait 2", "click PanelEndPKGotready/btnRank", "click PanelBattleRank/btnReward");
-        Assert.Equal(diamonds + 50, (int)Data.self.saveDiamond);
+        Assert.Equal(diamonds + 20, (int)Data.self.saveDiamond);
         PanelBattleRank.self.BtnReward();
-        Assert.Equal(diamonds + 50, (int)Data.self.saveDiamond);
+        Assert.Equal(diamonds + 20, (int)Data.self.saveDiamond);
         Assert.False(PanelBattleRank.self.btnReward.activeSelf);
         host.Execute("quit");
         host = ToPkGoal(data);
         Assert.Equal(-1, BattleModeManager.Instance.playerBattleRankRewardIndex);
-        Assert.Equal(diamonds + 50, (int)Data.self.saveDiamond);
+        Assert.Equal(diamonds + 20, (int)Data.self.saveDiamond);
     }
 }

@@ -8,7 +8,10 @@ public class ShopTests
 {
     static GameHost Boot(string data, string prefs)
     {
-        File.WriteAllText(Path.Combine(data, "playerprefs.json"), prefs);
+        if (prefs != null)
+        {
+            File.WriteAllText(Path.Combine(data, "playerprefs.json"), prefs);
+        }
         GameHost host = TestGame.Boot(data);
         TestGame.Run(host, "wait 20", "call PanelMainMenu BtnStart", "wait 2");
         return host;
@@ -83,9 +86,10 @@ public class ShopTests
     }
 
     [Fact]
-    public void PaidMonthCardIsClaimedOnceOnItsDay()
+    public void PaidMonthCardIsClaimedOnceOnItsDayAndNotPastItsEnd()
     {
-        GameHost host = Boot(TestGame.NewDataFolder(), "{}");
+        string data = TestGame.NewDataFolder();
+        GameHost host = Boot(data, "{}");
         PanelBuyMonth.OpenPanel(false);
         TestGame.Run(host, "wait 2", "click PanelMonthGift/btnBuy_YG");
         Payment.self.handleResult("1");
@@ -97,5 +101,19 @@ public class ShopTests
         Assert.Contains("还可领取29天", host.Execute("show"));
         Assert.False(PanelBuyMonth.self.btnGet.gameObject.activeSelf);
         Assert.True(PanelBuyMonth.self.btnHasGet.gameObject.activeSelf);
+        // The next day, by the server's date, brings day 2; on day 31 the card has ended and a claim pays nothing.
+        foreach (int daysAgo in new[] { 1, 30 })
+        {
+            DateTime bought = DateTime.Now.AddDays(-daysAgo);
+            PlayerPrefs.SetInt("InitBuyMonthDay", bought.DayOfYear);
+            PlayerPrefs.SetInt("InitBuyMonthYear", bought.Year);
+            host.Execute("quit");
+            host = Boot(data, null);
+            PanelBuyMonth.OpenPanel(false);
+            TestGame.Run(host, "wait 1", "click PanelMonthGift/btnGet");
+        }
+        Assert.False(PanelBuyMonth.beBuyMonthGift);
+        Assert.Equal(diamonds + 10, (int)Data.self.saveDiamond);
+        Assert.Equal(coins + 2000 + 5000, (int)Data.self.saveCoin);
     }
 }

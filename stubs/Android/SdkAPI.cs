@@ -1,5 +1,7 @@
 // Stand-in for the game-centre SDK's Java class com.dorteza.gamecenter.sdk.offline.api.SdkAPI: account, CD keys, switches, ranks, pages.
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 using UnityEngine;
 using android.app;
@@ -81,7 +83,9 @@ namespace com.dorteza.gamecenter.sdk.offline.api
 
         public void getPacksListT(string callback)
         {
-            Answer(callback, Engine.NetworkOn ? "{\"param\":" + JsonMapper.ToJson(packs) + "}" : "");
+            // The server adds its date, here this machine's, as "yyyy-MM-dd".
+            Dictionary<string, string> param = new Dictionary<string, string>(packs) { ["datetime"] = DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) };
+            Answer(callback, Engine.NetworkOn ? "{\"param\":" + JsonMapper.ToJson(param) + "}" : "");
         }
 
         public void getAddRankT(string type, string callback)
