@@ -24,8 +24,8 @@ public class AnalyticsTests
         GameHost host = TestGame.Boot(data);
         TestGame.Run(host, "wait 20", "call PanelBanHao BtnStart", "wait 3", "click PanelSevenLogin/btnBack", "wait 1", "click PanelVip_Gold/btnBack");
         Data.self.saveCoin = 5000;
-        TestGame.Run(host, "call PanelMainMenu BtnStart", "wait 1", "click PanelSelectTank/btnUpgrade", "wait 1",
-            "click PanelTankUpdate/btnUpLv", "wait 1", "click PanelTankUpdate/btnBack", "wait 1", "click PanelSelectTank/btnBack", "wait 1",
+        TestGame.Run(host, "call PanelMainMenu BtnStart", "wait 1", "click PanelSelectTank/tanksBtnContrl/btnUpdate", "wait 1",
+            "click PanelTankUpdate/tanksBtnCntrl/btnUpdate", "wait 1", "click PanelTankUpdate/btnBack", "wait 1", "click PanelSelectTank/btnBack", "wait 1",
             "call PanelMainMenu BtnStart", "wait 1", "click PanelSelectTank/btnStart", "wait 1", "click PanelSelectPlane/btnStart", "wait 2",
             "click PanelSelectChapter/btnStart", "wait 1", "click PanelLevelGoal/btnStart", "wait 5");
         for (int i = 0; i < 10 && PanelStoryDialog.self.gameObject.activeInHierarchy; i++)
@@ -34,7 +34,7 @@ public class AnalyticsTests
         }
         TestGame.Run(host, "wait 3");
         Assert.True(ChapterMgr.self.GameStart);
-        TestGame.Run(host, "call GamePanel stopGame", "click PanelGamePause/btnBackMenu", "click PanelBackMainMenuTip/btnOK", "wait 3");
+        TestGame.Run(host, "call GamePanel stopGame", "click PanelGamePause/pauseMenu/btnBackMenu", "click PanelBackMainMenuTip/btnOK", "wait 3");
         Assert.False(GamePanel.bePanelActive());
         Assert.True(PanelSelectTank.bePanelActive());
         Assert.Single(Since(logs, 2));

@@ -70,7 +70,7 @@ public class EndlessTests
         GameHost host = StartEndless(NewSave());
         int coins = Data.self.saveCoin;
         ClearWaves(host, 1);
-        TestGame.Run(host, "wait 4", "call GamePanel stopGame", "wait 1", "click PanelGamePause/btnBackMenu", "wait 1",
+        TestGame.Run(host, "wait 4", "call GamePanel stopGame", "wait 1", "click PanelGamePause/pauseMenu/btnBackMenu", "wait 1",
             "click PanelBackMainMenuTip/btnOK", "wait 2");
         Assert.True(PanelEndLessSettle.self.gameObject.activeSelf);
         Assert.Equal(new[] { 50, 1, 1, 0 }, Data.self.endLessRewardItemData);

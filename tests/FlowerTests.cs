@@ -68,6 +68,8 @@ public class FlowerTests
         Assert.Equal(2, Count(LogmentItemEnum.Item_Prop_Flower));
         Assert.Equal(1, Count(LogmentItemEnum.Item_Card_Shield));
         Assert.Equal("2", PanelFlowerExchange.self.flowerExchangeNum.text);
+        TestGame.Run(host, "click PanelFlowerExchange/btnExchangeType1");
+        Assert.DoesNotContain("坦克修理卡", host.Execute("show"));
         TestGame.Run(host, "wait 3", "click PanelFlowerExchange/btnExchange1", "wait 0.5");
         Assert.Equal("您拥有的小红花不足，请继续收集！", Tip());
         Assert.Equal(2, Count(LogmentItemEnum.Item_Prop_Flower));

@@ -55,7 +55,8 @@ public class PlayTests
         TestGame.Run(host, "wait 2");
         Assert.True(PanelGamePause.self.gameObject.activeSelf);
         Assert.Equal(played, Data.self.passGameUseTime);
-        TestGame.Run(host, "click PanelGamePause/btnContinue", "wait 0.5");
+        TestGame.Run(host, "click PanelGamePause/pauseMenu/btnContinue", "wait 0.5");
+        Assert.DoesNotContain("btnContinue", host.Execute("show"));
         Assert.Equal("3", PanelGamePause.self.countDown.CountDownText.GetComponent<Text>().text);
         TestGame.Run(host, "wait 2");
         Assert.Equal("1", PanelGamePause.self.countDown.CountDownText.GetComponent<Text>().text);
@@ -125,7 +126,7 @@ public class PlayTests
     public void LeavingThroughPauseReturnsToTheGarage()
     {
         GameHost host = ChapterTests.StartChapter(NoTutorials);
-        TestGame.Run(host, "call GamePanel stopGame", "wait 0.5", "click PanelGamePause/btnBackMenu", "wait 0.5");
+        TestGame.Run(host, "call GamePanel stopGame", "wait 0.5", "click PanelGamePause/pauseMenu/btnBackMenu", "wait 0.5");
         Assert.True(BackMainMenuTip.bePanelActive());
         TestGame.Run(host, "click PanelBackMainMenuTip/btnOK", "wait 5");
         Assert.True(PanelSelectTank.bePanelActive());

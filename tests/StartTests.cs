@@ -18,7 +18,7 @@ public class StartTests
     {
         string data = TestGame.NewDataFolder();
         GameHost host = TestGame.Boot(data);
-        TestGame.Run(host, "wait 1");
+        TestGame.Run(host, "wait 1.5");
         Assert.Contains("animation2TF", host.Execute("show"));
         host.Execute("quit");
         host = TestGame.Boot(data);
@@ -35,7 +35,7 @@ public class StartTests
     public void InitLoaderShowsItsIntroAndBarThenLoadsUIScene()
     {
         GameHost host = TestGame.Boot(null, "--loader", "Init");
-        TestGame.Run(host, "wait 1");
+        TestGame.Run(host, "wait 1.5");
         Assert.Contains("animation2TF", host.Execute("show"));
         TestGame.Run(host, "wait 12");
         string shown = host.Execute("show");

@@ -23,7 +23,9 @@ public class TreasureTests
         string data = TestGame.NewDataFolder();
         GameHost host = OpenTreasure(data, "{\"ints\":{\"Coin\":100,\"Item6\":1}}");
         TestGame.Run(host, "click Lucky/btnFind", "wait 3");
-        Assert.Contains("rewardItemNum0 \"X500\"", host.Execute("show"));
+        string shown = host.Execute("show");
+        Assert.Contains("rewardItemNum \"X500\"", shown);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(shown, "rewardItemNum"));
         Assert.True(PanelLuckyGet.self.btnAgainTF.gameObject.activeSelf);
         Assert.Equal(0, Tickets());
         Assert.Equal(600, (int)Data.self.saveCoin);

@@ -150,7 +150,7 @@ namespace UnityEngine
                 .OrderBy(a => a.GetName().Name != "Assembly-CSharp").SelectMany(a => a.GetTypes()).ToArray());
         }
 
-        // Like JsonUtility.FromJsonOverwrite; a reference's value is an object of its placeholder's own fields, or a prefab path.
+        // Like JsonUtility.FromJsonOverwrite; a reference's value is an object of its placeholder's own fields, a prefab path, or "./" and a path in the prefab.
         static void Apply(object target, JsonElement? json, GameObject owner, Type[] path)
         {
             if (json == null)
@@ -233,6 +233,25 @@ namespace UnityEngine
                         Apply(target, e, owner, path);
                     }
                     return target;
+                case JsonValueKind.String when e.GetString().StartsWith("./") && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)):
+                    // An object already in the prefab, by its path under the object these settings describe, with its
+                    // component of the field's type (added as the prefab has it); the blank made for the field goes.
+                    GameObject at = owner.transform.Find(e.GetString().Substring(2)).gameObject, made = cur as GameObject ?? (cur as Component)?.gameObject;
+                    if (made && made != at && made.name == name && made.transform.parent == owner.transform)
+                    {
+                        made.transform.SetParent(null, false);
+                    }
+                    if (t == typeof(GameObject))
+                    {
+                        return at;
+                    }
+                    Component has = at.GetComponent(t);
+                    if (has == null)
+                    {
+                        has = at.AddComponent(t);
+                        Fill(has, null, path);
+                    }
+                    return has;
                 case JsonValueKind.String when t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t):
                     // A prefab reference: the template Resources.Load gives for that path.
                     GameObject prefab = Resources.Load(e.GetString()) as GameObject;
