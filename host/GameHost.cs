@@ -55,7 +55,7 @@ public class GameHost
         }
     }
 
-    public bool Quitted;
+    public bool Quitted { get { return Engine.Quitted; } }
 
     public string Start(string[] args)
     {
@@ -225,7 +225,6 @@ public class GameHost
                 break;
             case "quit":
                 Engine.Quit();
-                Quitted = true;
                 return "";
             default:
                 return "unknown command " + w[0] + "\n";

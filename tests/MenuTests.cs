@@ -9,7 +9,8 @@ public class MenuTests
     [Fact]
     public void StartUpPopupsComeInOrderAndBackClosesThem()
     {
-        GameHost host = TestGame.Boot();
+        string data = TestGame.NewDataFolder();
+        GameHost host = TestGame.Boot(data);
         TestGame.Run(host, "wait 20");
         Assert.True(PanelBanHao.self.gameObject.activeSelf);
         Assert.False(PanelSevenLogin.bePanelActive());
@@ -20,16 +21,18 @@ public class MenuTests
         Assert.False(PanelSevenLogin.bePanelActive());
         // Last, the gift box that the SDK's shipped table offers at login close.
         Assert.True(PanelVip_Gold.self.gameObject.activeSelf);
-        TestGame.Run(host, "click PanelVip_Gold/btnBack");
+        TestGame.Run(host, "key escape");
         Assert.False(PanelVip_Gold.self.gameObject.activeSelf);
         TestGame.Run(host, "call PanelMainMenu BtnOption", "call PanelGameOption BtnHelp");
         Assert.Contains(Billing.helpText, host.Execute("show"));
         TestGame.Run(host, "key escape", "key escape", "wait 1");
         Assert.False(PanelGameOption.self);
         Assert.True(PanelMainMenu.bePanelActive());
-        int exits = Billing.exitRequests;
+        // On the bare menu the back key goes through the SDK's exit: the game ends and the save is kept.
         TestGame.Run(host, "key escape");
-        Assert.Equal(exits + 1, Billing.exitRequests);
+        Assert.True(host.Quitted);
+        TestGame.Boot(data);
+        Assert.Equal("1", PlayerPrefs.GetString("beShowAnimation"));
     }
 
     [Fact]

@@ -24,7 +24,6 @@ namespace com.dorteza.PaymentSdkV2
         public bool moreGame;
         public int moreGameShown;
         public int pauses;
-        public int exitRequests;
         public bool operatorInited;
         public bool mobileNet;
         public string aboutText = "关于\n坦克与飞机的射击游戏。";
@@ -66,9 +65,10 @@ namespace com.dorteza.PaymentSdkV2
             return charges.Contains(index) ? Unpaid : -1;
         }
 
+        // The SDK's exit dialog, confirmed: the app ends as the player's quit does.
         public void exitGame(Activity activity)
         {
-            exitRequests++;
+            Engine.Quit();
         }
 
         public bool haveMoreGame()

@@ -16,6 +16,7 @@ namespace UnityEngine
         public static string ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
         public static Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         public static bool NetworkOn = true;
+        public static bool Quitted;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
@@ -346,6 +347,7 @@ namespace UnityEngine
         {
             Broadcast("OnApplicationQuit", null);
             PlayerPrefs.Save();
+            Quitted = true;
         }
 
         static void Broadcast(string message, object arg)
@@ -368,6 +370,7 @@ namespace UnityEngine
             loads.Clear();
             Time.now = Time.unscaledNow = 0;
             Time.frame = 0;
+            Quitted = false;
             Time.timeScale = 1f;
             Time.deltaTime = FrameTime;
             Input.Clear();
