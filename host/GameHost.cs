@@ -81,6 +81,12 @@ public class GameHost
         }
         Make(game, SceneTable["Start"]);
         Make(game, new[] { loader == "Init" ? new[] { "Init", "Init" } : new[] { "UiMgr", "UiMgr", "UiDepth", "SpriterNumberMgr" } });
+        if (UiMgr.self)
+        {
+            // The scene holds the tips and the level's speech bubble under the UI canvas, where UI renders.
+            UiMgr.self.panelShowTips.transform.SetParent(UiMgr.self.uiCanvas.transform, false);
+            ChapterMgr.self.conversation.transform.SetParent(UiMgr.self.uiCanvas.transform, false);
+        }
         Engine.Step();
         return "";
     }

@@ -74,6 +74,7 @@ public class SdkCallbackTests
         Assert.Equal("兑换码错误！", EnterKey(host, key));
         TestGame.Run(host, "wait 3");
         Assert.Equal("兑换码错误！", EnterKey(host, "NOSUCHKEY"));
+        Assert.Contains("wordTip \"兑换码错误！\"", host.Execute("show"));
         Assert.Equal(diamonds + 100, (int)Data.self.saveDiamond);
     }
 
