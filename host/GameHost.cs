@@ -55,7 +55,7 @@ public class GameHost
         }
     }
 
-    public bool Quitted;
+    public bool Quitted { get { return Engine.Quitted; } }
 
     public string Start(string[] args)
     {
@@ -81,6 +81,12 @@ public class GameHost
         }
         Make(game, SceneTable["Start"]);
         Make(game, new[] { loader == "Init" ? new[] { "Init", "Init" } : new[] { "UiMgr", "UiMgr", "UiDepth", "SpriterNumberMgr" } });
+        if (UiMgr.self)
+        {
+            // The scene holds the tips and the level's speech bubble under the UI canvas, where UI renders.
+            UiMgr.self.panelShowTips.transform.SetParent(UiMgr.self.uiCanvas.transform, false);
+            ChapterMgr.self.conversation.transform.SetParent(UiMgr.self.uiCanvas.transform, false);
+        }
         Engine.Step();
         return "";
     }
@@ -225,7 +231,6 @@ public class GameHost
                 break;
             case "quit":
                 Engine.Quit();
-                Quitted = true;
                 return "";
             default:
                 return "unknown command " + w[0] + "\n";
