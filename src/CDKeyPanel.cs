@@ -24,11 +24,6 @@ public class CDKeyPanel : PanelBase
 
     void BtnOK()
     {
-        if (string.IsNullOrEmpty(inputKey.text))
-        {
-            UiMgr.self.panelShowTips.ShowWordTips("请输入激活码");
-            return;
-        }
         AldeniaManager.self.getCdKey(inputKey.text);
     }
 

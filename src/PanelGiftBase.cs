@@ -36,7 +36,7 @@ public abstract class PanelGiftBase : PanelBase
         gameObject.SetActive(false);
     }
 
-    void BtnBuy()
+    protected virtual void BtnBuy()
     {
         int point = PayPoint;
         Payment.self.SetBuy(point, () =>
@@ -52,8 +52,8 @@ public abstract class PanelGiftBase : PanelBase
         BtnBack();
     }
 
-    // Pack contents: a role not owned yet is unlocked.
-    protected static void UnLockRole(RoleType roleType, int roleI)
+    // Pack contents (and PaymentData's role points): a role not owned yet is unlocked.
+    public static void UnLockRole(RoleType roleType, int roleI)
     {
         if ((roleType == RoleType.T_Tank ? Data.self._savePlayers[roleI].level : Data.self._saveFollowC[roleI].level) <= 0)
             Data.self.UpRoleLv(roleType, roleI, 1);

@@ -1,17 +1,15 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 // A single offer for a payment point (a max level, a diamond pack): Buy charges it and runs the caller's grant once paid.
-public class PanelGiftNoNormal : PanelBase
+public class PanelGiftNoNormal : PanelGiftBase
 {
     private const string panelName = "PanelGiftNoNormal";
     public static PanelGiftNoNormal self;
-    public Text priceTX;
-    public GameObject btnBuy;
-    public GameObject btnBack;
     int payPoint;
     Action buyBack;
+
+    protected override int PayPoint { get { return payPoint; } }
 
     public static bool bePanelActive()
     {
@@ -32,14 +30,7 @@ public class PanelGiftNoNormal : PanelBase
         }
         self.payPoint = payPoint;
         self.buyBack = buyBack;
-        self.gameObject.SetActive(true);
-        self.priceTX.text = PaymentData.self.DicData[payPoint].Price + "元";
-    }
-
-    void Awake()
-    {
-        AddEventListener(btnBuy, btnBack);
-        SetControlPhoneBack();
+        self.openPanel();
     }
 
     void OnDestroy()
@@ -47,26 +38,13 @@ public class PanelGiftNoNormal : PanelBase
         self = null;
     }
 
-    protected override void OnButtonClick(GameObject go)
+    protected override void BtnBuy()
     {
-        SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
-        if (go == btnBuy)
+        Action back = buyBack;
+        Payment.self.SetBuy(payPoint, () =>
         {
-            Action back = buyBack;
-            Payment.self.SetBuy(payPoint, () =>
-            {
-                back();
-                BtnBack();
-            });
-        }
-        else if (go == btnBack)
-        {
+            back();
             BtnBack();
-        }
-    }
-
-    public override void BtnBack()
-    {
-        gameObject.SetActive(false);
+        });
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The birthday gift (point 5): 10000 coins and 50 diamonds, once.
+// The birthday gift (point 5): its coins (PaymentData) and 50 diamonds, once.
 public class PanelGiftQGLW : PanelGiftBase
 {
     private const string panelName = "PanelGiftQGLW";
@@ -26,7 +26,7 @@ public class PanelGiftQGLW : PanelGiftBase
     public static void BuyBack()
     {
         Data.self.saveBuyGiftQGLW = true;
-        Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 10000);
+        Data.self.upateGameSaveData(Constant.T_IitemType.Coins, PaymentData.self.DicData[5].nums);
         Data.self.upateGameSaveData(Constant.T_IitemType.Diamonds, 50);
     }
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The gold pack (point 24): 30000 coins, once; its flag is saved here, Data loads it.
+// The gold pack (point 24): its coins (PaymentData), once; its flag is saved here, Data loads it.
 public class PanelGiftSpecialGold : PanelGiftBase
 {
     private const string panelName = "PanelGiftSpecialGold";
@@ -33,6 +33,6 @@ public class PanelGiftSpecialGold : PanelGiftBase
     {
         saveGiftSpecialGold = true;
         PlayerPrefs.SetInt("saveGiftSpecialGold", 1);
-        Data.self.upateGameSaveData(Constant.T_IitemType.Coins, 30000);
+        Data.self.upateGameSaveData(Constant.T_IitemType.Coins, PaymentData.self.DicData[24].nums);
     }
 }

@@ -10,11 +10,6 @@ public class PanelLevelGoal : PanelBase
     public Text chapterTX;
     public Text goalTX;
     public Text enargyTX;
-    public GameObject btnStart;
-    public GameObject btnBack;
-    public GameObject btnUnLock;
-    public GameObject btnUpLv;
-    public GameObject btnRepair;
     // The cards the player may take into the chapter; a card's mark shows it picked (0 coin, 1 shield, 2 time).
     public GameObject btnCardCoin;
     public GameObject btnCardShield;
@@ -44,7 +39,7 @@ public class PanelLevelGoal : PanelBase
 
     void Awake()
     {
-        AddEventListener(btnStart, btnBack, btnUnLock, btnUpLv, btnRepair, btnCardCoin, btnCardShield, btnCardTime);
+        AddEventListener(btnCardCoin, btnCardShield, btnCardTime);
         SetControlPhoneBack();
     }
 
@@ -95,34 +90,15 @@ public class PanelLevelGoal : PanelBase
         gameObject.SetActive(false);
     }
 
+    // The card buttons; the others are BtnControlLevelGoal's. Only an owned card can be picked; a second click puts it back.
     protected override void OnButtonClick(GameObject go)
     {
-        if (go == btnStart)
+        int card = go == btnCardCoin ? 0 : go == btnCardShield ? 1 : 2;
+        SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Click);
+        if (ItemManager.GetInstance.GetItem(cards[card]).Count > 0)
         {
-            SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Click);
-            BtnStart(true, true);
-            return;
+            cardPicked[card].SetActive(!cardPicked[card].activeSelf);
         }
-        int card = go == btnCardCoin ? 0 : go == btnCardShield ? 1 : go == btnCardTime ? 2 : -1;
-        if (card >= 0)
-        {
-            // Only an owned card can be picked; a second click puts it back.
-            SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Click);
-            if (ItemManager.GetInstance.GetItem(cards[card]).Count > 0)
-            {
-                cardPicked[card].SetActive(!cardPicked[card].activeSelf);
-            }
-            return;
-        }
-        SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
-        if (go == btnBack)
-            BtnBack();
-        else if (go == btnUnLock)
-            goalPush.pushRoleShow.pushBtnContrl.BtnUnLock();
-        else if (go == btnRepair)
-            goalPush.pushRoleShow.pushBtnContrl.BtnRepair();
-        else if (go == btnUpLv)
-            goalPush.pushRoleShow.pushBtnContrl.BtnUpLv();
     }
 
     public override void BtnBack()

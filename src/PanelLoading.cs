@@ -35,17 +35,9 @@ public class PanelLoading : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    // The game pools live in the "Data" scene: load it once, keep its pool, then go on to the chapters.
+    // The game pools live in the "Data" scene: UiMgr loads it, keeps its pool, then opens the chapters.
     public void SetLoadGamePool()
     {
-        openPanel();
-        UiMgr.self.StartCoroutine(LoadGamePool());
-    }
-
-    IEnumerator LoadGamePool()
-    {
-        yield return UiMgr.self.StartCoroutine(StartLoadScene("Data"));
-        Data.self.objectPool = GameObject.Find("ObjectPool").GetComponent<Pool>();
-        PanelSelectChapter.OpenPanel(false, false);
+        UiMgr.self.gameObject.SendMessage("LoadDataScene");
     }
 }

@@ -111,22 +111,17 @@ public class PanelTryUseRole : PanelBase
         exitPanel();
     }
 
+    // Data.unLockGameRoleBuy charges the role's price while this panel is open.
     void BtnBuy()
     {
         Action back = buyBack;
-        RoleType type = roleType;
-        int i = roleI;
-        RoleCost cost = type == RoleType.T_Tank ? RoleCostData.self.buyTankCost[i] : RoleCostData.self.buyPlaneCost[i];
-        Payment.self.SetBuy(cost.buyRoleCost.SdkId, () =>
+        Data.self.unLockGameRoleBuy(roleType, roleI, () =>
         {
-            if ((type == RoleType.T_Tank ? Data.self._savePlayers[i].level : Data.self._saveFollowC[i].level) <= 0)
-                Data.self.UpRoleLv(type, i, 1);
-            Logment.self.setCharge(new ChargeLog(cost.buyRoleCost.SdkId, 1));
             if (back != null)
                 back();
             if (beStrong && PanelBattleSettle.bePanelActive())
                 PanelBattleSettle.self.SetShowStrong(false);
             exitPanel();
-        });
+        }, null);
     }
 }

@@ -86,17 +86,17 @@ public class PaymentData : MonoBehaviour
     // A role point unlocks the not yet owned role whose RMB price names it.
     void UnLockRole(int id)
     {
-        UnLockRole(RoleType.T_Tank, RoleCostData.self.buyTankCost, Data.self._savePlayers, id);
-        UnLockRole(RoleType.T_Plane, RoleCostData.self.buyPlaneCost, Data.self._saveFollowC, id);
+        UnLockRole(RoleType.T_Tank, RoleCostData.self.buyTankCost, id);
+        UnLockRole(RoleType.T_Plane, RoleCostData.self.buyPlaneCost, id);
     }
 
-    void UnLockRole(RoleType roleType, RoleCost[] costs, Data.SavePlayer[] players, int id)
+    void UnLockRole(RoleType roleType, RoleCost[] costs, int id)
     {
         for (int i = 0; i < costs.Length; i++)
         {
-            if (costs[i].buyRoleCost.costType == Constant.T_IitemType.RMB && costs[i].buyRoleCost.SdkId == id && players[i].level <= 0)
+            if (costs[i].buyRoleCost.costType == Constant.T_IitemType.RMB && costs[i].buyRoleCost.SdkId == id)
             {
-                Data.self.UpRoleLv(roleType, i, 1);
+                PanelGiftBase.UnLockRole(roleType, i);
             }
         }
     }

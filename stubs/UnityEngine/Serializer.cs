@@ -49,9 +49,9 @@ namespace UnityEngine
         internal static void Fill(Component c, string prefabPath) { Fill(c, prefabPath, new Type[0]); }
 
         // A further component of a prefab, its field values given with it.
-        internal static void Fill(Component c, JsonElement settings)
+        static void Fill(Component c, JsonElement settings, Type[] path)
         {
-            Type[] path = { c.GetType() };
+            path = path.Append(c.GetType()).ToArray();
             FillFields(c, c.gameObject, path);
             Apply(c, settings, c.gameObject, path);
         }
@@ -86,9 +86,9 @@ namespace UnityEngine
             {
                 return t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t);
             }
-            for (Transform up = owner.transform.parent; up && path.Contains(t) && typeof(Component).IsAssignableFrom(t); up = up.parent)
+            for (Transform up = owner.transform; up && path.Contains(t) && typeof(Component).IsAssignableFrom(t); up = up.parent)
             {
-                // A reference back to an enclosing object of that class, as a prefab wires it.
+                // A reference back to an enclosing object (or the object itself) of that class, as a prefab wires it.
                 if (up.GetComponent(t))
                 {
                     return up.GetComponent(t);
@@ -175,7 +175,7 @@ namespace UnityEngine
                         JsonElement one = c.ValueKind == JsonValueKind.Object ? c : JsonDocument.Parse("{\"" + c.GetString() + "\": {}}").RootElement;
                         foreach (JsonProperty q in one.EnumerateObject())
                         {
-                            Fill(owner.AddComponent(GameTypes().FirstOrDefault(t => t.Name == q.Name) ?? typeof(Object).Assembly.GetType("UnityEngine." + q.Name, true)), q.Value);
+                            Fill(owner.AddComponent(GameTypes().FirstOrDefault(t => t.Name == q.Name) ?? typeof(Object).Assembly.GetType("UnityEngine." + q.Name, true)), q.Value, path);
                         }
                     }
                 }
