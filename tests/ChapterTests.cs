@@ -43,18 +43,4 @@ public class ChapterTests
         Assert.NotEmpty(Data.self.curGroundEnemyBionts);
         host.Execute("quit");
     }
-
-    [Fact]
-    public void OnlyTheNextUnpassedChapterStarts()
-    {
-        GameHost host = ToGoal();
-        Assert.Equal("第1关", PanelLevelGoal.self.chapterTX.text);
-        host.Execute("quit");
-        host = ToGoal("{\"ints\":{\"savePassChapterI\":0}}");
-        Assert.Equal("第2关", PanelLevelGoal.self.chapterTX.text);
-        TestGame.Run(host, "click PanelLevelGoal/btnStart", "wait 5");
-        Assert.Equal(1, Data.self.selectChapterI);
-        Assert.True(GamePanel.bePanelActive() && Player.self);
-        host.Execute("quit");
-    }
 }

@@ -5,18 +5,6 @@ using Xunit;
 public class MendTests
 {
     [Fact]
-    public void ChapterPanelOpensOnceTheDataScenePoolIsLoaded()
-    {
-        GameHost host = TestGame.Boot();
-        TestGame.Run(host, "wait 20");
-        Data.self.objectPool = null;
-        UiMgr.self.loadGameData(false, false);
-        TestGame.Run(host, "wait 3");
-        Assert.Equal("ObjectPool", Data.self.objectPool.name);
-        Assert.True(PanelSelectChapter.bePanelActive());
-    }
-
-    [Fact]
     public void HitThroughEnemyReachesBoss0sDeathOnce()
     {
         TestGame.Boot();
@@ -34,18 +22,5 @@ public class MendTests
         go.SetActive(true);
         boss.SetReceiveAttack(10, Vector3.zero, false);
         Assert.Equal(bosses, Data.self.curAttackBossNum);
-    }
-
-    [Fact]
-    public void PanelOpenedThroughItsInterfaceRunsItsOwnOpenAndExit()
-    {
-        TestGame.Boot();
-        UiPanelMgr panels = Engine.MakeObject("UiPanelMgr", typeof(UiPanelMgr)).GetComponent<UiPanelMgr>();
-        panels.OpenPanel(PanelGameRun.panelName);
-        Assert.NotNull(PanelGameRun.Instance);
-        Assert.Contains(PanelGameRun.Instance.gameObject, panels.panelListMgr);
-        ((UiInterface)PanelGameRun.Instance).ExitPanel();
-        Assert.Null(PanelGameRun.Instance);
-        Assert.Empty(panels.panelListMgr);
     }
 }

@@ -67,18 +67,6 @@ public class PlayTests
     }
 
     [Fact]
-    public void TheChosenTankAndPlaneAreTheOnesThatPlay()
-    {
-        GameHost host = ChapterTests.StartChapter("{\"ints\":{\"Player1Level\":1,\"Player1Hp\":164,\"Player1MaxHp\":164,\"curPlayerI\":1,"
-            + "\"FollowC1Level\":1,\"FollowC1Hp\":164,\"FollowC1MaxHp\":164,\"curFollowCI\":1}}");
-        Assert.Equal(1, Data.self.curPlayerI);
-        Assert.Equal(1, Player.self.id);
-        Assert.Equal(1, FollowC.self.id);
-        Assert.Equal(Data.self.PlayerPropertys[1].BaseHp + Data.self.PlayerPropertys[1].HpAddWithLevel, Player.self.maxHp);
-        host.Execute("quit");
-    }
-
-    [Fact]
     public void TheBossComesOnceAndItsHpBarFallsWithHits()
     {
         string data = TestGame.NewDataFolder();

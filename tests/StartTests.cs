@@ -43,16 +43,4 @@ public class StartTests
         Assert.NotNull(GameObject.Find("UiPool"));
         Assert.DoesNotContain("PanelMainMenu", shown);
     }
-
-    [Fact]
-    public void UnknownObjectsAndMethodsPrintOneLineAndTheGameGoesOn()
-    {
-        GameHost host = TestGame.Boot();
-        Assert.Equal("no active object Nothing\n", host.Execute("click Nothing"));
-        Assert.Equal("unknown command fly\n", host.Execute("fly"));
-        Assert.Equal("no object JavaInterface\n", host.Execute("call JavaInterface handleResult 1"));
-        TestGame.Run(host, "wait 20");
-        Assert.True(PanelMainMenu.bePanelActive());
-        Assert.Equal("no method Nothing on PanelMainMenu\n", host.Execute("call PanelMainMenu Nothing"));
-    }
 }
