@@ -6,12 +6,9 @@ using UnityEngine;
 public class BattleJudge : MonoBehaviour
 {
     public Animator myAnimator;
-    [System.NonSerialized]
-    public BattleJudgeState curState;
 
     public void SetState(BattleJudgeState state)
     {
-        curState = state;
         myAnimator.SetInteger("StateI", (int)state);
     }
 }

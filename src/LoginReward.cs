@@ -12,18 +12,13 @@ public class LoginReward : MonoBehaviour
     public Transform getGouTF;
     public float getAniTime = 1f;
 
-    [NonSerialized]
-    public int curDay;
-
     public void showLogin(int day)
     {
-        curDay = day;
         selectGetTF.gameObject.SetActive(day < 7);
     }
 
     public void ShowGetReward(Action back, int day)
     {
-        curDay = day;
         selectGetTF.gameObject.SetActive(false);
         getGouTF.gameObject.SetActive(true);
         StartCoroutine(getReward(back));

@@ -1,13 +1,11 @@
-using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
-// The analytics records: each is kept here and handed to the game-centre SDK's log call.
+// The analytics records: each is handed to the game-centre SDK's log call.
 public class Logment : MonoBehaviour
 {
     public static Logment self;
 
-    [System.NonSerialized] public List<object> logs = new List<object>();
     AndroidJavaClass logCls;
 
     void Awake()
@@ -44,7 +42,6 @@ public class Logment : MonoBehaviour
     // Sent the way LogPageManager sends its page log, with the record's kind as the log id.
     void SendLog(int logId, object log)
     {
-        logs.Add(log);
         if (Application.platform == RuntimePlatform.Android)
         {
             if (logCls == null)

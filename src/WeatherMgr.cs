@@ -11,7 +11,6 @@ public class WeatherMgr : MonoBehaviour
     public bool isFog;
     public bool isSky;
     public float fogDensity;
-    public int skyI;
 
     void Awake()
     {
@@ -38,7 +37,6 @@ public class WeatherMgr : MonoBehaviour
 
     public void BackSky(int sky)
     {
-        skyI = sky;
         isSky = false;
     }
 }

@@ -42,7 +42,6 @@ namespace android.content.pm
     public class PackageInfo
     {
         public int versionCode = 1;
-        public string versionName = "1.0";
     }
 }
 

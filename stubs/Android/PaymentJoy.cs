@@ -12,9 +12,7 @@ namespace com.dorteza.PaymentSdkV2
     {
         public const int Unpaid = 2;
 
-        public bool created;
         public string handleName;
-        public int mapId;
         public List<int> charges = new List<int>(); // charge indices asked for, in order
         public Dictionary<string, string> missedOrders = new Dictionary<string, string>(); // payment point -> count paid but not delivered; only a test sets it
         public string simType = "NOSIM"; // CM, CT, CU or NOSIM
@@ -22,22 +20,16 @@ namespace com.dorteza.PaymentSdkV2
         public bool bwc;
         public bool musicOn = true;
         public bool moreGame;
-        public int moreGameShown;
-        public int pauses;
         public int exitRequests;
-        public bool operatorInited;
-        public bool mobileNet;
         public string aboutText = "关于\n坦克与飞机的射击游戏。";
         public string helpText = "帮助\n左右移动，按键射击，打倒敌人过关。";
 
         public void setMapid(int id)
         {
-            mapId = id;
         }
 
         public void onCreate(Activity activity)
         {
-            created = true;
         }
 
         public void setHandleName(string name)
@@ -78,12 +70,10 @@ namespace com.dorteza.PaymentSdkV2
 
         public void startMoreGame(Activity activity)
         {
-            moreGameShown++;
         }
 
         public void pause(Activity activity)
         {
-            pauses++;
         }
 
         public bool isMusicon()
@@ -113,12 +103,10 @@ namespace com.dorteza.PaymentSdkV2
 
         public void initOperator(Activity activity)
         {
-            operatorInited = true;
         }
 
         public void setMobileNet(Activity activity, bool on)
         {
-            mobileNet = on;
         }
 
         public string getPayType()

@@ -16,7 +16,6 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         }
 
         public string handleName = "AldeniaManager";
-        public int appId;
         public string channelId = "0000000";
         public string uid = "10000001";
         public string nickName = "";
@@ -25,15 +24,11 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         public Dictionary<string, string> packs = new Dictionary<string, string> { { "ShowGiftsbox", "1_0_100_1" } }; // the switches getPacksListT answers in "param"; gift rows "pack_screen_chance_shows"
         public GameData game; // what setGame* last set
         public List<GameData> ranks = new List<GameData>(); // each upload, in order
-        public int playerScore, playerDayCharge, playerTotalPrice, playerLevel;
-        public string playerDropCount;
-        public List<string> pagesAsked = new List<string>(); // "kefu", "ad", "initAd 2", "mail", "activity", "sign"
         public bool hasActivity;
         public int unreadMail;
 
         public void initAPIT(Activity activity, int appId, string extra)
         {
-            this.appId = appId;
         }
 
         public string getChannelId()
@@ -62,7 +57,6 @@ namespace com.dorteza.gamecenter.sdk.offline.api
 
         public void showKefu()
         {
-            pagesAsked.Add("kefu");
         }
 
         public void getCDKeyT(string key, string callback)
@@ -100,25 +94,22 @@ namespace com.dorteza.gamecenter.sdk.offline.api
         public void setGameDeadRoadName(int v) { game.deadRoadName = v; }
         public void setGameOtherScore(int v) { game.otherScore = v; }
         public void setGameBaseScore(int v) { game.baseScore = v; }
-        public void setPlayerScore(int v) { playerScore = v; }
-        public void setPlayerDayCharge(int v) { playerDayCharge = v; }
-        public void setPlayerTotalPrice(int v) { playerTotalPrice = v; }
-        public void setPlayerLevel(int v) { playerLevel = v; }
-        public void setPlayerDropCount(string v) { playerDropCount = v; }
+        public void setPlayerScore(int v) { }
+        public void setPlayerDayCharge(int v) { }
+        public void setPlayerTotalPrice(int v) { }
+        public void setPlayerLevel(int v) { }
+        public void setPlayerDropCount(string v) { }
 
         public void getAdPage()
         {
-            pagesAsked.Add("ad");
         }
 
         public void showInitAdByPositionT(int position)
         {
-            pagesAsked.Add("initAd " + position);
         }
 
         public void getMailPage()
         {
-            pagesAsked.Add("mail");
         }
 
         public int getNeverReadMailNum()
@@ -128,13 +119,11 @@ namespace com.dorteza.gamecenter.sdk.offline.api
 
         public bool getActivityPage()
         {
-            pagesAsked.Add("activity");
             return hasActivity;
         }
 
         public void getSignPage()
         {
-            pagesAsked.Add("sign");
         }
 
         void Answer(string callback, string message)

@@ -42,8 +42,7 @@ namespace DG.Tweening
 
         public static Tween DOAnchorPos3D(this RectTransform target, Vector3 endValue, float duration, bool snapping = false)
         {
-            return To(target, duration, () => target.anchoredPosition3D,
-                v => target.anchoredPosition3D = snapping ? new Vector3(MathF.Round(v.x), MathF.Round(v.y), MathF.Round(v.z)) : v, endValue);
+            return To(target, duration, () => target.anchoredPosition3D, v => target.anchoredPosition3D = v, endValue);
         }
 
         public static Tween DOColor(this Image target, Color endValue, float duration)

@@ -60,18 +60,12 @@ namespace UnityEngine
 
         public T Get<T>(string fieldName)
         {
-            Type t = inner.GetType();
-            FieldInfo f = t.GetField(fieldName);
-            if (f != null)
-            {
-                return Wrap<T>(f.GetValue(inner));
-            }
-            PropertyInfo p = t.GetProperty(fieldName);
-            if (p == null)
+            FieldInfo f = inner.GetType().GetField(fieldName);
+            if (f == null)
             {
                 throw new AndroidJavaException("java.lang.NoSuchFieldError: " + fieldName);
             }
-            return Wrap<T>(p.GetValue(inner));
+            return Wrap<T>(f.GetValue(inner));
         }
 
         public void Dispose()
@@ -88,7 +82,7 @@ namespace UnityEngine
             MethodInfo found = null;
             foreach (MethodInfo m in inner.GetType().GetMethods())
             {
-                if (m.Name == methodName && !m.IsStatic && m.GetParameters().Length == a.Length && (found == null || Fits(m, a)))
+                if (m.Name == methodName && !m.IsStatic && m.GetParameters().Length == a.Length)
                 {
                     found = m;
                 }
@@ -106,19 +100,6 @@ namespace UnityEngine
                 ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
             }
-        }
-
-        static bool Fits(MethodInfo m, object[] a)
-        {
-            ParameterInfo[] ps = m.GetParameters();
-            for (int i = 0; i < a.Length; i++)
-            {
-                if (a[i] != null && !ps[i].ParameterType.IsInstanceOfType(a[i]))
-                {
-                    return false;
-                }
-            }
-            return true;
         }
 
         static T Wrap<T>(object r)

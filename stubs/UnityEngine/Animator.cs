@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's Animator: starts in its controller's default state, Play sets the state, whose normalizedTime runs 1.0 per scaled second (no controller graph).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,7 +7,6 @@ namespace UnityEngine
     {
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
-        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
         [NonSerialized] string state;
         [NonSerialized] float time;
 
@@ -56,7 +54,6 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value)
         {
-            parameters[name] = value;
             if (!runtimeAnimatorController)
             {
                 return;
@@ -69,8 +66,8 @@ namespace UnityEngine
                 }
             }
         }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetBool(string name, bool value) { parameters[name] = value ? 1f : 0f; }
+        public void SetFloat(string name, float value) { }
+        public void SetBool(string name, bool value) { }
 
         // Until a Play, the controller's default state, playing since the animator was made.
         string State { get { return state ?? (state = runtimeAnimatorController ? runtimeAnimatorController.defaultState : ""); } }

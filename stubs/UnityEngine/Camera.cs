@@ -7,25 +7,20 @@ namespace UnityEngine
     {
         const float FieldOfView = 60f;
 
-        // The enabled camera tagged "MainCamera", else the first enabled camera in the scene.
+        // The first enabled camera in the scene (each scene has one).
         public static Camera main
         {
             get
             {
-                Camera first = null;
                 foreach (GameObject go in Engine.objects)
                 {
                     Camera c = go.destroyed || !go.activeInHierarchy ? null : go.GetComponent<Camera>();
                     if (c != null && c.enabled)
                     {
-                        if (go.tag == "MainCamera")
-                        {
-                            return c;
-                        }
-                        first = first ?? c;
+                        return c;
                     }
                 }
-                return first;
+                return null;
             }
         }
 

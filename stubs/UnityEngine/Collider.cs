@@ -6,12 +6,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
-
-        static Collider()
-        {
-            Engine.OnFrame += Physics.DispatchTriggers;
-        }
 
         // World axis-aligned bounds of the local box centre +- extents.
         internal virtual void Bounds(out Vector3 min, out Vector3 max)
@@ -42,21 +36,7 @@ namespace UnityEngine
 
         internal override void Bounds(out Vector3 min, out Vector3 max)
         {
-            Vector3 e = new Vector3(radius, radius, radius);
-            float half = Math.Max(height * 0.5f, radius);
-            if (direction == 0)
-            {
-                e.x = half;
-            }
-            else if (direction == 1)
-            {
-                e.y = half;
-            }
-            else
-            {
-                e.z = half;
-            }
-            Box(center, e, out min, out max);
+            Box(center, new Vector3(radius, Math.Max(height * 0.5f, radius), radius), out min, out max);
         }
     }
 

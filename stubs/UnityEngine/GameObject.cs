@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's GameObject: active state, layer, tag, components, Find and SendMessage.
+// Stand-in for UnityEngine's GameObject: active state, layer, components, Find and SendMessage.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool inScene, keep;
         bool active = true;
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
@@ -92,16 +91,11 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            string[] path = name.Trim('/').Split(new[] { '/' }, 2);
             foreach (GameObject go in Engine.objects)
             {
-                if (go.name == path[0] && go.activeInHierarchy && !go.destroyed && (!name.StartsWith("/") || go.transform.parent == null))
+                if (go.name == name && go.activeInHierarchy && !go.destroyed)
                 {
-                    Transform t = path.Length > 1 ? go.transform.Find(path[1]) : go.transform;
-                    if (t != null && t.gameObject.activeInHierarchy)
-                    {
-                        return t.gameObject;
-                    }
+                    return go;
                 }
             }
             return null;

@@ -5,16 +5,10 @@ namespace UnityEngine
 {
     public struct LayerMask
     {
-        // The project's layer table (Unity's built-in layers, then the game's own).
-        static readonly Dictionary<string, int> layers = new Dictionary<string, int>
-        {
-            { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
-            { "Player", 8 }, { "Enemy", 9 }, { "Scene", 10 },
-        };
+        // The project's own layers.
+        static readonly Dictionary<string, int> layers = new Dictionary<string, int> { { "Player", 8 }, { "Enemy", 9 }, { "Scene", 10 } };
 
         int mask;
-
-        public int value { get { return mask; } set { mask = value; } }
 
         public static int NameToLayer(string layerName)
         {

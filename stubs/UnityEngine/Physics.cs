@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Physics: queries over the enabled colliders in the scene, and trigger messages.
+// Stand-in for UnityEngine's Physics: queries over the enabled colliders in the scene.
 using System;
 using System.Collections.Generic;
 
@@ -6,8 +6,6 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-
         static List<Collider> Colliders(int layerMask)
         {
             List<Collider> list = new List<Collider>();
@@ -73,48 +71,6 @@ namespace UnityEngine
                 }
             }
             return hits.ToArray();
-        }
-
-        // Each frame: OnTriggerEnter(other) to both objects when a trigger starts to overlap another collider.
-        internal static void DispatchTriggers()
-        {
-            List<Collider> all = Colliders(-1);
-            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
-            List<(Collider, Collider)> enter = new List<(Collider, Collider)>();
-            Vector3[] min = new Vector3[all.Count], max = new Vector3[all.Count];
-            for (int i = 0; i < all.Count; i++)
-            {
-                all[i].Bounds(out min[i], out max[i]);
-            }
-            for (int i = 0; i < all.Count; i++)
-            {
-                for (int j = i + 1; j < all.Count; j++)
-                {
-                    Collider a = all[i], b = all[j];
-                    if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject
-                        && min[i].x <= max[j].x && min[j].x <= max[i].x && min[i].y <= max[j].y && min[j].y <= max[i].y
-                        && min[i].z <= max[j].z && min[j].z <= max[i].z)
-                    {
-                        now.Add((a, b));
-                        if (!touching.Contains((a, b)))
-                        {
-                            enter.Add((a, b));
-                        }
-                    }
-                }
-            }
-            touching = now;
-            foreach ((Collider a, Collider b) in enter)
-            {
-                if (a && b)
-                {
-                    a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
-                }
-                if (a && b)
-                {
-                    b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
-                }
-            }
         }
     }
 }

@@ -289,7 +289,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map)
         {
-            GameObject go = new GameObject(src.name, false) { layer = src.layer, tag = src.tag };
+            GameObject go = new GameObject(src.name, false) { layer = src.layer };
             go.SetActive(src.activeSelf);
             RectTransform t = (RectTransform)go.transform, from = (RectTransform)src.transform;
             t.SetParent(parent, false);
