@@ -1,6 +1,8 @@
 using System;
 
-// A chapter boss's HP per bar.
+/// <summary>
+/// A chapter boss's HP per bar.
+/// </summary>
 [Serializable]
 public class BoosHpConfigue
 {

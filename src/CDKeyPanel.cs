@@ -1,7 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The main menu's CD-key entry: the key goes to the game centre (AldeniaManager.getCdKey), which closes the panel.
+/// <summary>
+/// The main menu's CD-key entry: the key goes to the game centre (AldeniaManager.getCdKey), which
+/// closes the panel.
+/// </summary>
 public class CDKeyPanel : PanelBase
 {
     public InputField inputKey;

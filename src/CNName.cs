@@ -1,6 +1,8 @@
 using System;
 
-// The Chinese name a field shows in the inspector.
+/// <summary>
+/// The Chinese name a field shows in the inspector.
+/// </summary>
 public class CNName : Attribute
 {
     public CNName(string name)

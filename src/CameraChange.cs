@@ -2,7 +2,10 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 
-// The garage camera: moves to a stand (in to its role, out again); cameraMoveType is the move under way, NOMAL once it rests.
+/// <summary>
+/// The garage camera: moves to a stand (in to its role, out again); cameraMoveType is the move
+/// under way, NOMAL once it rests.
+/// </summary>
 public class CameraChange : MonoBehaviour
 {
     public CameraMoveType cameraMoveType;

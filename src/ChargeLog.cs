@@ -1,4 +1,6 @@
-// Analytics record of a charge (payment point).
+/// <summary>
+/// Analytics record of a charge (payment point).
+/// </summary>
 public class ChargeLog
 {
     public int chargeId;

@@ -1,7 +1,10 @@
 using System;
 using UnityEngine;
 
-// Item types with their display names and icons, role names and images, and the roles pushed per chapter.
+/// <summary>
+/// Item types with their display names and icons, role names and images, and the roles pushed per
+/// chapter.
+/// </summary>
 public class Constant : MonoBehaviour
 {
     // RMB must stay 2: GoldBuyData shows its sdkId for costType 2.

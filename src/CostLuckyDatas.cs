@@ -1,6 +1,8 @@
 using System;
 
-// What one lucky draw costs and how many cards it turns.
+/// <summary>
+/// What one lucky draw costs and how many cards it turns.
+/// </summary>
 [Serializable]
 public class CostLuckyDatas
 {

@@ -1,6 +1,9 @@
 using UnityEngine;
 
-// A fired bullet: flies along its forward, hurts the first enemy collider it reaches with the player's attack, then goes back to the pool.
+/// <summary>
+/// A fired bullet: flies along its forward, hurts the first enemy collider it reaches with the
+/// player's attack, then goes back to the pool.
+/// </summary>
 public class FlyBullet0 : MonoBehaviour
 {
     public Transform bodyTF;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The role shown on a goal panel, with the button that it needs next (unlock, upgrade or repair).
+/// <summary>
+/// The role shown on a goal panel, with the button that it needs next (unlock, upgrade or repair).
+/// </summary>
 public class GoalPush : MonoBehaviour
 {
     public PushRoleShow pushRoleShow;

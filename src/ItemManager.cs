@@ -1,7 +1,9 @@
 using System;
 using UnityEngine;
 
-// Item counts kept in the save; coins and diamonds are the ones Data keeps.
+/// <summary>
+/// Item counts kept in the save; coins and diamonds are the ones Data keeps.
+/// </summary>
 public class ItemManager : MonoBehaviour
 {
     [Serializable]

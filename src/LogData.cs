@@ -1,4 +1,6 @@
-// What spending an item was for, logged by ItemManager.UseItem.
+/// <summary>
+/// What spending an item was for, logged by ItemManager.UseItem.
+/// </summary>
 public class LogData
 {
     public ItemTypeEnum itemType;

@@ -1,7 +1,9 @@
 using LitJson;
 using UnityEngine;
 
-// The analytics records: each is handed to the game-centre SDK's log call.
+/// <summary>
+/// The analytics records: each is handed to the game-centre SDK's log call.
+/// </summary>
 public class Logment : MonoBehaviour
 {
     public static Logment self;

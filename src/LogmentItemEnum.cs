@@ -1,4 +1,6 @@
-// Analytics and item ids: Data.GetPlayerHasItems says item codes start at 1.
+/// <summary>
+/// Analytics and item ids: Data.GetPlayerHasItems says item codes start at 1.
+/// </summary>
 public enum LogmentItemEnum
 {
     Item_Coins = 1,

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Maps roles to their analytics item ids and keeps the path of the open UI.
+/// <summary>
+/// Maps roles to their analytics item ids and keeps the path of the open UI.
+/// </summary>
 public class LogmentMgr : MonoBehaviour
 {
     public enum RoleLogmentType

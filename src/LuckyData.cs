@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The lucky draw: what a draw costs and the reward tables, weighted by percent.
+/// <summary>
+/// The lucky draw: what a draw costs and the reward tables, weighted by percent.
+/// </summary>
 public class LuckyData : MonoBehaviour
 {
     public static LuckyData self;

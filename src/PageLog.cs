@@ -1,4 +1,6 @@
-// Analytics record of a page change: how it happened, the page or button, and the path.
+/// <summary>
+/// Analytics record of a page change: how it happened, the page or button, and the path.
+/// </summary>
 public class PageLog
 {
     public int pageType;

@@ -1,7 +1,10 @@
 using System;
 using UnityEngine;
 
-// The garage view behind the tank and plane panels: the two role stands, the camera that moves between them, and tank 7's effect.
+/// <summary>
+/// The garage view behind the tank and plane panels: the two role stands, the camera that moves
+/// between them, and tank 7's effect.
+/// </summary>
 public class PanelCarport : MonoBehaviour
 {
     public static PanelCarport self;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The supreme-VIP top-up offer (point 27), shown by the gift popups.
+/// <summary>
+/// The supreme-VIP top-up offer (point 27), shown by the gift popups.
+/// </summary>
 public class PanelDynamicGift : PanelGiftBase
 {
     private const string panelName = "PanelDynamicGift";

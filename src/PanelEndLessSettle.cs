@@ -1,6 +1,9 @@
 using UnityEngine;
 
-// The end of an endless run: distance, stations and rescues, the rewards (credited and saved), and the way back to the garage.
+/// <summary>
+/// The end of an endless run: distance, stations and rescues, the rewards (credited and saved), and
+/// the way back to the garage.
+/// </summary>
 public class PanelEndLessSettle : PanelBase
 {
     private const string panelName = "PanelEndLessSettle";

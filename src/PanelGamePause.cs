@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The in-level pause menu: resume after the 3-2-1 count, or leave through the back-to-menu tip.
+/// <summary>
+/// The in-level pause menu: resume after the 3-2-1 count, or leave through the back-to-menu tip.
+/// </summary>
 public class PanelGamePause : PanelBase
 {
     private const string panelName = "PanelGamePause";

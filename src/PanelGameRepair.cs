@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// A wrecked tank cannot duel: it is repaired here, then the duel goes on.
+/// <summary>
+/// A wrecked tank cannot duel: it is repaired here, then the duel goes on.
+/// </summary>
 public class PanelGameRepair : PanelRepairTips
 {
     private const string panelName = "PanelGameRepair";

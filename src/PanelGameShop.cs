@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The shop; its gift list is refreshed when a role's level changes (Data.UpRoleLv).
+/// <summary>
+/// The shop; its gift list is refreshed when a role's level changes (Data.UpRoleLv).
+/// </summary>
 public class PanelGameShop : PanelBase
 {
     public static PanelGameShop self;

@@ -1,7 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// What the gift-pack panels share: the price of their payment point, and Buy through the billing, which grants the pack once paid (PaymentData).
+/// <summary>
+/// What the gift-pack panels share: the price of their payment point, and Buy through the billing,
+/// which grants the pack once paid (PaymentData).
+/// </summary>
 public abstract class PanelGiftBase : PanelBase
 {
     public Text priceTX;

@@ -1,6 +1,9 @@
 using UnityEngine;
 
-// The activation pack (point 1): once paid (Payment lifts the limit), the start that asked for it goes on.
+/// <summary>
+/// The activation pack (point 1): once paid (Payment lifts the limit), the start that asked for it
+/// goes on.
+/// </summary>
 public class PanelGiftJiHuo : PanelGiftBase
 {
     private const string panelName = "PanelGiftJiHuo";

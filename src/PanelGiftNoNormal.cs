@@ -1,7 +1,10 @@
 using System;
 using UnityEngine;
 
-// A single offer for a payment point (a max level, a diamond pack): Buy charges it and runs the caller's grant once paid.
+/// <summary>
+/// A single offer for a payment point (a max level, a diamond pack): Buy charges it and runs the
+/// caller's grant once paid.
+/// </summary>
 public class PanelGiftNoNormal : PanelGiftBase
 {
     private const string panelName = "PanelGiftNoNormal";

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The birthday gift (point 5): its coins (PaymentData) and 50 diamonds, once.
+/// <summary>
+/// The birthday gift (point 5): its coins (PaymentData) and 50 diamonds, once.
+/// </summary>
 public class PanelGiftQGLW : PanelGiftBase
 {
     private const string panelName = "PanelGiftQGLW";

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The combination pack (point 3): tank 4, once.
+/// <summary>
+/// The combination pack (point 3): tank 4, once.
+/// </summary>
 public class PanelGiftRole1CJ : PanelGiftBase
 {
     private const string panelName = "PanelGiftRole1CJ";

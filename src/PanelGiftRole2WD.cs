@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The transformation pack (point 4): plane 4, once.
+/// <summary>
+/// The transformation pack (point 4): plane 4, once.
+/// </summary>
 public class PanelGiftRole2WD : PanelGiftBase
 {
     private const string panelName = "PanelGiftRole2WD";

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The support pack (point 21): plane 1, once.
+/// <summary>
+/// The support pack (point 21): plane 1, once.
+/// </summary>
 public class PanelGiftRole2ZY_001 : PanelGiftBase
 {
     private const string panelName = "PanelGiftRole2ZY_001";

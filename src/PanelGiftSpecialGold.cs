@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The gold pack (point 24): its coins (PaymentData), once; its flag is saved here, Data loads it.
+/// <summary>
+/// The gold pack (point 24): its coins (PaymentData), once; its flag is saved here, Data loads it.
+/// </summary>
 public class PanelGiftSpecialGold : PanelGiftBase
 {
     private const string panelName = "PanelGiftSpecialGold";

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The red-envelope pack (point 15); PaymentData records it as paid.
+/// <summary>
+/// The red-envelope pack (point 15); PaymentData records it as paid.
+/// </summary>
 public class PanelGiftYSQ : PanelGiftBase
 {
     private const string panelName = "PanelGiftYSQ";

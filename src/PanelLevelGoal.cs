@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// A chapter's goal before it starts: the goal, the role to take, and Start (which costs 1 energy).
+/// <summary>
+/// A chapter's goal before it starts: the goal, the role to take, and Start (which costs 1 energy).
+/// </summary>
 public class PanelLevelGoal : PanelBase
 {
     private const string panelName = "PanelLevelGoal";

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The endless mode's start: the role to take and Start (which costs 1 energy).
+/// <summary>
+/// The endless mode's start: the role to take and Start (which costs 1 energy).
+/// </summary>
 public class PanelLevelGoalEndLess : PanelBase
 {
     private const string panelName = "PanelLevelGoalEndLess";

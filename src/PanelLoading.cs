@@ -2,7 +2,9 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The loading screen: loads a scene through the engine while its bar follows the load.
+/// <summary>
+/// The loading screen: loads a scene through the engine while its bar follows the load.
+/// </summary>
 public class PanelLoading : MonoBehaviour
 {
     public Image progressIma;

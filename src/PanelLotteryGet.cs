@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// Shows a reward that was just granted (the battle-rank reward, BattleModeManager).
+/// <summary>
+/// Shows a reward that was just granted (the battle-rank reward, BattleModeManager).
+/// </summary>
 public class PanelLotteryGet : PanelBase
 {
     private const string panelName = "PanelLotteryGet";

@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The lottery wheel's tip line; a failed charge puts it back (Payment).
+/// <summary>
+/// The lottery wheel's tip line; a failed charge puts it back (Payment).
+/// </summary>
 public class PanelLotteryModule : MonoBehaviour
 {
     public static PanelLotteryModule self;

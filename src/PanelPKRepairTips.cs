@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Before a duel with a tank under half health: repair it, or fight as it is.
+/// <summary>
+/// Before a duel with a tank under half health: repair it, or fight as it is.
+/// </summary>
 public class PanelPKRepairTips : PanelRepairTips
 {
     private const string panelName = "PanelPKRepairTips";

@@ -2,7 +2,10 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The real-money tip: buys a payment point through the billing; closing it (or a failed charge, Payment) is the cancel.
+/// <summary>
+/// The real-money tip: buys a payment point through the billing; closing it (or a failed charge,
+/// Payment) is the cancel.
+/// </summary>
 public class PanelRMBTips : PanelBase
 {
     private const string panelName = "PanelRMBTips";

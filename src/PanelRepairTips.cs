@@ -1,7 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// Repairs a role to full health; the price grows with the damage (repairCost, by tenths lost up to the last entry for a wreck).
+/// <summary>
+/// Repairs a role to full health; the price grows with the damage (repairCost, by tenths lost up to
+/// the last entry for a wreck).
+/// </summary>
 public class PanelRepairTips : PanelBase
 {
     private const string panelName = "PanelRepairTips";

@@ -2,7 +2,10 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// A chapter's story lines at its start or end, one per tap, while the game waits; a chapter's dialogues play until it is won.
+/// <summary>
+/// A chapter's story lines at its start or end, one per tap, while the game waits; a chapter's
+/// dialogues play until it is won.
+/// </summary>
 public class PanelStoryDialog : PanelBase
 {
     [Serializable]

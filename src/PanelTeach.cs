@@ -1,7 +1,10 @@
 using System;
 using UnityEngine;
 
-// The tutorial overlay: one step at a time points its finger at a target until the step is ended, and a free finger hint can sit on any target.
+/// <summary>
+/// The tutorial overlay: one step at a time points its finger at a target until the step is ended,
+/// and a free finger hint can sit on any target.
+/// </summary>
 public class PanelTeach : PanelBase
 {
     private const string panelName = "PanelTeach";

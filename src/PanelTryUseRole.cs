@@ -2,7 +2,10 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Offers a role: in a level it is taken for free for that level; outside (beBuy) it is the role's unlock offer at its price.
+/// <summary>
+/// Offers a role: in a level it is taken for free for that level; outside (beBuy) it is the role's
+/// unlock offer at its price.
+/// </summary>
 public class PanelTryUseRole : PanelBase
 {
     private const string panelName = "PanelTryUseRole";

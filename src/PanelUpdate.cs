@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// Upgrades a role by one level at the price of its level (free when the tutorial gives it).
+/// <summary>
+/// Upgrades a role by one level at the price of its level (free when the tutorial gives it).
+/// </summary>
 public class PanelUpdate : PanelBase
 {
     private const string panelName = "PanelUpdate";

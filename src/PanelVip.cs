@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// The VIP hub: the three tiers, each bought on its own panel (PanelVip_Gold, _Diamond, _ZhiZun).
+/// <summary>
+/// The VIP hub: the three tiers, each bought on its own panel (PanelVip_Gold, _Diamond, _ZhiZun).
+/// </summary>
 public class PanelVip : PanelBase
 {
     private const string panelName = "PanelVip";

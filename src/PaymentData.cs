@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The payment points (price in RMB and amount given) and what a paid point grants.
+/// <summary>
+/// The payment points (price in RMB and amount given) and what a paid point grants.
+/// </summary>
 public class PaymentData : MonoBehaviour
 {
     [Serializable]

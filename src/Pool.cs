@@ -140,7 +140,10 @@ public class Pool : MonoBehaviour
 		return targets[targetsI].SetSpawn(position, rotation, parentTF, isRectTransform,isAutoShow);
 	}
 
-	public GameObject SetSpawn(GameObject obj, Vector3 position) => SetSpawn(obj, position, Quaternion.identity);
+	public GameObject SetSpawn(GameObject obj, Vector3 position)
+	{
+		return SetSpawn(obj, position, Quaternion.identity);
+	}
 
 	public void SetHideAll()
 	{

@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Unlock when the role is locked, repair when it is hurt, upgrade otherwise (below the top level).
+/// <summary>
+/// Unlock when the role is locked, repair when it is hurt, upgrade otherwise (below the top level).
+/// </summary>
 public class PushBtnContrl : MonoBehaviour
 {
     public GameObject btnUnLockTF;

@@ -1,7 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// A goal panel's role: its name, level and health, and the buttons for it.
+/// <summary>
+/// A goal panel's role: its name, level and health, and the buttons for it.
+/// </summary>
 public class PushRoleShow : MonoBehaviour
 {
     public RoleType roleType;

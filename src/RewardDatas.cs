@@ -1,6 +1,8 @@
 using System;
 
-// A reward; percent is its weight in a lucky draw.
+/// <summary>
+/// A reward; percent is its weight in a lucky draw.
+/// </summary>
 [Serializable]
 public class RewardDatas
 {

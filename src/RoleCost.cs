@@ -1,6 +1,8 @@
 using System;
 
-// What unlocking a role costs, and the debris that can unlock it instead.
+/// <summary>
+/// What unlocking a role costs, and the debris that can unlock it instead.
+/// </summary>
 [Serializable]
 public class RoleCost
 {

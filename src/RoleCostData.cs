@@ -1,7 +1,9 @@
 using System;
 using UnityEngine;
 
-// Role prices: buying, levelling, max level and repair; role stars and fight values.
+/// <summary>
+/// Role prices: buying, levelling, max level and repair; role stars and fight values.
+/// </summary>
 public class RoleCostData : MonoBehaviour
 {
     [Serializable]

@@ -1,7 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Which chapters' story dialogues were played through (a won chapter; -1 for the battle mode), saved with the game.
+/// <summary>
+/// Which chapters' story dialogues were played through (a won chapter; -1 for the battle mode),
+/// saved with the game.
+/// </summary>
 public class StoryDialogMgr : MonoBehaviour
 {
     public static StoryDialogMgr self;

@@ -1,6 +1,9 @@
 using UnityEngine;
 
-// The tutorial steps: a step with times recorded was taught. Data saves and loads them with the game.
+/// <summary>
+/// The tutorial steps: a step with times recorded was taught. Data saves and loads them with the
+/// game.
+/// </summary>
 public class TeachMgr : MonoBehaviour
 {
     public static TeachMgr self;

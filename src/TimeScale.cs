@@ -1,6 +1,8 @@
 using UnityEngine;
 
-// Pauses the game by Time.timeScale and resumes it at the scale it had.
+/// <summary>
+/// Pauses the game by Time.timeScale and resumes it at the scale it had.
+/// </summary>
 public static class TimeScale
 {
     static float lastScale = 1f;
