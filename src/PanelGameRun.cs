@@ -14,19 +14,23 @@ public class PanelGameRun : UiPanelBase
         AddEventListener();
     }
 
-    public override void OpenPanel(params object[] objs)
+    /// <summary>
+    /// Hides the base method rather than overriding it, so calls made through UiInterface skip the
+    /// Instance set here.
+    /// </summary>
+    public void OpenPanel(params object[] objs)
     {
         Instance = this;
         base.OpenPanel(objs);
     }
 
-    public override void ExitPanel()
+    public void ExitPanel()
     {
         base.ExitPanel();
         Instance = null;
     }
 
-    public override void OnButtonClick(GameObject obj)
+    public void OnButtonClick(GameObject obj)
     {
         // canClick is true only after the base OpenPanel has run.
         if (!canClick)
@@ -34,7 +38,7 @@ public class PanelGameRun : UiPanelBase
         SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
     }
 
-    public override void BtnBack()
+    public void BtnBack()
     {
 
     }

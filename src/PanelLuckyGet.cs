@@ -32,6 +32,10 @@ public class PanelLuckyGet : PanelBase
     int luckGetNums;
     Constant.T_IitemType costtype;
     int costNum;
+    /// <summary>
+    /// Blocks the back and repeat buttons until the last card's animation has finished.
+    /// </summary>
+    bool canClick;
     bool beGetNomalRewardData;
 
     public static bool bePanelActive()

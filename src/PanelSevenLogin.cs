@@ -39,7 +39,7 @@ public class PanelSevenLogin : PanelBase
 
     public LoginReward loginReward;
 
-    public global::RewardDatas[] rewardDatas;
+    public RewardDatas[] rewardDatas;
 
     public static bool bePanelActive()
     {

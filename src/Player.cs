@@ -2037,7 +2037,7 @@ public class Player : Biont
         }
 
     }
-    public override void SetDisappear()
+    public void SetDisappear()
     {
         IsDisControl = true;
         beDisappear = true;
