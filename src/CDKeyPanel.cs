@@ -1,7 +1,10 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The main menu's CD-key entry: the key goes to the game centre (AldeniaManager.getCdKey), which closes the panel.
+/// <summary>
+/// The main menu's CD-key entry: the key goes to the game centre (AldeniaManager.getCdKey), which
+/// closes the panel.
+/// </summary>
 public class CDKeyPanel : PanelBase
 {
     public InputField inputKey;
@@ -24,11 +27,6 @@ public class CDKeyPanel : PanelBase
 
     void BtnOK()
     {
-        if (string.IsNullOrEmpty(inputKey.text))
-        {
-            UiMgr.self.panelShowTips.ShowWordTips("请输入激活码");
-            return;
-        }
         AldeniaManager.self.getCdKey(inputKey.text);
     }
 

@@ -2,7 +2,10 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Offers a role: in a level it is taken for free for that level; outside (beBuy) it is the role's unlock offer at its price.
+/// <summary>
+/// Offers a role: in a level it is taken for free for that level; outside (beBuy) it is the role's
+/// unlock offer at its price.
+/// </summary>
 public class PanelTryUseRole : PanelBase
 {
     private const string panelName = "PanelTryUseRole";
@@ -111,22 +114,17 @@ public class PanelTryUseRole : PanelBase
         exitPanel();
     }
 
+    // Data.unLockGameRoleBuy charges the role's price while this panel is open.
     void BtnBuy()
     {
         Action back = buyBack;
-        RoleType type = roleType;
-        int i = roleI;
-        RoleCost cost = type == RoleType.T_Tank ? RoleCostData.self.buyTankCost[i] : RoleCostData.self.buyPlaneCost[i];
-        Payment.self.SetBuy(cost.buyRoleCost.SdkId, () =>
+        Data.self.unLockGameRoleBuy(roleType, roleI, () =>
         {
-            if ((type == RoleType.T_Tank ? Data.self._savePlayers[i].level : Data.self._saveFollowC[i].level) <= 0)
-                Data.self.UpRoleLv(type, i, 1);
-            Logment.self.setCharge(new ChargeLog(cost.buyRoleCost.SdkId, 1));
             if (back != null)
                 back();
             if (beStrong && PanelBattleSettle.bePanelActive())
                 PanelBattleSettle.self.SetShowStrong(false);
             exitPanel();
-        });
+        }, null);
     }
 }
