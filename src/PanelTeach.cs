@@ -59,6 +59,11 @@ public class PanelTeach : PanelBase
 
     void openPanel(TeachEnum teach, Transform target)
     {
+        // Going on to another step leaves the step on show taught (the death step goes on to the free upgrade or repair).
+        if (teachEnum != TeachEnum.Teach_Null && teachEnum != teach)
+        {
+            TeachMgr.self.setTeachTimes(teachEnum, 1);
+        }
         teachEnum = teach;
         gameObject.SetActive(true);
         teachFingerTX.gameObject.SetActive(target != null);

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -38,36 +39,70 @@ public class ChapterEndTests
         host.Execute("quit");
     }
 
-    // The death tutorial over (its revive is free): a revive costs the table's price.
-    static string NoTutorial(int diamonds) { return PlayTests.NoTutorials.Replace("}}", ",\"Diamond\":" + diamonds + "}}"); }
+    // Chapter 5 (tutorials over but the death one unless said): fire until the boss comes, then stay in its attacks.
+    static GameHost ToTheBoss(string prefs)
+    {
+        string data = TestGame.NewDataFolder();
+        File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"ints\":{\"savePassChapterI\":3,\"TeachTimes1\":-1,\"TeachTimes2\":-1,\"TeachTimes3\":-1,\"TeachTimes4\":-1," + prefs + "}}");
+        GameHost host = TestGame.Boot(data, "--seed", "1");
+        TestGame.Run(host, "wait 20", "call PanelMainMenu BtnStart", "wait 3", "click PanelSelectTank/btnStart", "wait 3", "click PanelSelectPlane/btnLeft",
+            "wait 1", "click PanelSelectPlane/btnStart", "wait 3", "click PanelSelectChapter/btnStart", "wait 2", "click PanelLevelGoal/btnStart", "wait 5");
+        Input.SetKey(KeyCode.J, true);
+        TestGame.Run(host, "wait 15");
+        Input.SetKey(KeyCode.J, false);
+        return host;
+    }
+
+    static void WaitForDeath(GameHost host)
+    {
+        for (int i = 0; i < 60 && !PanelGameRelive.bePanelActive(); i++)
+        {
+            TestGame.Run(host, "wait 1");
+        }
+        Assert.True(Player.self.isDead && PanelGameRelive.bePanelActive());
+        Assert.Equal(0f, Time.timeScale);
+    }
 
     [Fact]
-    public void ADeathRevivesForItsCostAndPlayGoesOn()
+    public void TheBossKillsTheTankTheFirstRepairIsTaughtFreeAndTheNextCostsDiamonds()
     {
-        GameHost host = ChapterTests.StartChapter(NoTutorial(25));
-        Player.self.SetReceiveAttack(Player.self.curHp, Vector3.zero);
-        TestGame.Run(host, "wait 1");
-        Assert.True(PanelGameRelive.bePanelActive());
-        Assert.Equal(0f, Time.timeScale);
+        GameHost host = ToTheBoss("\"Diamond\":25");
+        for (int i = 0; i < 30 && Player.self.curHp == Player.self.maxHp; i++)
+        {
+            TestGame.Run(host, "wait 1");
+        }
+        Assert.Contains("HpIma fill=0.", host.Execute("show"));
+        WaitForDeath(host);
+        Assert.Equal(TeachEnum.Teach_Dead_UP, PanelTeach.self.teachEnum);
+        TestGame.Run(host, "click PanelGameRelive/btnUpLv", "click PanelUpdate/btnUPLV", "click PanelUpdate/btnBack", "click PanelGameRelive/btnRepair", "wait 1");
+        Assert.Equal(2, (int)Data.self._savePlayers[0].level);
+        Assert.Equal(25, (int)Data.self.saveDiamond);
+        Assert.False(PanelGameRelive.bePanelActive() || PanelTeach.bePanelActive() || Player.self.isDead);
+        Assert.Equal(Player.self.maxHp, Player.self.curHp);
+        Assert.Equal(1f, Time.timeScale);
+        WaitForDeath(host);
+        Assert.False(PanelTeach.bePanelActive());
         TestGame.Run(host, "click PanelGameRelive/btnRepair", "wait 1");
         Assert.Equal(15, (int)Data.self.saveDiamond);
         Assert.False(PanelGameRelive.bePanelActive() || Player.self.isDead);
-        Assert.Equal(Player.self.maxHp, Player.self.curHp);
-        Assert.Equal(1f, Time.timeScale);
         host.Execute("quit");
     }
 
     [Fact]
-    public void TooFewDiamondsOnlyOfferATopUpAndGivingUpReturnsToTheGarage()
+    public void TooFewDiamondsOnlyOfferAnUnpaidTopUpAndGivingUpReturnsToTheGarage()
     {
-        GameHost host = ChapterTests.StartChapter(NoTutorial(5));
+        GameHost host = ToTheBoss("\"TeachTimes6\":-1,\"Diamond\":5");
         int coins = Data.self.saveCoin, passed = Data.self.savePassChapterI;
-        Player.self.SetReceiveAttack(Player.self.curHp, Vector3.zero);
-        TestGame.Run(host, "wait 1", "click PanelGameRelive/btnRepair", "wait 1");
-        Assert.True(Player.self.isDead && PanelGameRelive.bePanelActive() && PanelRMBTips.bePanelActive());
+        WaitForDeath(host);
+        TestGame.Run(host, "click PanelGameRelive/btnRepair", "wait 1");
+        Assert.True(PanelRMBTips.bePanelActive());
+        TestGame.Run(host, "click PanelRMBTips/btnBuy", "wait 1");
+        Assert.True(Player.self.isDead && PanelGameRelive.bePanelActive() && !PanelRMBTips.bePanelActive());
         Assert.Equal(5, (int)Data.self.saveDiamond);
-        TestGame.Run(host, "click PanelRMBTips/btnBack", "click PanelGameRelive/btnBack", "wait 1");
+        TestGame.Run(host, "click PanelGameRelive/btnBack", "wait 1");
         Assert.True(PanelGameFail.bePanelActive());
+        TestGame.Run(host, "click PanelFail/btnRepair");
+        Assert.Contains("是否花费10钻石修复？", host.Execute("show"));
         TestGame.Run(host, "click PanelFail/btnNext", "wait 5");
         Assert.True(PanelSelectTank.bePanelActive());
         Assert.Equal(1f, Time.timeScale);
