@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The in-battle goals: the goals bar at the start of a stage, the wave tip, and the win animation
-/// that hands on to the chapter's settlement (PanelGameSuccess; an endless station goes on).
+/// that hands on to the chapter's closing dialogue or settlement (PanelGameSuccess; an endless station goes on).
 /// </summary>
 public class TaskShow : MonoBehaviour
 {
@@ -38,7 +38,7 @@ public class TaskShow : MonoBehaviour
         gameWinAni.win_animator.Play("Win");
         gameWinAni.showWinAni(() =>
         {
-            if (Data.self.curGameMode != GameMode.无尽模式)
+            if (Data.self.curGameMode != GameMode.无尽模式 && !PanelStoryDialog.OpenPanel(Data.self.selectChapterI, DialogPath.Path_ChapterEnd))
             {
                 PanelGameSuccess.OpenPanel();
             }

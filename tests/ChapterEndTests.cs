@@ -16,6 +16,9 @@ public class ChapterEndTests
         Input.SetKey(KeyCode.D, false);
         Assert.True(Data.self.isGameWin);
         TestGame.Run(host, "wait 8");
+        Assert.Contains("熊大：森林保住了！", host.Execute("show"));
+        Assert.False(PanelGameSuccess.bePanelActive());
+        TestGame.Run(host, "click PanelStoryDialog/btnNext", "wait 1");
         Assert.True(PanelGameSuccess.bePanelActive());
         Assert.Equal(coins + ChapterMgr.self.getChapterRewardCoins(0), (int)Data.self.saveCoin);
         Assert.Equal(0, Data.self.savePassChapterI);
@@ -32,10 +35,28 @@ public class ChapterEndTests
         Input.SetKey(KeyCode.D, true);
         TestGame.Run(host, "wait 30");
         Input.SetKey(KeyCode.D, false);
-        TestGame.Run(host, "wait 8");
+        TestGame.Run(host, "wait 8", "click PanelStoryDialog/btnNext", "wait 1");
         Assert.True(PanelGameSuccess.bePanelActive());
         Assert.InRange(Data.self.passGameUseTime, 120f, 180f);
         Assert.Equal(2, Data.self.chapterStars[0]);
+        host.Execute("quit");
+    }
+
+    [Fact]
+    public void ChapterTwoHasNoClosingLinesSoItsWinGoesStraightToTheWinPanel()
+    {
+        GameHost host = ChapterTests.StartChapter("{\"ints\":{\"savePassChapterI\":0}}");
+        int coins = Data.self.saveCoin;
+        Input.SetKey(KeyCode.J, true);
+        for (int i = 0; i < 60 && !Data.self.isGameWin; i++)
+        {
+            TestGame.Run(host, "wait 1");
+        }
+        Input.SetKey(KeyCode.J, false);
+        TestGame.Run(host, "wait 8");
+        Assert.True(PanelGameSuccess.bePanelActive());
+        Assert.False(PanelStoryDialog.self.gameObject.activeSelf);
+        Assert.Equal(coins + ChapterMgr.self.getChapterRewardCoins(1), (int)Data.self.saveCoin);
         host.Execute("quit");
     }
 

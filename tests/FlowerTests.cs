@@ -46,7 +46,7 @@ public class FlowerTests
             Input.SetKey(KeyCode.D, true);
             TestGame.Run(host, "wait 35");
             Input.SetKey(KeyCode.D, false);
-            TestGame.Run(host, "wait 8");
+            TestGame.Run(host, "wait 8", "click PanelStoryDialog/btnNext", "wait 5");
             Assert.True(PanelGameSuccess.bePanelActive());
             SettleReward settle = PanelGameSuccess.self.settleReward;
             int got = Count(LogmentItemEnum.Item_Prop_Flower);
