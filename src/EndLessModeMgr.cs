@@ -82,6 +82,11 @@ public class EndLessModeMgr : MonoBehaviour
     void CreatWave()
     {
         waveNum++;
+        // The roles TipRewardRole counts down to: plane 1 at wave 10, then tank 4 at wave 20, each if not owned yet.
+        if (waveNum == 10 && (int)Data.self._saveFollowC[1].level <= 0)
+            Data.self.UpRoleLv(RoleType.T_Plane, 1, 1);
+        else if (waveNum == 20 && (int)Data.self._savePlayers[4].level <= 0)
+            Data.self.UpRoleLv(RoleType.T_Tank, 4, 1);
         GamePanel.self.tipRewardRole.SetShowTipRewardRole();
         curEnemyLevel = startEnemyLevel + waveNum - 1;
         int num = firstWaveEnemyNum + waveAddEnemyNum * (waveNum - 1);

@@ -43,16 +43,19 @@ public class ChapterEndTests
     }
 
     [Fact]
-    public void ChapterTwoHasNoClosingLinesSoItsWinGoesStraightToTheWinPanel()
+    public void ChapterTwosBarCountsTheRescuedAndWithNoClosingLinesItsWinGoesStraightToTheWinPanel()
     {
         GameHost host = ChapterTests.StartChapter("{\"ints\":{\"savePassChapterI\":0}}");
         int coins = Data.self.saveCoin;
+        SpriteNumber rescued = GamePanel.self.taskTopShow.GetComponent<TopTaskShow>().allAnimalNums;
+        Assert.Equal(0f, rescued.number);
         Input.SetKey(KeyCode.J, true);
         for (int i = 0; i < 60 && !Data.self.isGameWin; i++)
         {
             TestGame.Run(host, "wait 1");
         }
         Input.SetKey(KeyCode.J, false);
+        Assert.Equal(5f, rescued.number);
         TestGame.Run(host, "wait 8");
         Assert.True(PanelGameSuccess.bePanelActive());
         Assert.False(PanelStoryDialog.self.gameObject.activeSelf);

@@ -57,4 +57,16 @@ public class ChapterTests
         Assert.True(GamePanel.bePanelActive() && Player.self);
         host.Execute("quit");
     }
+
+    [Fact]
+    public void ChapterFoursBarCountsDownTheTimeLeft()
+    {
+        GameHost host = StartChapter("{\"ints\":{\"savePassChapterI\":2}}");
+        SpriteNumber left = GamePanel.self.taskTopShow.GetComponent<TopTaskShow>().limitTimeNum;
+        float shown = left.number;
+        TestGame.Run(host, "wait 5");
+        Assert.Equal((int)ChapterMgr.self.CurLimitTm, (int)left.number);
+        Assert.InRange(left.number, shown - 6, shown - 4);
+        host.Execute("quit");
+    }
 }

@@ -22,12 +22,13 @@ public class EndlessTests
         return host;
     }
 
+    // Fires all along and drives on while no enemy is near ahead, as a player does.
     static void ClearWaves(GameHost host, int waves)
     {
         Input.SetKey(KeyCode.J, true);
-        Input.SetKey(KeyCode.D, true);
-        for (int i = 0; i < 60 && EndLessModeMgr.Instance.waveNum <= waves; i++)
+        for (int i = 0; i < 60 * waves && EndLessModeMgr.Instance.waveNum <= waves; i++)
         {
+            Input.SetKey(KeyCode.D, !Data.self.curGroundEnemyBionts.Exists(b => b.myTF.position.z < Player.self.myTF.position.z + 15));
             TestGame.Run(host, "wait 0.5");
         }
         Input.SetKey(KeyCode.J, false);
@@ -84,5 +85,23 @@ public class EndlessTests
         Assert.DoesNotContain("rewardItems", host.Execute("show"));
         Assert.Equal(coins + 50, (int)Data.self.saveCoin);
         host.Execute("quit");
+    }
+
+    [Fact]
+    public void WaveTenGivesPlaneOneForGoodThenTheTipCountsDownToTankFour()
+    {
+        string data = NewSave();
+        GameHost host = StartEndless(data);
+        ClearWaves(host, 11);
+        TestGame.Run(host, "wait 1");
+        Assert.Equal(1, (int)Data.self._saveFollowC[1].level);
+        Assert.Equal(0, (int)Data.self._savePlayers[4].level);
+        TipRewardRole tip = GamePanel.self.tipRewardRole;
+        Assert.Equal(8f, tip.waveNum.number);
+        Assert.Same(tip.rewardRoleIMG[1], tip.roleIMG.sprite);
+        Assert.Equal(12f, GamePanel.self.taskTopShow.GetComponent<TopTaskShow>().endLessWaveNum.number);
+        host.Execute("quit");
+        TestGame.Run(TestGame.Boot(data), "wait 20");
+        Assert.Equal(1, (int)Data.self._saveFollowC[1].level);
     }
 }
