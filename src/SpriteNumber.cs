@@ -43,9 +43,7 @@ public class SpriteNumber : MonoBehaviour
             {
                 int d = digits[i] - '0';
                 digitObj.name = digits[i].ToString();
-                // A prefab's own digit objects (settings m_Children) are blank until they show a digit.
-                Image digit = digitObj.GetComponent<Image>() ?? digitObj.AddComponent<Image>();
-                digit.sprite = d >= 0 && d < numSprites.Length ? numSprites[d] : null;
+                digitObj.GetComponent<Image>().sprite = d >= 0 && d < numSprites.Length ? numSprites[d] : null;
             }
         }
     }
