@@ -4,13 +4,17 @@ using UnityEngine;
 
 /// <summary>
 /// The endless level: once the player has driven in, waves of pooled enemies follow one another,
-/// each a bit larger and of a higher level; a cleared wave is a won station that adds its reward, then the next comes.
+/// each a bit larger and of a higher level, and every bossWave-th wave a chapter boss alone; a cleared wave is a won
+/// station that adds its reward, then the next comes.
 /// </summary>
 public class EndLessModeMgr : MonoBehaviour
 {
     public static EndLessModeMgr Instance;
     // Enemy prefabs (Resources names) spawned in turn.
     public string[] enemies;
+    // Boss prefab (a Resources name, as in ChapterMgr.bossNames) and the waves it comes on (every bossWave-th).
+    public string bossName;
+    public int bossWave;
     public int firstWaveEnemyNum = 3;
     public int waveAddEnemyNum = 1;
     public int startEnemyLevel;
@@ -72,6 +76,8 @@ public class EndLessModeMgr : MonoBehaviour
         Data.self.endLessRewardItemData[3] += PanelFlowerExchange.GetFlowerForEndLevel(Data.self.selectChapterI, true);
         yield return new WaitForSeconds(stationTm);
         stationObj.SetActive(false);
+        // A boss's arena door opens again, so that the tank drives on to the next wave.
+        CameraMgr.self.SetDoor(true, Vector3.zero, Vector3.zero);
         GamePanel.self.beGameWinAni = false;
         Data.self.beBtnDisable = false;
         Player.self.IsDisControl = false;
@@ -89,10 +95,13 @@ public class EndLessModeMgr : MonoBehaviour
             Data.self.UpRoleLv(RoleType.T_Tank, 4, 1);
         GamePanel.self.tipRewardRole.SetShowTipRewardRole();
         curEnemyLevel = startEnemyLevel + waveNum - 1;
-        int num = firstWaveEnemyNum + waveAddEnemyNum * (waveNum - 1);
+        Data.self.beEndLessBoss = waveNum % bossWave == 0;
+        if (Data.self.beEndLessBoss)
+            GamePanel.self.SetShowBossCome();
+        int num = Data.self.beEndLessBoss ? 1 : firstWaveEnemyNum + waveAddEnemyNum * (waveNum - 1);
         for (int i = 0; i < num; i++)
         {
-            GameObject prefab = Resources.Load(enemies[creatEnemyI++ % enemies.Length]) as GameObject;
+            GameObject prefab = Resources.Load(Data.self.beEndLessBoss ? bossName : enemies[creatEnemyI++ % enemies.Length]) as GameObject;
             Vector3 pos = Player.self.myTF.position + new Vector3(0, 0, enemyCreatDis + i * 3f);
             liveEnemies.Add(Data.self.objectPool.SetSpawn(prefab, pos, Quaternion.Euler(0, 180, 0)).GetComponent<Biont>());
         }

@@ -44,7 +44,7 @@ public class EndlessTests
     }
 
     [Fact]
-    public void TwoWavesThenDeathSettleTheWaveRewardsAndSaveThem()
+    public void TheBossOfWaveFifteenKillsTheTankAndTheSettlementPaysTheStationsAndSavesThem()
     {
         string data = NewSave();
         GameHost host = StartEndless(data);
@@ -54,15 +54,21 @@ public class EndlessTests
         Assert.True(tip.gameObject.activeSelf);
         Assert.Equal(8f, tip.waveNum.number);
         Assert.Same(tip.rewardRoleIMG[0], tip.roleIMG.sprite);
-        Player.self.SetReceiveAttack(100000, Vector3.zero, false, HurtType.Red, 0, HurtEffectType.Normal);
-        TestGame.Run(host, "wait 2", "click PanelGameRelive/btnBack", "wait 2");
+        ClearWaves(host, 14);
+        for (int i = 0; i < 30 && !PanelGameRelive.bePanelActive(); i++)
+        {
+            TestGame.Run(host, "wait 1");
+        }
+        Assert.IsType<Boss0_0>(ChapterMgr.self.CurLockBoss);
+        Assert.True(Player.self.isDead);
+        TestGame.Run(host, "click PanelGameRelive/btnBack", "wait 2");
         Assert.True(PanelEndLessSettle.self.gameObject.activeSelf);
-        Assert.Contains("2.通过第3站", host.Execute("show"));
-        Assert.Equal(coins + 100, (int)Data.self.saveCoin);
+        Assert.Contains("2.通过第15站", host.Execute("show"));
+        Assert.Equal(coins + 700, (int)Data.self.saveCoin);
         TestGame.Run(host, "click PanelEndLessSettle/btnBack", "wait 5");
         host.Execute("quit");
         TestGame.Run(TestGame.Boot(data), "wait 20");
-        Assert.Equal(coins + 100, (int)Data.self.saveCoin);
+        Assert.Equal(coins + 700, (int)Data.self.saveCoin);
     }
 
     [Fact]
