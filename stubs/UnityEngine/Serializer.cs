@@ -241,9 +241,15 @@ namespace UnityEngine
                     }
                     return target;
                 case JsonValueKind.String when e.GetString().StartsWith("./") && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)):
-                    // An object already in the prefab, by its path under the object these settings describe, with its
-                    // component of the field's type (added as the prefab has it); the blank made for the field goes.
-                    GameObject at = owner.transform.Find(e.GetString().Substring(2)).gameObject, made = cur as GameObject ?? (cur as Component)?.gameObject;
+                    // An object already in the prefab, by its path from the object these settings describe ("../" goes up one),
+                    // with its component of the field's type (added as the prefab has it); the blank made for the field goes.
+                    Transform from = owner.transform;
+                    string rel = e.GetString().Substring(2);
+                    for (; rel.StartsWith("../"); rel = rel.Substring(3))
+                    {
+                        from = from.parent;
+                    }
+                    GameObject at = from.Find(rel).gameObject, made = cur as GameObject ?? (cur as Component)?.gameObject;
                     if (made && made != at && made.name == name && made.transform.parent == owner.transform)
                     {
                         made.transform.SetParent(null, false);
