@@ -19,7 +19,9 @@ public class StartTests
         string data = TestGame.NewDataFolder();
         GameHost host = TestGame.Boot(data);
         TestGame.Run(host, "wait 1.5");
-        Assert.Contains("animation2TF", host.Execute("show"));
+        string intro = host.Execute("show");
+        Assert.Contains("animation2TF", intro);
+        Assert.DoesNotContain("ProgressText", intro);
         host.Execute("quit");
         host = TestGame.Boot(data);
         TestGame.Run(host, "wait 1");
