@@ -90,6 +90,7 @@ public class PlayTests
     public void AnOwnedShieldCardIsUsedAndWardsOffHitsUntilItRunsOut()
     {
         GameHost host = ChapterTests.ToGoal(NoTutorials.Replace("}}", ",\"Item15\":1}}"));
+        Assert.StartsWith("no active object", host.Execute("click PanelLevelGoal/btnUnLock"));
         TestGame.Run(host, "click PanelLevelGoal/btnCardShield", "click PanelLevelGoal/btnCardTime", "click PanelLevelGoal/btnStart", "wait 5");
         for (int i = 0; i < 10 && PanelStoryDialog.self && PanelStoryDialog.self.gameObject.activeInHierarchy; i++)
         {
