@@ -240,35 +240,33 @@ namespace UnityEngine
                         Apply(target, e, owner, path);
                     }
                     return target;
-                case JsonValueKind.String when e.GetString().StartsWith("./") && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)):
-                    // An object already in the prefab, by its path from the object these settings describe ("../" goes up one),
-                    // with its component of the field's type (added as the prefab has it); the blank made for the field goes.
+                case JsonValueKind.String when t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t):
+                    // A prefab reference: the template Resources.Load gives for that path; or "./" and an object already in the
+                    // prefab, by its path from the object these settings describe ("./" alone is that object, "../" goes up one),
+                    // with its component of the field's type (added as the prefab has it). Either way the blank made for the field goes.
+                    string at = e.GetString();
                     Transform from = owner.transform;
-                    string rel = e.GetString().Substring(2);
-                    for (; rel.StartsWith("../"); rel = rel.Substring(3))
+                    for (at = at.StartsWith("./") ? at.Substring(2) : null; at != null && at.StartsWith("../"); at = at.Substring(3))
                     {
                         from = from.parent;
                     }
-                    GameObject at = from.Find(rel).gameObject, made = cur as GameObject ?? (cur as Component)?.gameObject;
-                    if (made && made != at && made.name == name && made.transform.parent == owner.transform)
+                    GameObject found = at == null ? Resources.Load(e.GetString()) as GameObject : (at == "" ? from : from.Find(at)).gameObject;
+                    GameObject made = cur as GameObject ?? (cur as Component)?.gameObject;
+                    if (made && made != found && made.name == name && made.transform.parent == owner.transform)
                     {
                         made.transform.SetParent(null, false);
                     }
-                    if (t == typeof(GameObject))
+                    if (t == typeof(GameObject) || found == null)
                     {
-                        return at;
+                        return found;
                     }
-                    Component has = at.GetComponent(t);
-                    if (has == null)
+                    Component has = found.GetComponent(t);
+                    if (has == null && at != null)
                     {
-                        has = at.AddComponent(t);
+                        has = found.AddComponent(t);
                         Fill(has, null, path);
                     }
                     return has;
-                case JsonValueKind.String when t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t):
-                    // A prefab reference: the template Resources.Load gives for that path.
-                    GameObject prefab = Resources.Load(e.GetString()) as GameObject;
-                    return t == typeof(GameObject) ? prefab : prefab?.GetComponent(t);
                 default:
                     return Scalar(e.ValueKind == JsonValueKind.String ? e.GetString() : e.ValueKind == JsonValueKind.Number ? e.GetDouble() : (object)e.GetBoolean(), t);
             }
