@@ -20,6 +20,8 @@ public class PkTests
         string data = TestGame.NewDataFolder();
         GameHost host = ToPkGoal(data);
         int coins = Data.self.saveCoin;
+        // The owned tank offers no unlock (its controller hides the button), so no free level.
+        Assert.StartsWith("no active object", host.Execute("click PanelEndPKGotready/btnUnLock"));
         TestGame.Run(host, "click PanelEndPKGotready/btnStart", "wait 8", "click PanelStoryDialog/btnNext", "wait 3", "click PanelTeach/btnScene", "wait 3");
         Assert.Equal(BattleMode.BattleModeEnum.战斗, BattleMode.Instance.curBattleModeEnum);
         for (int i = 0; i < 30 && !PanelBattleSettle.bePanelActive(); i++)
