@@ -245,12 +245,8 @@ namespace UnityEngine
                     // prefab, by its path from the object these settings describe ("./" alone is that object, "../" goes up one),
                     // with its component of the field's type (added as the prefab has it). Either way the blank made for the field goes.
                     string at = e.GetString();
-                    Transform from = owner.transform;
-                    for (at = at.StartsWith("./") ? at.Substring(2) : null; at != null && at.StartsWith("../"); at = at.Substring(3))
-                    {
-                        from = from.parent;
-                    }
-                    GameObject found = at == null ? Resources.Load(e.GetString()) as GameObject : (at == "" ? from : from.Find(at)).gameObject;
+                    bool inPrefab = at.StartsWith("./");
+                    GameObject found = inPrefab ? InPrefab(owner.transform, at.Substring(2)) : Resources.Load(at) as GameObject;
                     GameObject made = cur as GameObject ?? (cur as Component)?.gameObject;
                     if (made && made != found && made.name == name && made.transform.parent == owner.transform)
                     {
@@ -261,7 +257,7 @@ namespace UnityEngine
                         return found;
                     }
                     Component has = found.GetComponent(t);
-                    if (has == null && at != null)
+                    if (has == null && inPrefab)
                     {
                         has = found.AddComponent(t);
                         Fill(has, null, path);
@@ -270,6 +266,16 @@ namespace UnityEngine
                 default:
                     return Scalar(e.ValueKind == JsonValueKind.String ? e.GetString() : e.ValueKind == JsonValueKind.Number ? e.GetDouble() : (object)e.GetBoolean(), t);
             }
+        }
+
+        // The object at a path from "from": each leading "../" goes up one, an empty rest is the object reached.
+        static GameObject InPrefab(Transform from, string rel)
+        {
+            for (; rel.StartsWith("../"); rel = rel.Substring(3))
+            {
+                from = from.parent;
+            }
+            return (rel == "" ? from : from.Find(rel)).gameObject;
         }
 
         // Primitives, strings, enums (by name or number), and types that convert implicitly from one (the Obscured types).
