@@ -125,8 +125,11 @@ public class ChapterEndTests
         Assert.Equal(5, (int)Data.self.saveDiamond);
         TestGame.Run(host, "click PanelGameRelive/btnBack", "wait 1");
         Assert.True(PanelGameFail.bePanelActive());
-        TestGame.Run(host, "click PanelFail/btnRepair");
-        Assert.Contains("是否花费10钻石修复？", host.Execute("show"));
+        // The controller shows only the owned tank's upgrade, which costs as in the garage.
+        Assert.StartsWith("no active object", host.Execute("click PanelFail/settleBtnContrl/btnUnLockTF"));
+        Assert.StartsWith("no active object", host.Execute("click PanelFail/settleBtnContrl/btnRepairTF"));
+        TestGame.Run(host, "click PanelFail/settleBtnContrl/btnUpLvTF");
+        Assert.Contains("costTX \"" + RoleCostData.self.upLVCost[1].costNum + "\"", host.Execute("show"));
         TestGame.Run(host, "click PanelFail/btnNext", "wait 5");
         Assert.True(PanelSelectTank.bePanelActive());
         Assert.Equal(1f, Time.timeScale);
