@@ -74,8 +74,7 @@ public class BattleMode : MonoBehaviour
     private int showFaceIndex = 0;              //反馈的表情index
     private float curAttackFaceTime = 0;    //每hit时攻击一方尝试改变表情的间隔时间
     /// <summary>
-    /// These start at 0 and are never set in Awake or OnEnable, so the first comparison measures
-    /// damage from 0 and gives negative values for both sides.
+    /// Set to both sides' HP when combat starts, so the first comparison measures damage taken.
     /// </summary>
     private float lastPlayerHp = 0;         //上一次的我方hp
     private float lastRivalHp = 0;          //上一次的对方hp
@@ -177,6 +176,8 @@ public class BattleMode : MonoBehaviour
         {
             battlePlayer.SetState(BattleObject.BattleObjState.对战);
             battleRival.SetState(BattleObject.BattleObjState.对战);
+            lastPlayerHp = battlePlayer.curHp;
+            lastRivalHp = battleRival.curHp;
         }
     }
 

@@ -460,12 +460,13 @@ public class BattleModeManager : MonoBehaviour {
             int maxI = refreshRank.rankMaxIndex < battleDataRankList.Count ? refreshRank.rankMaxIndex : battleDataRankList.Count - 1;
             for (int j = minI; j <= maxI; j++)
             {
-                float value = UnityEngine.Random.Range(0, refreshRank.changeRange);
+                float value = UnityEngine.Random.Range(0, 1f);
                 // Swap mode exchanges names only within [minI, maxI], so the set of names in that
                 // range is unchanged. Create mode draws fresh names instead. Swap takes priority
-                // when both are set.
+                // when both are set. Each entry changes with probability changeRange.
                 if (refreshRank.beRefresh)
                 {                    
+                    if (value < refreshRank.changeRange)
                     {
                         int tempRef = UnityEngine.Random.Range(minI, maxI + 1);
                         string tempName = battleDataRankList[j].name;
@@ -473,7 +474,7 @@ public class BattleModeManager : MonoBehaviour {
                         battleDataRankList[tempRef].name = tempName;
                     }
                 }
-                else if(refreshRank.beCreateNew)
+                else if(refreshRank.beCreateNew && value < refreshRank.changeRange)
                 {
                     battleDataRankList[j].name = GetRivalName();
                 }
@@ -560,12 +561,13 @@ public class BattleModeManager : MonoBehaviour {
     /// </summary>
     public void GetRival()
     {
+        bool beAfterTwoMatches = pkMatchRivalNum >= 2;
         mRivalData = new BattleObjData();
         float curPlayerFight = RoleCostData.self.getRoleFight(RoleType.T_Tank, Data.self.curPlayerI, Data.self._savePlayers[Data.self.curPlayerI].level);
         mRivalData.name = GetRivalName();
         mRivalData.roleI = GetRivalRoleI(Data.self.curPlayerI);
         MatchRivalConfig pkConfig = matchRivalConfig[Data.self.curPlayerI];
-        float tempFight = UnityEngine.Random.Range(curPlayerFight - curPlayerFight * pkConfig.minBattlePercent, curPlayerFight + curPlayerFight * (pkMatchRivalNum >= 3 ? pkConfig.maxBattlePercent : 0));
+        float tempFight = UnityEngine.Random.Range(curPlayerFight - curPlayerFight * pkConfig.minBattlePercent, curPlayerFight + curPlayerFight * (beAfterTwoMatches ? pkConfig.maxBattlePercent : 0));
         int tempNum = (int)tempFight;
         int tempMinNum = tempNum;
         // Picks the level whose strength is nearest the target. The search starts at a distance

@@ -83,10 +83,16 @@ public class StepLoggerManager : MonoBehaviour
                         var telephonyMgr = jo.Call<AndroidJavaObject>("getSystemService", "phone");
                         if (telephonyMgr != null)
                         {
-                            // This can throw without phone-state permission; the catch below then
-                            // leaves imei empty, and the deviceUniqueIdentifier fallback is
-                            // skipped.
-                            imei = telephonyMgr.Call<string>("getDeviceId");
+                            // This can throw without phone-state permission; imei then stays
+                            // empty, and the deviceUniqueIdentifier fallback below fills it.
+                            try
+                            {
+                                imei = telephonyMgr.Call<string>("getDeviceId");
+                            }
+                            catch (System.Exception ex)
+                            {
+                                Debug.LogError("get deviceId error:" + ex.Message);
+                            }
                         }
                         //如果获取不到设备imei，则获取设备 id
                         if (string.IsNullOrEmpty(imei))
@@ -122,14 +128,14 @@ public class StepLoggerManager : MonoBehaviour
 
     void SaveStepSaved(int step)
     {
-        // The key is the step and the version concatenated, so step 1 at version 12 and step 11 at
-        // version 2 both give "Step_Logger_112".
-        PlayerPrefs.SetInt("Step_Logger_" + step + version, 1);
+        // The key is the step and the version, apart, so step 1 at version 12 and step 11 at
+        // version 2 give different keys.
+        PlayerPrefs.SetInt("Step_Logger_" + step + "_" + version, 1);
         PlayerPrefs.Save();
     }
 
     bool IsStepSend(int step)
     {
-        return PlayerPrefs.GetInt("Step_Logger_" + step + version, 0) == 1;
+        return PlayerPrefs.GetInt("Step_Logger_" + step + "_" + version, 0) == 1;
     }
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -98,5 +99,23 @@ public class PkTests
         host = ToPkGoal(data);
         Assert.Equal(-1, BattleModeManager.Instance.playerBattleRankRewardIndex);
         Assert.Equal(diamonds + 20, (int)Data.self.saveDiamond);
+    }
+
+    [Fact]
+    public void FromTheThirdMatchARivalOfTheSameTankMayBeStrongerThanThePlayer()
+    {
+        string data = TestGame.NewDataFolder();
+        File.WriteAllText(Path.Combine(data, "playerprefs.json"), "{\"ints\":{\"pkMatchRivalNum\":2}}");
+        GameHost host = ToPkGoal(data);
+        int player = RoleCostData.self.getRoleFight(RoleType.T_Tank, Data.self.curPlayerI, Data.self._savePlayers[Data.self.curPlayerI].level);
+        bool stronger = false;
+        for (int i = 0; i < 100; i++)
+        {
+            BattleModeManager.Instance.GetRival();
+            BattleObjData rival = BattleModeManager.Instance.mRivalData;
+            stronger |= rival.roleI == Data.self.curPlayerI && rival.battleNum > player;
+        }
+        Assert.True(stronger);
+        host.Execute("quit");
     }
 }
