@@ -486,13 +486,14 @@ public class SoundEffectMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops and pools every loop source but leaves the per-clip counts alone, so a later play of a
-    /// clip still counted above 0 only raises the count and starts no sound.
+    /// Stops and pools every loop source and clears the per-clip counts, so a later play of a clip
+    /// starts its sound again and a later stop returns no source to the pool twice.
     /// </summary>
     public void SetClearAudioSource()
     {
         loopAudioSource.AddRange(loopAudioSourceUse);
         loopAudioSourceUse.Clear();
+        loopAudioClipIndex.Clear();
         for (int i = 0; i < loopAudioSource.Count; i++)
         {
             loopAudioSource[i].Stop();
