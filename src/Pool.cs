@@ -232,8 +232,6 @@ public class Pool : MonoBehaviour
 		{
 
 			Transform tempSpawnTF = SetFindHideObj(isRTF).transform;
-			tempSpawnTF.position = position;
-			tempSpawnTF.rotation = rotation;
 
 			if (parentTF == null)
 			{
@@ -246,6 +244,8 @@ public class Pool : MonoBehaviour
 			{
 				tempSpawnTF.SetParent(parentTF, !isRTF);
 			}
+			tempSpawnTF.position = position;
+			tempSpawnTF.rotation = rotation;
 			if (isAutoShow)
 			tempSpawnTF.gameObject.SetActive(true);
 
