@@ -48,9 +48,9 @@ public class UiPanelMgr : MonoBehaviour
         object obj = tf.GetComponent(typeof(UiInterface));
         UiInterface pb2 = (UiInterface)obj;
         pb2.OpenPanel(objs);
-        // Adds again on every open; reopening a panel that is already open gives a duplicate
-        // entry.
-        panelListMgr.Add(tf.gameObject);
+        // Lists each panel once, however often it is opened.
+        if (!panelListMgr.Contains(tf.gameObject))
+            panelListMgr.Add(tf.gameObject);
     }
     #endregion
 
@@ -61,16 +61,18 @@ public class UiPanelMgr : MonoBehaviour
     /// <returns>The panel.</returns>
     public Transform GetPanel(string panelName)
     {
-        // Looks for an existing canvas child by bare name first, so a loaded prefab must keep that
-        // root name or each call makes a new clone.
+        // Looks for an existing canvas child by bare name first; a loaded prefab's copy is given
+        // that name, so the next call finds it.
         Transform _PanelTransform = UiMgr.self.uiCanvas.transform.Find(panelName);
         if (null != _PanelTransform)
             return _PanelTransform;
 
         string path = UIPrefabPath + panelName;
-        GameObject panelPrefab = GameObject.Instantiate(Resources.Load(path)) as GameObject;
+        GameObject panelPrefab = Resources.Load(path) as GameObject;
         if (null != panelPrefab)
         {
+            panelPrefab = GameObject.Instantiate(panelPrefab);
+            panelPrefab.name = panelName;
             panelPrefab.transform.SetParent(UiMgr.self.uiCanvas.transform, false);
             return panelPrefab.transform;
         }
