@@ -14,23 +14,19 @@ public class PanelGameRun : UiPanelBase
         AddEventListener();
     }
 
-    /// <summary>
-    /// Hides the base method rather than overriding it, so calls made through UiInterface skip the
-    /// Instance set here.
-    /// </summary>
-    public void OpenPanel(params object[] objs)
+    public override void OpenPanel(params object[] objs)
     {
         Instance = this;
         base.OpenPanel(objs);
     }
 
-    public void ExitPanel()
+    public override void ExitPanel()
     {
         base.ExitPanel();
         Instance = null;
     }
 
-    public void OnButtonClick(GameObject obj)
+    public override void OnButtonClick(GameObject obj)
     {
         // canClick is true only after the base OpenPanel has run.
         if (!canClick)
@@ -38,7 +34,7 @@ public class PanelGameRun : UiPanelBase
         SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_Btn_Back);
     }
 
-    public void BtnBack()
+    public override void BtnBack()
     {
 
     }

@@ -19,12 +19,12 @@ public class UiPanelBase : MonoBehaviour, UiInterface
             DestroyObject(gameObject);
         }
     }
-    public void OpenPanel(params object[] objs)
+    public virtual void OpenPanel(params object[] objs)
     {
         canClick = true;
         gameObject.SetActive(true);
     }
-    public void ExitPanel()
+    public virtual void ExitPanel()
     {
         // Only this exit removes the panel from the open list; disabling the object elsewhere
         // leaves the entry.
@@ -36,8 +36,6 @@ public class UiPanelBase : MonoBehaviour, UiInterface
     {
         for (int i = 0; i < objs.Length; i++)
         {
-            // Binds the base OnButtonClick; the non-virtual methods mean subclasses' same-name
-            // methods are not used here.
             EventTriggerListener.Get(objs[i]).onClick = OnButtonClick;
         }
         if (uiMgrControl == null)
@@ -46,15 +44,14 @@ public class UiPanelBase : MonoBehaviour, UiInterface
         }
         if (uiMgrControl)
         {
-            // The back key always calls the base BtnBack, which exits only when clicks are
-            // allowed.
+            // The back key calls BtnBack; the base one exits only when clicks are allowed.
             uiMgrControl.SetBtnBack(BtnBack);
         }
     }
-    public void OnButtonClick(GameObject obj)
+    public virtual void OnButtonClick(GameObject obj)
     {
     }
-    public void BtnBack()
+    public virtual void BtnBack()
     {
         if (canClick)
             ExitPanel();
