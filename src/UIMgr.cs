@@ -187,6 +187,7 @@ public class UiMgr : MonoBehaviour
             case GameStateEnum.ST_GamePanel:
                 break;
         }
+        curGameState = newStateEnum;
     }
     /// <summary>
     /// 确定模式  载入资源区
