@@ -155,7 +155,7 @@ public class UiMgr : MonoBehaviour
         if (img)
             img.color = new Color(0.7f, 0.7f, 0.7f, 1f);
 
-        int childcount = _trans.childCount;
+        int childcount = beshadowchild ? _trans.childCount : 0;
         for (int i = 0; i < childcount; i++)
         {
             setShadowColor(_trans.GetChild(i), beshadowchild);
