@@ -142,9 +142,8 @@ public class PanelBuyRoleTips : PanelBase {
 		{
 			roleCost = RoleCostData.self.buyTankCost[roleI];
 			costType = RoleCostData.self.buyTankCost[roleI].buyRoleCost.costType;
-			// For tanks, the cost object comes from roleI but the price comes from curPlayerI.
-			// roleI is then replaced by curPlayerI.
-			costNum = RoleCostData.self.buyTankCost[Data.self.curPlayerI].buyRoleCost.costNum;
+			// For tanks, roleI is replaced by curPlayerI after the cost lookup.
+			costNum = RoleCostData.self.buyTankCost[roleI].buyRoleCost.costNum;
 
 			roleI = Data.self.curPlayerI;
 			roleName.text = Constant.self.tankNamesStr[roleI];
