@@ -256,8 +256,7 @@ public class ShowGiftBox : MonoBehaviour {
                             }
                             continue;
                         case 23:
-                            // Only this case reaches the ad call below. The decremented count is
-                            // row dataI, which may be an earlier cheaper candidate rather than
+                            // Only this case reaches the ad call below, which spends a show of
                             // this row.
                             break;
                         default:
@@ -267,7 +266,7 @@ public class ShowGiftBox : MonoBehaviour {
                     // far can still open below.
                     if (OppoInit.self)
                     {
-                        showGiftBoxData[dataI][3]--;
+                        showGiftBoxData[i][3]--;
                         OppoInit.self.InterstitialAd();
                         return true;
                     }
