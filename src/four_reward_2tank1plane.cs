@@ -53,15 +53,15 @@ public class TreasureReward : MonoBehaviour
     }
     void addReward(int index)
     {
-        // Roll is 1 to 99. Cumulative thresholds start at 1, so with rates 30 and 70, roll 1 gives
-        // entry 0 and rolls 2 to 31 give entry 1.
+        // Roll is 1 to 99. Each entry takes the next rate-wide band from 1 up, so with rates 30 and
+        // 70, rolls 1 to 30 give entry 0 and rolls 31 to 99 give entry 1.
         int randomNum = UnityEngine.Random.Range(1, 100);
         int rateAdd = 1;
         for (int i = 0; i < rewardDatas.Length; i++)
         {
             // Zero-rate entries are skipped. beGet is never set here, so it does not exclude
             // repeats.
-            if (randomNum <= rateAdd && rewardDatas[i].rate != 0 && !rewardDatas[i].beGet)
+            if (randomNum < rateAdd + rewardDatas[i].rate && rewardDatas[i].rate != 0 && !rewardDatas[i].beGet)
             {
                 // Label defaults to diamonds for any type other than Gold or Enargy.
                 string wordItem = "钻石X";
