@@ -247,10 +247,7 @@ public class GiftScrollView : MonoBehaviour
                 arrItem[1] = 1;           //已买
                 btnBuyTF[index].gameObject.SetActive(false);
                 alreadyBuyTF[index].gameObject.SetActive(true);
-                // This is written at count, not at index, so it can overwrite the next unbought
-                // slot's entry or leave the back slots unset. Clicks on bought slots then depend
-                // on what curSdkId already held.
-                curSdkId[count] = arrItem;
+                curSdkId[index] = arrItem;
                 index--;
             }
 
