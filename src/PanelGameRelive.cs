@@ -293,9 +293,9 @@ public class PanelGameRelive : PanelBase
 
         //消费日志
         LogmentItemEnum logmentItemEnum = LogmentMgr.self.GetRoleEnumType(roleType,roleI, LogmentMgr.RoleLogmentType.Relive);
-        // The cost type's default enum value is logged as diamonds and any other as gold; costNum
-        // is logged even for a free repair.
-        ConsumeLog consumeLog = new ConsumeLog(logmentItemEnum, costType==default(Constant.T_IitemType)? CostTypeEnum.Cost_Diamond: CostTypeEnum.Cost_Gold, costNum, ItemTypeEnum.Item_Buy,
+        // The cost type's default enum value is logged as diamonds and any other as gold; a free
+        // repair logs 0.
+        ConsumeLog consumeLog = new ConsumeLog(logmentItemEnum, costType==default(Constant.T_IitemType)? CostTypeEnum.Cost_Diamond: CostTypeEnum.Cost_Gold, beFreeRepair ? 0 : costNum, ItemTypeEnum.Item_Buy,
             roleType==RoleType.T_Tank? Data.self._savePlayers[roleI].level: Data.self._saveFollowC[roleI].level);
         Logment.self.setConsumeLog(consumeLog);
 
