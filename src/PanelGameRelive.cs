@@ -300,9 +300,10 @@ public class PanelGameRelive : PanelBase
         Logment.self.setConsumeLog(consumeLog);
 
         // If another role is still dead, the panel stays open and switches to that role, reading
-        // the current player or plane index again.
+        // the current player or plane index again; only the first role's repair is free.
         if (beTankDead || bePlaneDead)
         {
+            beFreeRepair = false;
             if (beTankDead)
             {
                 roleType = RoleType.T_Tank;
