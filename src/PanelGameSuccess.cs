@@ -238,8 +238,8 @@ public class PanelGameSuccess:PanelBase {
 		settleReward.showDetials();
 		yield return StartCoroutine(Data.self.GameDelayTime(0.8f));
 
-		// Turns the video button on regardless of the availability check made in OnEnable.
-		btnVideo.gameObject.SetActive(true);
+		// The video button comes back only when the video ad is on, as OnEnable checks.
+		btnVideo.gameObject.SetActive(SDKManager.instance.GetADType(PushType.PushNum_2));
 
 		btnNextTF.gameObject.SetActive(true);
 		btnVipTF.gameObject.SetActive(true);
