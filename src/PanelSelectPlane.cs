@@ -122,7 +122,7 @@ public class PanelSelectPlane : PanelBase
     /// <summary>
     /// 推荐角色
     /// </summary>
-    private int pushRoleI = 0;
+    private int pushRoleI = -1;
 
     /// <summary>
     /// True only while the shared instance exists and its own object is active; an active parent is
@@ -228,6 +228,7 @@ public class PanelSelectPlane : PanelBase
         {
             //设置推荐的飞机
             int _tempIndex3 = Constant.self.GetPushRole(RoleType.T_Plane, Data.self.savePassChapterI + 2);
+            pushRoleI = -1;
             // GetPushRole is compared with -1 and otherwise used minus one as a save index, so it
             // is one-based; the plane is forced only while its level is 0.
             if (_tempIndex3 != -1 && (int)Data.self._saveFollowC[_tempIndex3 - 1].level == 0)//找到推荐的飞机，只在该角色未解锁时强制选择

@@ -39,10 +39,10 @@ public class PanelSelectTank : PanelBase
     [NonSerialized]
     public bool showSelectChapter;
     /// <summary>
-    /// Recommended tank index from the last openPanel without properties; showDetials points the
-    /// unlock tutorial at it while it is selected.
+    /// Recommended tank index from the last openPanel without properties, -1 for none; showDetials
+    /// points the unlock tutorial at it while it is selected.
     /// </summary>
-    int pushRoleI;//推荐角色i
+    int pushRoleI = -1;//推荐角色i
     private Vector3 initStartScale;//开始按钮的初始尺寸
     private bool showVip = false;
 
@@ -135,6 +135,7 @@ public class PanelSelectTank : PanelBase
             // GetPushRole answers with a 1-based index, or -1 for none, for two past the saved
             // chapter; the tank is auto-selected only while its level is still 0.
             int roleI = Constant.self.GetPushRole(RoleType.T_Tank, Data.self.savePassChapterI + 2);
+            pushRoleI = -1;
 
             if (roleI != -1 && Data.self._savePlayers[roleI - 1].level == 0) {
                 pushRoleI = roleI - 1;
