@@ -90,16 +90,15 @@ public class SettleTarget : MonoBehaviour {
 		targetTexts [2].text = "3.在" + time2 + "秒内过关";
 		if (success) {
 			targetGet [0].gameObject.SetActive (true);
-			// This check uses a strict <, while getSettleTarget uses <=. A clear exactly on the
-			// limit earns the star but shows no checkmark.
-			if (Data.self.passGameUseTime < time1) {
+			// The same <= as getSettleTarget, so a clear exactly on the limit shows its checkmark.
+			if (Data.self.passGameUseTime <= time1) {
 				targetGet [1].gameObject.SetActive (true);
 				targetTexts [1].color = getColor;
 			} else {
 				targetGet [1].gameObject.SetActive (false);
 				targetTexts [1].color = noColor;
 			}
-			if (Data.self.passGameUseTime < time2) {
+			if (Data.self.passGameUseTime <= time2) {
 				targetGet [2].gameObject.SetActive (true);
 				targetTexts [2].color = getColor;
 			} else {
