@@ -43,9 +43,9 @@ public class SettleTarget : MonoBehaviour {
 	public void ShowNomalLevel(bool success) {
 		hideTransform ();
 		targetTexts [0].text = "1.";
-		targetTexts [0].color = getColor;
-		// Goal 1 is always drawn in the met colour, even after a failure. An unlisted target type
-		// leaves the line as just "1.".
+		targetTexts [0].color = success ? getColor : noColor;
+		// Goal 1 is drawn in the met colour on a win only. An unlisted target type leaves the line
+		// as just "1.".
 		ChapterTargetType type = chapterContrl.chapterType;
 
 
