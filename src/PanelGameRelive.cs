@@ -293,16 +293,17 @@ public class PanelGameRelive : PanelBase
 
         //消费日志
         LogmentItemEnum logmentItemEnum = LogmentMgr.self.GetRoleEnumType(roleType,roleI, LogmentMgr.RoleLogmentType.Relive);
-        // The cost type's default enum value is logged as diamonds and any other as gold; costNum
-        // is logged even for a free repair.
-        ConsumeLog consumeLog = new ConsumeLog(logmentItemEnum, costType==default(Constant.T_IitemType)? CostTypeEnum.Cost_Diamond: CostTypeEnum.Cost_Gold, costNum, ItemTypeEnum.Item_Buy,
+        // The cost type's default enum value is logged as diamonds and any other as gold; a free
+        // repair logs 0.
+        ConsumeLog consumeLog = new ConsumeLog(logmentItemEnum, costType==default(Constant.T_IitemType)? CostTypeEnum.Cost_Diamond: CostTypeEnum.Cost_Gold, beFreeRepair ? 0 : costNum, ItemTypeEnum.Item_Buy,
             roleType==RoleType.T_Tank? Data.self._savePlayers[roleI].level: Data.self._saveFollowC[roleI].level);
         Logment.self.setConsumeLog(consumeLog);
 
         // If another role is still dead, the panel stays open and switches to that role, reading
-        // the current player or plane index again.
+        // the current player or plane index again; only the first role's repair is free.
         if (beTankDead || bePlaneDead)
         {
+            beFreeRepair = false;
             if (beTankDead)
             {
                 roleType = RoleType.T_Tank;
