@@ -413,6 +413,8 @@ public class Boss0_0 : Enemy {
         Data.self.curGroundEnemyBionts.Remove(this);
         Data.self.endLessAttackEnemy++;
 
+        // An attack whose hit has not fired yet ends without it.
+        isAttackFire = false;
         setNonAttack();
         StartCoroutine(StartDead());
     }

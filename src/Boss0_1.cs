@@ -867,6 +867,9 @@ public class Boss0_1 : Enemy
 
         isDead = true;
 
+        // An attack whose hit has not fired yet ends without it.
+        isAttackFire = false;
+
         setNonAttack();
 
         StartCoroutine(StartDead());

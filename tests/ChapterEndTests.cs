@@ -139,4 +139,25 @@ public class ChapterEndTests
         Assert.Equal(0, (int)Data.self._savePlayers[0].Hp);
         host.Execute("quit");
     }
+
+    [Fact]
+    public void ABossKilledBeforeItsRightBlowLandsNeverStrikes()
+    {
+        GameHost host = ToTheBoss("\"TeachTimes6\":-1");
+        Boss0_0 boss = (Boss0_0)ChapterMgr.self.CurLockBoss;
+        // A death effect, as the boss prefab has, keeps the dying boss on the field for a second.
+        boss._Dead = new[] { new Enemy.DeadEffect { EffectObj = new GameObject("bossBlast"), EffectCD = 1 } };
+        for (int i = 0; i < 150 && boss.curStateEnum != Boss0_0.StateEnum.RightAttack; i++)
+        {
+            TestGame.Run(host, "wait 0.1");
+        }
+        Assert.False(boss.Attacks[1].gameObject.activeSelf);
+        boss.SetReceiveAttack(boss.curHp, Vector3.zero, false, HurtType.Red, 0, HurtEffectType.Normal);
+        for (int i = 0; i < 10; i++)
+        {
+            TestGame.Run(host, "wait 0.1");
+            Assert.False(boss.Attacks[1].gameObject.activeSelf);
+        }
+        host.Execute("quit");
+    }
 }
