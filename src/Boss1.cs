@@ -525,11 +525,13 @@ public class Boss1 : Enemy
 
             case StateEnum.Dead:
 
-                // Death effects start only after the Dead clip finishes once; leaving the Dead
-                // state stops further calls.
+                // Death effects start once, after the Dead clip finishes; the state then leaves
+                // Dead (the animator keeps the Dead clip), so they do not start again.
                 if (curAnimatorStateInfo.IsName("Dead") && curAnimatorStateInfo.normalizedTime >= 1)
 
                 {
+
+                    curStateEnum = StateEnum.Idle;
 
                     StartCoroutine(StartDead());
 
