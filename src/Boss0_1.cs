@@ -228,6 +228,8 @@ public class Boss0_1 : Enemy
 
         IsTeachSkill = false;
 
+        isFollowCAlreadDead = false;
+
         isDead = false;
 
         targetTF = Player.self.myTF;
