@@ -88,9 +88,9 @@ public class BossHp : MonoBehaviour
 
 		int num = (int)(hp*1.0f/ AllMaxHp*100);
 		hpB.text = num.ToString() + "%";
-		// At exactly full health a whole number of layers gives rat 0 with one layer too many, so
-		// the counter shows one less.
-		hpLanNums.setNumber(lanNum != 1 ? num!=100 || rat!=0 ? lanNum : lanNum-1 : 1);
+		// A whole number of layers gives rat 0 with one layer too many (an empty top over a full
+		// one), so the counter shows one less.
+		hpLanNums.setNumber(lanNum != 1 ? rat!=0 ? lanNum : lanNum-1 : 1);
 		if (lanNum == 1)
 		{
 			hpBottom.fillAmount = 1*rat/100.0f;
