@@ -61,13 +61,12 @@ public class Biont : MonoBehaviour
 
 	protected void SetBeInCamera ()
 	{
-		// BeInCamera becomes false when IsInCameraView returns true and true when it returns
-		// false.
+		// BeInCamera is true while IsInCameraView finds the position inside the view.
 		if (CameraMgr.self.IsInCameraView (transform.position)) {
 			Data.self.bePlayerShieldStartTime=true;
-			BeInCamera = false;
-		} else {
 			BeInCamera = true;
+		} else {
+			BeInCamera = false;
 		}
 	}
 
