@@ -319,7 +319,7 @@ public class GamePanel : MonoBehaviour
 
         // The combined-form icon (image 3) follows the player's skill timer, slot 0, because
         // BtnCombination loads the combined skill's cooldown into playerSkillCD[0].
-        tempFillAmount = (!playerSkillBtn[1].enabled) ? 1 : playerSkillIsInCD[0] / playerSkillCD[0];
+        tempFillAmount = (!playerSkillBtn[3].enabled) ? 1 : playerSkillIsInCD[0] / playerSkillCD[0];
 
         if (playerSkillCDTmImage[3].fillAmount != tempFillAmount)
             playerSkillCDTmImage[3].fillAmount = tempFillAmount;   //变形合体图标专用
