@@ -344,7 +344,8 @@ public class PlayerCombinationMgr : MonoBehaviour
         {
             case 1:
                 //播飞机转的动画
-                FollowC.self.myTF.RotateAround(Player.self.myTF.position, Vector3.up, combinationConfig[combinationRoleI].followCRotationSpeed);
+                // Turns followCRotationSpeed degrees a frame at 30 frames a second, whatever the frame rate.
+                FollowC.self.myTF.RotateAround(Player.self.myTF.position, Vector3.up, combinationConfig[combinationRoleI].followCRotationSpeed * 30 * Time.deltaTime);
                 FollowC.self.myTF.Translate(Vector3.down * combinationConfig[combinationRoleI].followCDownSpeed * Time.deltaTime, Space.World);
                 // Faces the companion along its movement since last frame; a zero delta would give
                 // LookRotation a zero vector.
