@@ -111,9 +111,14 @@ public class ShowWing : MonoBehaviour
             case WingEnum.DisAppear:
                 if (AnimatorStateInfo.IsName("DisAppear") && AnimatorStateInfo.normalizedTime >= 1)
                 {
-                    // After the disappear animation the object is only deactivated, even when
-                    // beDestroyPool is set.
-                    gameObject.SetActive(false);
+                    if (beDestroyPool)
+                    {
+                        Pool.SetRecycleOrDestroy(gameObject);
+                    }
+                    else
+                    {
+                        gameObject.SetActive(false);
+                    }
                 }
                 break;
         }
