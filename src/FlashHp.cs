@@ -18,7 +18,8 @@ public class FlashHp : MonoBehaviour
 
     void OnDisable()
     {
-        // Restores full opacity so the next enable starts the fade from visible.
+        // Stops the loop and restores full opacity so the next enable starts the fade from visible.
+        FlashIma.DOKill();
         FlashIma.color = new Color(255, 255, 255, 255);
     }
     void Update()

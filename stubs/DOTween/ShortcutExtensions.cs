@@ -54,7 +54,7 @@ namespace DG.Tweening
             });
         }
 
-        public static void DOKill(this Transform target)
+        public static void DOKill(this Component target)
         {
             Tween.Kill(target);
         }
