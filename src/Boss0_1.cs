@@ -228,6 +228,8 @@ public class Boss0_1 : Enemy
 
         IsTeachSkill = false;
 
+        isFollowCAlreadDead = false;
+
         isDead = false;
 
         targetTF = Player.self.myTF;
@@ -866,6 +868,9 @@ public class Boss0_1 : Enemy
             return;
 
         isDead = true;
+
+        // An attack whose hit has not fired yet ends without it.
+        isAttackFire = false;
 
         setNonAttack();
 
