@@ -27,10 +27,7 @@ public class UIMgrControl : MonoBehaviour
 
 
         // Back-key handlers act as a stack; the topmost enabled panel gets Escape.
-        UiMgr.self.PanelAction.Add(delegate ()
-        {
-            BtnBack();
-        });
+        UiMgr.self.PanelAction.Add(BtnBack);
     }
     void OnDisable()
     {
@@ -41,12 +38,8 @@ public class UIMgrControl : MonoBehaviour
         if (pathEnum != LogmentPathEnum.不计入统计界面)
             LogmentMgr.self.changeUIPath(pathEnum, false);
 
-        // Removes the last handler, not this panel's own, so panels must be disabled in reverse
-        // order of enabling.
-        if (UiMgr.self.PanelAction.Count >= 1)
-        {
-            UiMgr.self.PanelAction.RemoveAt(UiMgr.self.PanelAction.Count - 1);
-        }
+        // Removes this panel's own handler, so panels may be disabled in any order.
+        UiMgr.self.PanelAction.Remove(BtnBack);
 
 
         //销毁用预设克隆出来的UI prefab(预设本身不销毁)

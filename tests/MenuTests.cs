@@ -36,6 +36,21 @@ public class MenuTests
     }
 
     [Fact]
+    public void BackClosesThePanelLeftOpenOverTheSevenDayLoginAfterItCloses()
+    {
+        GameHost host = TestGame.Boot();
+        TestGame.Run(host, "wait 22", "call PanelBanHao BtnStart", "wait 1");
+        // The VIP button, tapped during the claim's tick, opens the VIP panel; the login panel closes under it.
+        TestGame.Run(host, "click PanelSevenLogin/btnGet", "click PanelSevenLogin/btnVipGet", "wait 2");
+        Assert.False(PanelSevenLogin.bePanelActive());
+        Assert.True(PanelVip.self.gameObject.activeSelf && PanelVip_Gold.self.gameObject.activeSelf);
+        TestGame.Run(host, "key escape", "wait 1", "key escape", "wait 1");
+        Assert.False(PanelVip_Gold.self.gameObject.activeSelf);
+        Assert.False(PanelVip.self.gameObject.activeSelf);
+        host.Execute("quit");
+    }
+
+    [Fact]
     public void StartAppliesTheSavedMusicSettingAndTheOptionToggles()
     {
         Billing.musicOn = false;
