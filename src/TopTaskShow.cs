@@ -147,7 +147,8 @@ public class TopTaskShow : MonoBehaviour
         reachEndTF.gameObject.SetActive(false);
 
         // Also hidden, so switching from endless to chapter mode leaves no stale counter.
-        endLessWaveTF.gameObject.SetActive(false);
+        if (endLessWaveTF)
+            endLessWaveTF.gameObject.SetActive(false);
 
 
     }
