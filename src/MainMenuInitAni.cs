@@ -66,14 +66,20 @@ public class MainMenuInitAni : MonoBehaviour
     /// <param name="show"></param>
     public void ShowInitAni(bool show)
     {
-        // Skip path: StateI = 1 is the same value the animated path sets at the end, so both paths
-        // leave the animators in one final state.
+        // Skip path: StateI = 1 is the same value the animated path sets at the end, and the logo
+        // and buttons are shown, so both paths leave the menu in one final state.
         if (show == false)
         {
             initAniOver = true;
             panelManiMenu.canClick = true;
             backGroundAni.SetInteger("StateI", 1);
             logoAni.SetInteger("StateI", 1);
+            logoAni.gameObject.SetActive(true);
+            btnGroupTopTF.gameObject.SetActive(true);
+            btnGroupBottomTF.gameObject.SetActive(true);
+            btnBackTF.gameObject.SetActive(true);
+            btnStartTF.gameObject.SetActive(true);
+            btnControlTF.gameObject.SetActive(true);
             return;
         }
         initAniOver = false;
