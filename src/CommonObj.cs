@@ -87,8 +87,12 @@ public class CommonObj : MonoBehaviour {
 	//### 单例启动 ###
 	void Awake() {
 
-		// The last instance to wake becomes the static reference, so a second copy in a later
-		// scene replaces the first one.
+		// A copy made when this scene loads again destroys itself, so the first one stays the
+		// static reference and only one set lives across scene loads.
+		if (self != null && self != this) {
+			Destroy(gameObject);
+			return;
+		}
 		self = this;
 		// Keeps the effect, text and pool objects alive across scene loads so other scripts can
 		// reach them through self.
