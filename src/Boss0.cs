@@ -59,8 +59,7 @@ public class Boss0 : Enemy
 	private void SetAnimParam (StateEnum stateEnum)
 	{
 
-		StateEnum oldStateEnum = stateEnum;
-		switch (oldStateEnum) {
+		switch (stateEnum) {
 		case StateEnum.Attack:
 			break;
 		}
@@ -75,8 +74,7 @@ public class Boss0 : Enemy
 	{
 		curAnimatorStateInfo = myAnimator.GetCurrentAnimatorStateInfo (0);
 
-		StateEnum oldStateEnum = curStateEnum;
-		switch (oldStateEnum) {
+		switch (curStateEnum) {
 		case StateEnum.Attack:
 			break;
 		}
