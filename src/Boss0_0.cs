@@ -111,15 +111,15 @@ public class Boss0_0 : Enemy {
 
         // Takes the HP-per-bar value of the first chapter entry whose bossType matches; with no
         // match it keeps its previous value.
-        foreach (BoosHpConfigue huo in ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI].BossHpConfigues) {
-            if (huo.bossType == bossType) {
-                CurChapterBossHpOfOne = huo.BossHpOfOne;
+        foreach (BoosHpConfigue hpConfig in ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI].BossHpConfigues) {
+            if (hpConfig.bossType == bossType) {
+                CurChapterBossHpOfOne = hpConfig.BossHpOfOne;
                 break;
             }
         }
 
-        for (int II = 0; II < BodyTF.Length; II++) {
-            BodyTF[II].gameObject.SetActive(true);
+        for (int i = 0; i < BodyTF.Length; i++) {
+            BodyTF[i].gameObject.SetActive(true);
         }
 
         setInit();

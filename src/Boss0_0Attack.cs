@@ -38,9 +38,9 @@ public class Boss0_0Attack : MonoBehaviour
         // One sphere check for each enabling; only colliders on the player layer are hit, and each
         // must carry a Biont.
         Collider[] cols = Physics.OverlapSphere(RevisedAttackPoint, AttackDistance, (int)Data.self.playerLayerMask);
-        foreach (Collider tempBall in cols)
+        foreach (Collider col in cols)
         {
-            Biont AttackPlayer = tempBall.GetComponent<Biont>();
+            Biont AttackPlayer = col.GetComponent<Biont>();
             AttackPlayer.SetReceiveAttack(CurDamage, Vector3.zero, false, hurtType, DebuffTm, HurtEffectType.Normal);
             for (int i = 0; i < attackEnemyEffectObjs.Length; i++)
             {
