@@ -377,19 +377,19 @@ public class BattleMode : MonoBehaviour
             return;
         }
 
-        bool beSuccess = false;
+        bool beBattleOver = false;
         // The player's death is checked first, so if both reach zero on the same frame the result
         // is a loss.
         if (battlePlayer.curHp <= 0)
         {
-            beSuccess = true;
+            beBattleOver = true;
             battlePlayer.SetState(BattleObject.BattleObjState.待机);
             battleRival.SetState(BattleObject.BattleObjState.对战2);
 
         }
         else if (battleRival.curHp <= 0)
         {
-            beSuccess = true;
+            beBattleOver = true;
             Data.self.isGameWin = true;
             battleRival.SetState(BattleObject.BattleObjState.待机);
             battlePlayer.SetState(BattleObject.BattleObjState.对战2);
@@ -398,7 +398,7 @@ public class BattleMode : MonoBehaviour
             SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_PK_Success_Speak);
         }
 
-        if (beSuccess)
+        if (beBattleOver)
         {
             SetBattleModeState(BattleModeEnum.结算);
         }
