@@ -19,9 +19,9 @@ public class BiontHp : MonoBehaviour
 	Biont WorldBiont;
 	float Heigh;
 	int MaxHp;
-	float tempFillAmount;
+	float hpFillAmount;
 	float HpMutipleFillAmount;
-	float tempMutipleIntervalTm;
+	float curMutipleIntervalTm;
 
 	float warningNum;
 
@@ -103,11 +103,11 @@ public class BiontHp : MonoBehaviour
 		pos.z = 1;
 		transform.position = pos;
 
-		tempFillAmount = WorldBiont.curHp * 1.0f / WorldBiont.maxHp;
+		hpFillAmount = WorldBiont.curHp * 1.0f / WorldBiont.maxHp;
 
 		// The warning switch fires once per setFatherTF; healing above the threshold never turns
 		// it back.
-		if (!isWarning && tempFillAmount <=warningNum)
+		if (!isWarning && hpFillAmount <=warningNum)
         {
 			HpIma.sprite = HpSprite[1];
 			isWarning = true;
@@ -115,11 +115,11 @@ public class BiontHp : MonoBehaviour
 			HpIma.gameObject.SetActive(false);
 		}
 
-		if (tempFillAmount != HpIma.fillAmount)
+		if (hpFillAmount != HpIma.fillAmount)
 		{
-			HpIma.fillAmount = tempFillAmount;
+			HpIma.fillAmount = hpFillAmount;
 		}
-		FlashIma.fillAmount = tempFillAmount;
+		FlashIma.fillAmount = hpFillAmount;
 		showHpMutiple();
 
 		// Keeps a thin sliver visible, e.g. 3% health still shows 7% of the flashing bar.
@@ -135,9 +135,9 @@ public class BiontHp : MonoBehaviour
 	/// </summary>
 	void showHpMutiple()
 	{
-		if (tempMutipleIntervalTm > 0)
+		if (curMutipleIntervalTm > 0)
 		{
-			tempMutipleIntervalTm -= Tool.deltaTime;
+			curMutipleIntervalTm -= Tool.deltaTime;
 		}
 		else
 		{
@@ -145,7 +145,7 @@ public class BiontHp : MonoBehaviour
 			{
 				HpMutipleFillAmount -= Tool.deltaTime;
 				HpMutipleIma.fillAmount = HpMutipleFillAmount;
-				tempMutipleIntervalTm = MutipleIntervalTm;
+				curMutipleIntervalTm = MutipleIntervalTm;
 			}
 		}
 	}
