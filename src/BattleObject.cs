@@ -62,7 +62,7 @@ public class BattleObject : MonoBehaviour {
 	
 	[System.NonSerialized]
 	public bool beOnDead=false;//是否死亡
-	private int lastL=-1;
+	private int lastAttackLoopI=-1;
 	private bool beSetDeadAni;
 	
 	//-----------------用于使用框架内的东西
@@ -302,13 +302,13 @@ public class BattleObject : MonoBehaviour {
 			break;
 		case BattleObjState.对战://动作动画
 			//普通特效
-			if(lastL!=(int)curAnimaStateInfo.normalizedTime)
+			if(lastAttackLoopI!=(int)curAnimaStateInfo.normalizedTime)
 			{
 				float curAnimN=curAnimaStateInfo.normalizedTime-(int)curAnimaStateInfo.normalizedTime;
 				if(curAnimN>pkNomalEffectTime)
 				{
 					Data.self.objectPool.SetSpawn(CommonObj.self.pkNomalEffect,pkNomalEffectPos!=null?pkNomalEffectPos.position:Vector3.zero,Quaternion.identity);
-					lastL=(int)curAnimaStateInfo.normalizedTime;
+					lastAttackLoopI=(int)curAnimaStateInfo.normalizedTime;
 					//攻击音效
 					SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_PK_Strike);
 					// Only the first swing deals damage here; later damage comes from AutoAttack
@@ -491,7 +491,7 @@ public class BattleObject : MonoBehaviour {
 				pkPos.z=1f;
 				//获取2D屏幕上的手点坐标对应的3D坐标-------结束
 
-				GameObject uiGO=Data.self.uiPool.SetSpawn(CommonObj.self.pkFingleEffect,pkPos);//生成攻击特效
+				Data.self.uiPool.SetSpawn(CommonObj.self.pkFingleEffect,pkPos);//生成攻击特效
 
 				//点击音效
 				SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_PK_Touch);
