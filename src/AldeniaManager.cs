@@ -213,9 +213,9 @@ public class AldeniaManager : MonoBehaviour
     {
         if (mJavaClass != null)
         {
-            string str = mJavaClass.CallStatic<string>("getNickNameT");
-            Debug.Log(str);
-            return str;
+            string nickName = mJavaClass.CallStatic<string>("getNickNameT");
+            Debug.Log(nickName);
+            return nickName;
         }
         else {
             return NickName;
@@ -593,7 +593,7 @@ public class AldeniaManager : MonoBehaviour
         }
     }
 
-    void getRankBack(string str)
+    void getRankBack(string backStr)
     {
     }
 
