@@ -382,8 +382,7 @@ public class BattleModeManager : MonoBehaviour {
         PlayerPrefs.SetInt("battleDataRankListCount", battleDataRankList.Count);
         for (int i = 0; i < battleDataRankList.Count; i++)
         {
-            BattleObjData rankItem = battleDataRankList[i];
-            rankItem.SaveData("battleDataRankList" + i.ToString());
+            battleDataRankList[i].SaveData("battleDataRankList" + i.ToString());
         }
     }
 
@@ -422,9 +421,8 @@ public class BattleModeManager : MonoBehaviour {
         StartCoroutine(DelayRefreshBattleRank());
         for (int i = 0; i < battleDataRankList.Count; i++)
         {
-            BattleObjData rankItem = battleDataRankList[i];
             // Integer Random.Range excludes its max, so refreshPointAddMax itself is never added.
-            rankItem.championshipPoints += UnityEngine.Random.Range(battleRankRefreshConfig.refreshPointAddMin, battleRankRefreshConfig.refreshPointAddMax);
+            battleDataRankList[i].championshipPoints += UnityEngine.Random.Range(battleRankRefreshConfig.refreshPointAddMin, battleRankRefreshConfig.refreshPointAddMax);
         }
         SaveBattleRankData();
         SortBattleRankData();
@@ -590,8 +588,7 @@ public class BattleModeManager : MonoBehaviour {
 
     private string GetRivalName()
     {
-        string newName = nameX[UnityEngine.Random.Range(0, nameX.Length)] + nameM[UnityEngine.Random.Range(0, nameM.Length)];
-        return newName;
+        return nameX[UnityEngine.Random.Range(0, nameX.Length)] + nameM[UnityEngine.Random.Range(0, nameM.Length)];
     }
 
     /// <summary>
