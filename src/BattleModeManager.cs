@@ -336,7 +336,7 @@ public class BattleModeManager : MonoBehaviour {
     /// </summary>
     int GetChampionshipPoints(int index, int championshipPoint, int lastPoint)
     {
-        float tempPoint = 0;
+        float newPoint = 0;
         int curConfigIndex = -1;
         for (int i = 0; i < pointConfigOnPlayer.Length; i++)
         {
@@ -350,16 +350,16 @@ public class BattleModeManager : MonoBehaviour {
         {
             if (index == 0)
             {
-                tempPoint = pointConfigOnPlayer[curConfigIndex].championshipPointBase * UnityEngine.Random.Range(pointConfigOnPlayer[curConfigIndex].pointMinFlagRange, pointConfigOnPlayer[curConfigIndex].pointMaxFlagRange);
+                newPoint = pointConfigOnPlayer[curConfigIndex].championshipPointBase * UnityEngine.Random.Range(pointConfigOnPlayer[curConfigIndex].pointMinFlagRange, pointConfigOnPlayer[curConfigIndex].pointMaxFlagRange);
             }
             else
             {
-                tempPoint = lastPoint - UnityEngine.Random.Range(pointConfigOnPlayer[curConfigIndex].pointSubtractMin, pointConfigOnPlayer[curConfigIndex].pointSubtractMax + 1);
-                if (tempPoint <= 0) tempPoint = 1;
+                newPoint = lastPoint - UnityEngine.Random.Range(pointConfigOnPlayer[curConfigIndex].pointSubtractMin, pointConfigOnPlayer[curConfigIndex].pointSubtractMax + 1);
+                if (newPoint <= 0) newPoint = 1;
             }            
         }
-        if (championshipPoint > tempPoint) return championshipPoint;
-        return (int)tempPoint;
+        if (championshipPoint > newPoint) return championshipPoint;
+        return (int)newPoint;
     }
 
     /// <summary>
@@ -466,10 +466,10 @@ public class BattleModeManager : MonoBehaviour {
                 {                    
                     if (value < refreshRank.changeRange)
                     {
-                        int tempRef = UnityEngine.Random.Range(minI, maxI + 1);
+                        int swapI = UnityEngine.Random.Range(minI, maxI + 1);
                         string tempName = battleDataRankList[j].name;
-                        battleDataRankList[j].name = battleDataRankList[tempRef].name;
-                        battleDataRankList[tempRef].name = tempName;
+                        battleDataRankList[j].name = battleDataRankList[swapI].name;
+                        battleDataRankList[swapI].name = tempName;
                     }
                 }
                 else if(refreshRank.beCreateNew && value < refreshRank.changeRange)
@@ -565,19 +565,19 @@ public class BattleModeManager : MonoBehaviour {
         mRivalData.name = GetRivalName();
         mRivalData.roleI = GetRivalRoleI(Data.self.curPlayerI);
         MatchRivalConfig pkConfig = matchRivalConfig[Data.self.curPlayerI];
-        float tempFight = UnityEngine.Random.Range(curPlayerFight - curPlayerFight * pkConfig.minBattlePercent, curPlayerFight + curPlayerFight * (beAfterTwoMatches ? pkConfig.maxBattlePercent : 0));
-        int tempNum = (int)tempFight;
-        int tempMinNum = tempNum;
+        float targetFight = UnityEngine.Random.Range(curPlayerFight - curPlayerFight * pkConfig.minBattlePercent, curPlayerFight + curPlayerFight * (beAfterTwoMatches ? pkConfig.maxBattlePercent : 0));
+        int targetBattleNum = (int)targetFight;
+        int nearestGap = targetBattleNum;
         // Picks the level whose strength is nearest the target. The search starts at a distance
         // equal to the target, so if no level is closer than that, level and battleNum stay 0.
         for (int i = 0; i < RoleCostData.self.MaxLevel; i++)
         {
-            int tempFind = RoleCostData.self.getRoleFight(RoleType.T_Tank, mRivalData.roleI, i);
-            if(tempMinNum > Mathf.Abs(tempNum - tempFind))
+            int levelBattleNum = RoleCostData.self.getRoleFight(RoleType.T_Tank, mRivalData.roleI, i);
+            if(nearestGap > Mathf.Abs(targetBattleNum - levelBattleNum))
             {
-                tempMinNum = Mathf.Abs(tempNum - tempFind);
+                nearestGap = Mathf.Abs(targetBattleNum - levelBattleNum);
                 mRivalData.level = i;
-                mRivalData.battleNum = tempFind;
+                mRivalData.battleNum = levelBattleNum;
             }
         }
         // The rival is persisted, so ReadRivalData can restore the same opponent after a restart.
@@ -597,10 +597,10 @@ public class BattleModeManager : MonoBehaviour {
     /// is also 0, Range(0, 0) gives 0. After five wins a rival from above the band is forced and
     /// the win count resets.
     /// </summary>
-    private int GetRivalRoleI(int _index)
+    private int GetRivalRoleI(int playerI)
     {
-        MatchRivalConfig pkConfig = matchRivalConfig[_index];
-        int rivalI = _index;
+        MatchRivalConfig pkConfig = matchRivalConfig[playerI];
+        int rivalI = playerI;
         int _minIndex = rivalI - pkConfig.minRivalIndex < 0 ? 0 : rivalI - pkConfig.minRivalIndex;
         int _maxIndex = rivalI + pkConfig.maxRivalIndex < Data.MaxPlayer ? rivalI + pkConfig.maxRivalIndex : Data.MaxPlayer - 1;
 
@@ -612,7 +612,7 @@ public class BattleModeManager : MonoBehaviour {
             }
             else
             {
-                rivalI = UnityEngine.Random.Range(_minIndex, _index);
+                rivalI = UnityEngine.Random.Range(_minIndex, playerI);
             }
             pkMatchRivalNum++;
             PlayerPrefs.SetInt("pkMatchRivalNum", pkMatchRivalNum);
@@ -627,12 +627,12 @@ public class BattleModeManager : MonoBehaviour {
             // minRivalPercent and maxRivalPercent are cumulative slices of one roll. E.g. 0.2 and
             // 0.3 give 20% below, 30% above and 50% within the band. A slice falls through to the
             // band when nothing lies beyond that side.
-            float tempFlag = UnityEngine.Random.Range(0, 1f);
-            if (tempFlag < pkConfig.minRivalPercent && _minIndex > 0)
+            float rollValue = UnityEngine.Random.Range(0, 1f);
+            if (rollValue < pkConfig.minRivalPercent && _minIndex > 0)
             {
                 rivalI = UnityEngine.Random.Range(0, _minIndex);
             }
-            else if (tempFlag < pkConfig.maxRivalPercent + pkConfig.minRivalPercent && _maxIndex < Data.MaxPlayer - 1)
+            else if (rollValue < pkConfig.maxRivalPercent + pkConfig.minRivalPercent && _maxIndex < Data.MaxPlayer - 1)
             {
                 rivalI = UnityEngine.Random.Range(_maxIndex, Data.MaxPlayer);
             }
@@ -650,9 +650,9 @@ public class BattleModeManager : MonoBehaviour {
     /// </summary>
     public void UpdatePlayerBattleRankIndex()
     {
-        int tempVerify = battleDataRankList.Count;
+        int rankCount = battleDataRankList.Count;
         playerBattleRankIndex = 0;
-        for(int i = 0;i < tempVerify; i++)
+        for(int i = 0;i < rankCount; i++)
         {
             BattleObjData rankItem = BattleModeManager.Instance.GetBattleRankItem(i);
             if (rankItem != null && BattleModeManager.Instance.playerChampionshipPoint > rankItem.championshipPoints)
