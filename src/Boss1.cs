@@ -92,7 +92,7 @@ public class Boss1 : Enemy
 
     private int curAttackMode;
 
-    private int NormalAttaclNum;
+    private int curAttackNum;
 
 
 
@@ -581,9 +581,9 @@ public class Boss1 : Enemy
 
                 // Counter is shared by the skill and normal-attack phases and reset to 0 whenever
                 // a phase ends.
-                NormalAttaclNum++;
+                curAttackNum++;
 
-                if (NormalAttaclNum >= SkillAttackNums)
+                if (curAttackNum >= SkillAttackNums)
 
                 {
 
@@ -591,7 +591,7 @@ public class Boss1 : Enemy
 
                     attackIntervalTm = SkillAndCallMonsterInterval;
 
-                    NormalAttaclNum = 0;
+                    curAttackNum = 0;
 
                 }
 
@@ -619,9 +619,9 @@ public class Boss1 : Enemy
 
                     SetState(StateEnum.NormalAttack);
 
-                    NormalAttaclNum++;
+                    curAttackNum++;
 
-                    if (NormalAttaclNum >= NormalAttackNums)
+                    if (curAttackNum >= NormalAttackNums)
 
                     {
 
@@ -631,7 +631,7 @@ public class Boss1 : Enemy
 
                         attackIntervalTm = LoopAttackIntervalTm;
 
-                        NormalAttaclNum = 0;
+                        curAttackNum = 0;
 
                     }
 
