@@ -369,11 +369,9 @@ public class Boss1 : Enemy
 
                     // 在一定距离内切换IDLE
 
-                    Vector3 pos = myTF.position;
-
                     // Stop point is measured along z only, relative to the player, not a 3D
                     // distance.
-                    if (pos.z - targetTF.position.z <= bossEndPosOfView * CameraMgr.self.TheCameraZArea)
+                    if (myTF.position.z - targetTF.position.z <= bossEndPosOfView * CameraMgr.self.TheCameraZArea)
 
                     {
 
