@@ -86,8 +86,8 @@ public class BossHp : MonoBehaviour
 			rat = 0;
 		}
 
-		int num = (int)(hp*1.0f/ AllMaxHp*100);
-		hpB.text = num.ToString() + "%";
+		int allPercent = (int)(hp*1.0f/ AllMaxHp*100);
+		hpB.text = allPercent.ToString() + "%";
 		// A whole number of layers gives rat 0 with one layer too many (an empty top over a full
 		// one), so the counter shows one less.
 		hpLanNums.setNumber(lanNum != 1 ? rat!=0 ? lanNum : lanNum-1 : 1);
@@ -112,10 +112,10 @@ public class BossHp : MonoBehaviour
 	/// Layers 1 to 4 use sprites 0 to 3; higher layers cycle through 3 to 5, e.g. layer 7 uses
 	/// sprite 3.
 	/// </summary>
-	Sprite getHpSprite(int nums)
+	Sprite getHpSprite(int layer)
 	{
-		nums--;
-		return hpImgs[nums > 3 ? (nums % 3) + 3 : nums];
+		layer--;
+		return hpImgs[layer > 3 ? (layer % 3) + 3 : layer];
 
 	}
 }
