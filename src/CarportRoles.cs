@@ -170,8 +170,8 @@ public class CarportRoles : MonoBehaviour {
         }
 
         Vector3[] cornersList = cameraTF.GetCorners(distance);
-        Vector3 oldpos = new Vector3(cornersList[0].x, transform.position.y, cornersList[0].z);
-        DoRoleMoveIn(initPos, oldpos, MoveOutTime, Ease.Linear);
+        Vector3 newpos = new Vector3(cornersList[0].x, transform.position.y, cornersList[0].z);
+        DoRoleMoveIn(initPos, newpos, MoveOutTime, Ease.Linear);
     }
 
     /// <summary>
@@ -209,8 +209,8 @@ public class CarportRoles : MonoBehaviour {
     {
         // Adds -360 degrees to the current yaw and loops with Restart, so the model spins once
         // every 5 seconds for as long as the tween is alive; the caller owns and must kill it.
-        Vector3 pos = uiRoles[roleI].localEulerAngles + new Vector3(0, -360, 0);
-        Tween tween = uiRoles[roleI].DOLocalRotate(pos, 5, RotateMode.FastBeyond360).SetLoops(-1, LoopType.Restart);
+        Vector3 angles = uiRoles[roleI].localEulerAngles + new Vector3(0, -360, 0);
+        Tween tween = uiRoles[roleI].DOLocalRotate(angles, 5, RotateMode.FastBeyond360).SetLoops(-1, LoopType.Restart);
         return tween;
     }
 
