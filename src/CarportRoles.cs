@@ -210,8 +210,7 @@ public class CarportRoles : MonoBehaviour {
         // Adds -360 degrees to the current yaw and loops with Restart, so the model spins once
         // every 5 seconds for as long as the tween is alive; the caller owns and must kill it.
         Vector3 angles = uiRoles[roleI].localEulerAngles + new Vector3(0, -360, 0);
-        Tween tween = uiRoles[roleI].DOLocalRotate(angles, 5, RotateMode.FastBeyond360).SetLoops(-1, LoopType.Restart);
-        return tween;
+        return uiRoles[roleI].DOLocalRotate(angles, 5, RotateMode.FastBeyond360).SetLoops(-1, LoopType.Restart);
     }
 
     //显示角色
