@@ -23,20 +23,20 @@ public class Conversation : MonoBehaviour {
 		} else {
 			tempDialoue = PlayerDialogues.Where(q => q.kind == chapterContrl.chapterType).FirstOrDefault();
 		}
-		TypeDia Type = tempDialoue.typeDias.Where(q => q.type == type).FirstOrDefault();
-		if (Type.type == RoleType.XiongDa) {
+		TypeDia typeDia = tempDialoue.typeDias.Where(q => q.type == type).FirstOrDefault();
+		if (typeDia.type == RoleType.XiongDa) {
 			XiongDa.SetActive (true);
 			XiongEr.SetActive (false);
-			TextXiongDa.text = Type.word;
+			TextXiongDa.text = typeDia.word;
 		} else {
 			XiongEr.SetActive (true);
 			XiongDa.SetActive (false);
-			TextXiongEr.text = Type.word;
+			TextXiongEr.text = typeDia.word;
 		}
 		SetPos (position);
-		SoundEffectMgr.self.SetPlayEffectAC(Type.speakAudio);
-		speakTm = Type.speakSecond;
-		StartCoroutine (PlaneSpeak (Type));
+		SoundEffectMgr.self.SetPlayEffectAC(typeDia.speakAudio);
+		speakTm = typeDia.speakSecond;
+		StartCoroutine (PlaneSpeak (typeDia));
 	}
 	/// <summary>
 	/// Hides both bubbles after the clip's configured length, re-allows dialogue on the player,
