@@ -21,13 +21,13 @@ public class CountDown : MonoBehaviour
 
 	IEnumerator SetCountDown()
 	{
-		var IntervalTime = Tool.unscaledTime;
+		var startTime = Tool.unscaledTime;
 
-		while (Tool.unscaledTime - IntervalTime < 1) { yield return null; }
+		while (Tool.unscaledTime - startTime < 1) { yield return null; }
 		CountDownText.GetComponent<UnityEngine.UI.Text>().text = "2";
-		while (Tool.unscaledTime - IntervalTime >= 1 && Tool.unscaledTime - IntervalTime < 2) { yield return null; }
+		while (Tool.unscaledTime - startTime >= 1 && Tool.unscaledTime - startTime < 2) { yield return null; }
 		CountDownText.GetComponent<UnityEngine.UI.Text>().text = "1";
-		while (Tool.unscaledTime - IntervalTime >= 2 && Tool.unscaledTime - IntervalTime < 3) { yield return null; }
+		while (Tool.unscaledTime - startTime >= 2 && Tool.unscaledTime - startTime < 3) { yield return null; }
 
 		// After 3 s the game unpauses and the background music restarts.
 		gameObject.SetActive(false);
