@@ -28,12 +28,12 @@ public class CreatNewPlayer : MonoBehaviour {
 			if(Player.self!=null){
 				CameraMgr.self.shakeScreen(ShakeType.shakeType1);
 
-				Vector3 TemPos=Player.self.transform.position;
+				Vector3 playerPos=Player.self.transform.position;
 				// The old player is destroyed before the new one is spawned at its saved position,
 				// so Player.self below refers to the new vehicle.
 				Destroy(Player.self.gameObject);
-				Data.self.objectPool.SetSpawn(DeadEffect,TemPos,Quaternion.identity,null,true);
-				Instantiate(GamePlayers.self.players[getPlayerId()],TemPos,Quaternion.identity);
+				Data.self.objectPool.SetSpawn(DeadEffect,playerPos,Quaternion.identity,null,true);
+				Instantiate(GamePlayers.self.players[getPlayerId()],playerPos,Quaternion.identity);
 				Player.self.IsShiYong=true;
 				// Keeps the previous vehicle index before curPlayerI is overwritten.
 				Data.self.tryLastPlayerI=Data.self.curPlayerI;
