@@ -841,7 +841,7 @@ public class Data : MonoBehaviour {
 		
 		// The old MaxHp is kept so current Hp can rise by exactly the MaxHp gained, and damage
 		// taken carries over.
-		int temp = tempSavePlayer.MaxHp;
+		int oldMaxHp = tempSavePlayer.MaxHp;
 
 		tempSavePlayer.MaxHp = tempProperty.BaseHp + tempProperty.HpAddWithLevel * tempSavePlayer.level;
 
@@ -854,7 +854,7 @@ public class Data : MonoBehaviour {
 		}
 		else
 		{
-			tempSavePlayer.Hp    = tempSavePlayer.Hp + (tempSavePlayer.MaxHp - temp);//首次升级的时候不增加 剩余血量
+			tempSavePlayer.Hp    = tempSavePlayer.Hp + (tempSavePlayer.MaxHp - oldMaxHp);//首次升级的时候不增加 剩余血量
 
 			UiMgr.self.panelShowTips.ShowRoleUpLvAni();
 		}
