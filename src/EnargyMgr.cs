@@ -47,10 +47,10 @@ public class EnargyMgr : MonoBehaviour
 		DateTime curTime = DateTime.Now;
 		DateTime startTime = DateTime.Parse(startEnargyTime);
 		TimeSpan ts = curTime - startTime;
-		int beTime = (int)ts.TotalSeconds;
+		int elapsedSeconds = (int)ts.TotalSeconds;
 		// Gives whole refills earned since the start time. With REVECT_TIME 300 and 650 seconds
 		// elapsed, that is 2 refills with 50 seconds carried over.
-		int gainEnargy = beTime / REVECT_TIME;
+		int gainEnargy = elapsedSeconds / REVECT_TIME;
 		if (gainEnargy > 0)
 		{
 			curEnargy += gainEnargy;
@@ -69,7 +69,7 @@ public class EnargyMgr : MonoBehaviour
 			saveEnargyData();
 		}
 		// Seconds until the next refill. In the example above, 300 - 50 = 250.
-		subTime = REVECT_TIME - (beTime - REVECT_TIME * gainEnargy);
+		subTime = REVECT_TIME - (elapsedSeconds - REVECT_TIME * gainEnargy);
 	}
 
 	/// <summary>
