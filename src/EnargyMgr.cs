@@ -77,25 +77,25 @@ public class EnargyMgr : MonoBehaviour
 	/// </summary>
 	public string getSubTime()
 	{
-		int s = subTime % 60;
-		int f = subTime / 60;
+		int seconds = subTime % 60;
+		int minutes = subTime / 60;
 		string stTime = string.Empty;
-		if (f > 9)
+		if (minutes > 9)
 		{
-			stTime += f;
+			stTime += minutes;
 		}
 		else
 		{
-			stTime += "0" + f;
+			stTime += "0" + minutes;
 		}
 		stTime += ":";
-		if (s > 9)
+		if (seconds > 9)
 		{
-			stTime += s;
+			stTime += seconds;
 		}
 		else
 		{
-			stTime += "0" + s;
+			stTime += "0" + seconds;
 		}
 		return stTime;
 	}
