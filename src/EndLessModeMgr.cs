@@ -98,8 +98,8 @@ public class EndLessModeMgr : MonoBehaviour
         Data.self.beEndLessBoss = waveNum % bossWave == 0;
         if (Data.self.beEndLessBoss)
             GamePanel.self.SetShowBossCome();
-        int num = Data.self.beEndLessBoss ? 1 : firstWaveEnemyNum + waveAddEnemyNum * (waveNum - 1);
-        for (int i = 0; i < num; i++)
+        int enemyNum = Data.self.beEndLessBoss ? 1 : firstWaveEnemyNum + waveAddEnemyNum * (waveNum - 1);
+        for (int i = 0; i < enemyNum; i++)
         {
             GameObject prefab = Resources.Load(Data.self.beEndLessBoss ? bossName : enemies[creatEnemyI++ % enemies.Length]) as GameObject;
             Vector3 pos = Player.self.myTF.position + new Vector3(0, 0, enemyCreatDis + i * 3f);
