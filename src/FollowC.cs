@@ -137,7 +137,7 @@ public class FollowC : Biont
         castSkill(flySkillObj);
     }
 
-    void castSkill(GameObject obj)
+    void castSkill(GameObject skillPrefab)
     {
         if (isDead || isstandby || beDisappear)
         {
@@ -145,7 +145,7 @@ public class FollowC : Biont
         }
         SetState(StateEnum.Skill);
         curSkillTime = skillTime;
-        Data.self.objectPool.SetSpawn(obj, myTF.position, myTF.rotation);
+        Data.self.objectPool.SetSpawn(skillPrefab, myTF.position, myTF.rotation);
     }
 
     // In the flying stages the joystick steers the plane; false hands it back to following.
