@@ -523,8 +523,7 @@ public class GamePanel : MonoBehaviour
 
         UiMgr.self.panelLoading.openPanel();
         SoundEffectMgr.self.SetPlayBgAC(SoundEffectMgr.self.M_BG_Menu);
-        Coroutine LoadCoroutine = StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
-        yield return LoadCoroutine;
+        yield return StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
 
         // The panel is hidden only after the Clear scene finishes loading. OnDisable then restores
         // any trial character and resets the mode to normal.

@@ -331,8 +331,7 @@ public class PanelBattleSettle : PanelBase
         UiMgr.self.panelLoading.openPanel();
         SoundEffectMgr.self.SetLoopAudioStop();
         SoundEffectMgr.self.SetPlayBgAC(SoundEffectMgr.self.M_BG_Menu);
-        Coroutine LoadCoroutine = StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
-        yield return LoadCoroutine;
+        yield return StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
 
         exitPanel();
         if (benext)

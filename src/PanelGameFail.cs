@@ -228,8 +228,7 @@ public class PanelGameFail:PanelBase {
 		Data.self.uiPool.SetHideAll();
 		UiMgr.self.panelLoading.openPanel();
 		SoundEffectMgr.self.SetPlayBgAC(SoundEffectMgr.self.M_BG_Menu);
-		Coroutine LoadCoroutine= StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
-		yield return LoadCoroutine;
+		yield return StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
 		exitPanel();
 		PanelSelectTank.OpenPanel(false,false,false);
 
