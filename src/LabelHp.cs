@@ -56,16 +56,16 @@ public class LabelHp : MonoBehaviour
         }
         this.curHp = curHp;
         this.maxHp = maxHp;
-        var t_fillA = curHp / maxHp;
+        var fillAmount = curHp / maxHp;
         // Any HP above zero keeps at least a 0.5% sliver visible. maxHp of 0 gives NaN or infinity
         // here.
-        if (curHp != 0 && t_fillA < 0.005f)
+        if (curHp != 0 && fillAmount < 0.005f)
         {
-            t_fillA = 0.005f;
+            fillAmount = 0.005f;
         }
         if (hpImg)
         {
-            hpImg.fillAmount = t_fillA;
+            hpImg.fillAmount = fillAmount;
         }
         if (hpBackImg)
         {
