@@ -133,15 +133,15 @@ public class LogPageManager : MonoBehaviour
             Dictionary<string, object> data = new Dictionary<string, object>();
 
             var enu = caching.Keys.GetEnumerator();
-            string d = string.Empty;
+            string pageCounts = string.Empty;
             while (enu.MoveNext())
             {
-                d += enu.Current + "_" + caching[enu.Current] + ",";
+                pageCounts += enu.Current + "_" + caching[enu.Current] + ",";
             }
-            d = d.Substring(0, d.Length - 1);
+            pageCounts = pageCounts.Substring(0, pageCounts.Length - 1);
 
             data["logid"] = id;
-            data["data"] = d;
+            data["data"] = pageCounts;
 
             string info = Json.Serialize(data);
             if (mLogCls != null)
