@@ -144,10 +144,10 @@ public class PanelBattleRank : PanelBase
         // below uses the current value.
         BattleModeManager.Instance.UpdatePlayerBattleRankIndex();
 
-        int num = rankLists.Count;
+        int rowCount = rankLists.Count;
         int rankIndex = 0;
-        bool beShowPane = false;
-        for (int i = 0; i < num; i++)
+        bool beShowPlayer = false;
+        for (int i = 0; i < rowCount; i++)
         {
             // rankIndex only advances on entries that are shown, so the player's row takes one
             // slot without skipping a fetched entry. For example, if the player beats entry 2,
@@ -157,9 +157,9 @@ public class PanelBattleRank : PanelBase
             // The player is placed before the first entry they strictly beat, or at the first
             // empty place; a tie puts the player below that entry. If every row is filled first,
             // the player does not appear in the list.
-            if (!beShowPane && ((battleObjData == null) || BattleModeManager.Instance.playerChampionshipPoint > battleObjData.championshipPoints))
+            if (!beShowPlayer && ((battleObjData == null) || BattleModeManager.Instance.playerChampionshipPoint > battleObjData.championshipPoints))
             {
-                beShowPane = true;
+                beShowPlayer = true;
                 rankLists[i].rankItem.SetActive(true);
 
                 rankLists[i].num.text = (i + 1).ToString();
