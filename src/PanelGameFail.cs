@@ -27,8 +27,8 @@ public class PanelGameFail:PanelBase {
 	}
 	public static void OpenPanel(){
 		if(self==null){
-			var go=UiMgr.self.GetPanel(panelName);
-			self=go.GetComponent<PanelGameFail>();
+			var panel=UiMgr.self.GetPanel(panelName);
+			self=panel.GetComponent<PanelGameFail>();
 		}
 		self.openPanel();
 	}
