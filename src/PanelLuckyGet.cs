@@ -190,11 +190,11 @@ public class PanelLuckyGet : PanelBase
         // plus one fixed reward.
         if (getNum == 1)
         { 
-            int sp = getNomalReward();
-            rewardItemImg[0].sprite = Constant.self.GetItemIcon(LuckyData.self.nomalRewardDatas[sp].rewardType);
-            rewardItemNum[0].text = "X" + LuckyData.self.nomalRewardDatas[sp].rewardNums.ToString();
+            int rewardIndex = getNomalReward();
+            rewardItemImg[0].sprite = Constant.self.GetItemIcon(LuckyData.self.nomalRewardDatas[rewardIndex].rewardType);
+            rewardItemNum[0].text = "X" + LuckyData.self.nomalRewardDatas[rewardIndex].rewardNums.ToString();
             rewardItems[0].gameObject.SetActive(true);
-            Data.self.upateGameSaveData(LuckyData.self.nomalRewardDatas[sp].rewardType, LuckyData.self.nomalRewardDatas[sp].rewardNums);
+            Data.self.upateGameSaveData(LuckyData.self.nomalRewardDatas[rewardIndex].rewardType, LuckyData.self.nomalRewardDatas[rewardIndex].rewardNums);
             StartCoroutine(showRewardItems(rewardItems[0], 0,0f));
         }
         else
@@ -217,11 +217,11 @@ public class PanelLuckyGet : PanelBase
                 }
                 else
                 {
-                    int sp = getSpecialReward();
-                    rewardItemImg[i].sprite = Constant.self.GetItemIcon(LuckyData.self.specialRewardDatas[sp].rewardType);
-                    rewardItemNum[i].text = "X" + LuckyData.self.specialRewardDatas[sp].rewardNums.ToString();
+                    int rewardIndex = getSpecialReward();
+                    rewardItemImg[i].sprite = Constant.self.GetItemIcon(LuckyData.self.specialRewardDatas[rewardIndex].rewardType);
+                    rewardItemNum[i].text = "X" + LuckyData.self.specialRewardDatas[rewardIndex].rewardNums.ToString();
                     rewardItems[i].gameObject.SetActive(true);
-                    Data.self.upateGameSaveData(LuckyData.self.specialRewardDatas[sp].rewardType, LuckyData.self.specialRewardDatas[sp].rewardNums);
+                    Data.self.upateGameSaveData(LuckyData.self.specialRewardDatas[rewardIndex].rewardType, LuckyData.self.specialRewardDatas[rewardIndex].rewardNums);
                 }
                 StartCoroutine(showRewardItems(rewardItems[i], i,fDelay));
                 // Cards appear 0.3 s apart: 0, 0.3, 0.6 and so on.
@@ -298,8 +298,8 @@ public class PanelLuckyGet : PanelBase
 
     public int getSpecialReward()
     {
-        int ran = UnityEngine.Random.Range(0, getPercentDataSum(LuckyData.self.specialRewardDatas));
-        return getRewardIndex(LuckyData.self.specialRewardDatas, ran);
+        int randNum = UnityEngine.Random.Range(0, getPercentDataSum(LuckyData.self.specialRewardDatas));
+        return getRewardIndex(LuckyData.self.specialRewardDatas, randNum);
     }
 
     int getPercentDataSum(List<RewardDatas> rewardDatas)
@@ -318,11 +318,11 @@ public class PanelLuckyGet : PanelBase
     int getRewardIndex(List<RewardDatas> rewardDatas,int percent)
     {
         int indexNow = 0;
-        int rYg = 0;
+        int percentSum = 0;
         for (int i = 0; i < rewardDatas.Count; i++)
         {
-            rYg += rewardDatas[i].percent;
-            if (percent < rYg)
+            percentSum += rewardDatas[i].percent;
+            if (percent < percentSum)
             {
                 return i;
             }
