@@ -156,12 +156,9 @@ public class PanelSelectChapter : PanelBase
     }
     public void VideoFailueCallBack()
     {
-        AdPlayResultCode adResType;
-        adResType = SDKManager.instance.adResType;
-
         // ADPlayED is treated as the daily video limit being used up. Every other result code gets
         // the generic load-failure tip.
-        if (adResType == AdPlayResultCode.ADPlayED)
+        if (SDKManager.instance.adResType == AdPlayResultCode.ADPlayED)
         {
             UiMgr.self.panelShowTips.ShowWordTips("今日视频已经看完了，明天再看吧");
         }

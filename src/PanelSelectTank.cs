@@ -143,8 +143,7 @@ public class PanelSelectTank : PanelBase
                 Data.self.SetSaveData();
             } else if (Data.self.beChangeRole1) {
                 //如果是强制引导，需要进行强制选定
-                int useRoleI = Data.self.GetBestRole(RoleType.T_Tank);
-                Data.self.curPlayerI = useRoleI;
+                Data.self.curPlayerI = Data.self.GetBestRole(RoleType.T_Tank);
                 Data.self.beChangeRole1 = false;
                 Data.self.SetSaveData();
             }
@@ -281,8 +280,7 @@ public class PanelSelectTank : PanelBase
 
     public void VideoFailueCallBack()
     {
-        var resultType = SDKManager.instance.adResType;
-        if (resultType == AdPlayResultCode.PLAY_SIZELIMIT) {
+        if (SDKManager.instance.adResType == AdPlayResultCode.PLAY_SIZELIMIT) {
             UiMgr.self.panelShowTips.ShowWordTips("今日视频已经看完了，明天再看吧");
         } else {
             UiMgr.self.panelShowTips.ShowWordTips("视频加载失败，请稍后再试！");
