@@ -164,10 +164,10 @@ public class PanelSelectPlane : PanelBase
     private void OnEnable()
     {
         // 处理由于UI遮罩导致的按钮缩放不到（过大又隐藏）问题
-        float mScreen = Tool.GetScreen();
+        float screenRatio = Tool.GetScreen();
         // Below a screen ratio of 1.68 the start button is shown at 0.8 of its designed scale,
         // e.g. 1.0 becomes 0.8.
-        if (mScreen < 1.68f)
+        if (screenRatio < 1.68f)
         {
             btnStartTF.localScale = initStartScale * 0.8f;
         }
@@ -227,27 +227,27 @@ public class PanelSelectPlane : PanelBase
         if (!showproperty)
         {
             //设置推荐的飞机
-            int _tempIndex3 = Constant.self.GetPushRole(RoleType.T_Plane, Data.self.savePassChapterI + 2);
+            int roleI = Constant.self.GetPushRole(RoleType.T_Plane, Data.self.savePassChapterI + 2);
             pushRoleI = -1;
             // GetPushRole is compared with -1 and otherwise used minus one as a save index, so it
             // is one-based; the plane is forced only while its level is 0.
-            if (_tempIndex3 != -1 && (int)Data.self._saveFollowC[_tempIndex3 - 1].level == 0)//找到推荐的飞机，只在该角色未解锁时强制选择
+            if (roleI != -1 && (int)Data.self._saveFollowC[roleI - 1].level == 0)//找到推荐的飞机，只在该角色未解锁时强制选择
             {
-                Data.self.curFollowCI = _tempIndex3 - 1;//直接定位到该飞机
+                Data.self.curFollowCI = roleI - 1;//直接定位到该飞机
                 Data.self.SetSaveData();
 
                 // Kept so showDetials can point the tutorial finger at the unlock button while
                 // this plane is selected.
-                pushRoleI = _tempIndex3 - 1;//教学指引提示
+                pushRoleI = roleI - 1;//教学指引提示
             }
             else if (Data.self.beChangeRole2)
             {
                 // One-shot flag: it is cleared here so the best plane is picked only once per
                 // request.
-                int _tempIndex4 = Data.self.GetBestRole(RoleType.T_Plane);
+                int bestRoleI = Data.self.GetBestRole(RoleType.T_Plane);
 
                 Data.self.beChangeRole2 = false;
-                Data.self.curFollowCI = _tempIndex4;
+                Data.self.curFollowCI = bestRoleI;
                 Data.self.SetSaveData();
 
             }

@@ -90,9 +90,9 @@ public class PanelSelectTank : PanelBase
         // Clicks stay blocked on every enable until openPanel, or the delayed callback in the
         // back-from-plane path, sets canClick again.
         canClick = false;
-        float scale = Tool.GetScreen();
+        float screenRatio = Tool.GetScreen();
         // On screens below a ratio of 1.68 the start button shrinks to 80% of its original scale.
-        if (scale < 1.68) {
+        if (screenRatio < 1.68) {
             btnStartTF.localScale = initStartScale * 0.8f;
         } else {
             btnStartTF.localScale = initStartScale;
