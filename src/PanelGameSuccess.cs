@@ -56,8 +56,8 @@ public class PanelGameSuccess:PanelBase {
 	}
 	public static void OpenPanel(){
 		if(self==null){
-			var go=UiMgr.self.GetPanel(panelName);
-			self=go.GetComponent<PanelGameSuccess>();
+			var panelTF=UiMgr.self.GetPanel(panelName);
+			self=panelTF.GetComponent<PanelGameSuccess>();
 		}
 		self.openPanel();
 		StoryDialogMgr.self.SetShowDialogFlag(Data.self.selectChapterI);

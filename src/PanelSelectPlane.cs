@@ -143,8 +143,8 @@ public class PanelSelectPlane : PanelBase
         // cache so the next open looks it up again.
         if (self == null)
         {
-            Transform parent = UiMgr.self.GetPanel(panelName);
-            self = parent.GetComponent<PanelSelectPlane>();
+            Transform panelTF = UiMgr.self.GetPanel(panelName);
+            self = panelTF.GetComponent<PanelSelectPlane>();
         }
         self.openPanel(showSelectChapter, showproperty, bebacktank);
 

@@ -69,8 +69,8 @@ public class PanelSelectTank : PanelBase
     {
 
         if (self == null) {
-            Transform go = UiMgr.self.GetPanel(panelName);
-            self = go.GetComponent<PanelSelectTank>();
+            Transform panelTF = UiMgr.self.GetPanel(panelName);
+            self = panelTF.GetComponent<PanelSelectTank>();
         }
 
         self.openPanel(showSelectChapter, showproperty, bebackplane);

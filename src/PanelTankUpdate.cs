@@ -55,8 +55,8 @@ public class PanelTankUpdate : PanelBase
     {
 
         if (self == null) {
-            Transform go = UiMgr.self.GetPanel(panelName);
-            self = go.GetComponent<PanelTankUpdate>();
+            Transform panelTF = UiMgr.self.GetPanel(panelName);
+            self = panelTF.GetComponent<PanelTankUpdate>();
         }
 
         self.openPanel(beBackSelectChapter);
