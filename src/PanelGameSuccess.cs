@@ -325,8 +325,7 @@ public class PanelGameSuccess:PanelBase {
 		UiMgr.self.panelLoading.openPanel();
 		SoundEffectMgr.self.SetLoopAudioStop();
 		SoundEffectMgr.self.SetPlayBgAC(SoundEffectMgr.self.M_BG_Menu);
-		Coroutine LoadCoroutine= StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
-		yield return LoadCoroutine;
+		yield return StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
 
 		gameObject.SetActive(false);
 		PanelSelectTank.self.openPanel(false,false,false);
