@@ -209,7 +209,7 @@ public class PanelGameSuccess:PanelBase {
 		bePanelAniOver=false;
 		canClick=false;
 		//判断是否为终关卡
-		if(Data.self.selectChapterI+1==25){
+		if(Data.self.selectChapterI+1==Data.self.ChapterMaxNum){
 			passLevelTF.gameObject.SetActive(true);
 			nextLevelTF.gameObject.SetActive(false);
 		}else{
