@@ -92,7 +92,7 @@ public class Boss1 : Enemy
 
     private int curAttackMode;
 
-    private int NormalAttaclNum;
+    private int curAttackNum;
 
 
 
@@ -369,11 +369,9 @@ public class Boss1 : Enemy
 
                     // 在一定距离内切换IDLE
 
-                    Vector3 pos = myTF.position;
-
                     // Stop point is measured along z only, relative to the player, not a 3D
                     // distance.
-                    if (pos.z - targetTF.position.z <= bossEndPosOfView * CameraMgr.self.TheCameraZArea)
+                    if (myTF.position.z - targetTF.position.z <= bossEndPosOfView * CameraMgr.self.TheCameraZArea)
 
                     {
 
@@ -581,9 +579,9 @@ public class Boss1 : Enemy
 
                 // Counter is shared by the skill and normal-attack phases and reset to 0 whenever
                 // a phase ends.
-                NormalAttaclNum++;
+                curAttackNum++;
 
-                if (NormalAttaclNum >= SkillAttackNums)
+                if (curAttackNum >= SkillAttackNums)
 
                 {
 
@@ -591,7 +589,7 @@ public class Boss1 : Enemy
 
                     attackIntervalTm = SkillAndCallMonsterInterval;
 
-                    NormalAttaclNum = 0;
+                    curAttackNum = 0;
 
                 }
 
@@ -619,9 +617,9 @@ public class Boss1 : Enemy
 
                     SetState(StateEnum.NormalAttack);
 
-                    NormalAttaclNum++;
+                    curAttackNum++;
 
-                    if (NormalAttaclNum >= NormalAttackNums)
+                    if (curAttackNum >= NormalAttackNums)
 
                     {
 
@@ -631,7 +629,7 @@ public class Boss1 : Enemy
 
                         attackIntervalTm = LoopAttackIntervalTm;
 
-                        NormalAttaclNum = 0;
+                        curAttackNum = 0;
 
                     }
 

@@ -27,8 +27,8 @@ public class PanelGameFail:PanelBase {
 	}
 	public static void OpenPanel(){
 		if(self==null){
-			var go=UiMgr.self.GetPanel(panelName);
-			self=go.GetComponent<PanelGameFail>();
+			var panel=UiMgr.self.GetPanel(panelName);
+			self=panel.GetComponent<PanelGameFail>();
 		}
 		self.openPanel();
 	}
@@ -228,8 +228,7 @@ public class PanelGameFail:PanelBase {
 		Data.self.uiPool.SetHideAll();
 		UiMgr.self.panelLoading.openPanel();
 		SoundEffectMgr.self.SetPlayBgAC(SoundEffectMgr.self.M_BG_Menu);
-		Coroutine LoadCoroutine= StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
-		yield return LoadCoroutine;
+		yield return StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
 		exitPanel();
 		PanelSelectTank.OpenPanel(false,false,false);
 

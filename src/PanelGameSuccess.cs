@@ -56,8 +56,8 @@ public class PanelGameSuccess:PanelBase {
 	}
 	public static void OpenPanel(){
 		if(self==null){
-			var go=UiMgr.self.GetPanel(panelName);
-			self=go.GetComponent<PanelGameSuccess>();
+			var panelTF=UiMgr.self.GetPanel(panelName);
+			self=panelTF.GetComponent<PanelGameSuccess>();
 		}
 		self.openPanel();
 		StoryDialogMgr.self.SetShowDialogFlag(Data.self.selectChapterI);
@@ -209,7 +209,7 @@ public class PanelGameSuccess:PanelBase {
 		bePanelAniOver=false;
 		canClick=false;
 		//判断是否为终关卡
-		if(Data.self.selectChapterI+1==25){
+		if(Data.self.selectChapterI+1==Data.self.ChapterMaxNum){
 			passLevelTF.gameObject.SetActive(true);
 			nextLevelTF.gameObject.SetActive(false);
 		}else{
@@ -325,8 +325,7 @@ public class PanelGameSuccess:PanelBase {
 		UiMgr.self.panelLoading.openPanel();
 		SoundEffectMgr.self.SetLoopAudioStop();
 		SoundEffectMgr.self.SetPlayBgAC(SoundEffectMgr.self.M_BG_Menu);
-		Coroutine LoadCoroutine= StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
-		yield return LoadCoroutine;
+		yield return StartCoroutine(UiMgr.self.panelLoading.StartLoadScene("Clear"));
 
 		gameObject.SetActive(false);
 		PanelSelectTank.self.openPanel(false,false,false);
