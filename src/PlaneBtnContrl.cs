@@ -211,8 +211,8 @@ public class PlaneBtnContrl : MonoBehaviour
             }
             else
             {
-                costUnLock.setShowBtn(_type, (int)RoleCostData.self.buyPlaneCost[curFollowC].buyRoleCost.costNum);
-                costUnLock_KS.setShowBtn(_type, (int)RoleCostData.self.buyPlaneCost[curFollowC].buyRoleCost.costNum);
+                costUnLock.setShowBtn(_type, RoleCostData.self.buyPlaneCost[curFollowC].buyRoleCost.costNum);
+                costUnLock_KS.setShowBtn(_type, RoleCostData.self.buyPlaneCost[curFollowC].buyRoleCost.costNum);
             }
 
 
@@ -262,7 +262,7 @@ public class PlaneBtnContrl : MonoBehaviour
             {
                 btnUpdate.gameObject.SetActive(true);
 
-                btnUpdate.setShowBtn(RoleCostData.self.upLVCost[curFollowCLv].costType, (int)RoleCostData.self.upLVCost[curFollowCLv].costNum);
+                btnUpdate.setShowBtn(RoleCostData.self.upLVCost[curFollowCLv].costType, RoleCostData.self.upLVCost[curFollowCLv].costNum);
             }
 
             //升级最大级按钮
