@@ -222,8 +222,7 @@ public class PlaneBtnContrl : MonoBehaviour
                 unLockDebris.gameObject.SetActive(true);
 
                 // The trailing spaces leave room for the shard icon drawn next to the count.
-                string _str = "(" + Data.self.planeDebris[curFollowC] + "/" + roleCost.costDedirsNum + "          )";
-                unLockDebrisCost.text = _str;
+                unLockDebrisCost.text = "(" + Data.self.planeDebris[curFollowC] + "/" + roleCost.costDedirsNum + "          )";
                 unLockDebrisImg.sprite = Constant.self.planeDebrisImg[curFollowC];
 
                 // With enough shards the unlock button shows the shard price instead; plane index
@@ -393,8 +392,7 @@ public class PlaneBtnContrl : MonoBehaviour
             return;
         }
 
-        PageLog _log = new PageLog(PageEnum.Page_Btn, "升级", LogmentPathEnum.Path_PlaneUpdate);
-        Logment.self.setPageGoto(_log);
+        Logment.self.setPageGoto(new PageLog(PageEnum.Page_Btn, "升级", LogmentPathEnum.Path_PlaneUpdate));
 
         PanelSelectPlane.self.exitPanel();
         PanelPlaneUpdate.OpenPanel(PanelSelectPlane.self.showSelectChapter);
@@ -470,8 +468,7 @@ public class PlaneBtnContrl : MonoBehaviour
     /// </summary>
     public void BtnRepair()
     {
-        PageLog _log = new PageLog(PageEnum.Page_Btn, "修复", LogmentPathEnum.Path_RepairTip);
-        Logment.self.setPageGoto(_log);
+        Logment.self.setPageGoto(new PageLog(PageEnum.Page_Btn, "修复", LogmentPathEnum.Path_RepairTip));
 
 
         PanelRepairTips.OpenPanel(RoleType.T_Plane, Data.self.curFollowCI);

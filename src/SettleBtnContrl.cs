@@ -139,13 +139,11 @@ public class SettleBtnContrl:MonoBehaviour {
 	}
 
 	public void BtnUpdateLv(){
-		var newlog=new PageLog(PageEnum.Page_Btn,"升级",LogmentPathEnum.Path_Update);
-		Logment.self.setPageGoto(newlog);
+		Logment.self.setPageGoto(new PageLog(PageEnum.Page_Btn,"升级",LogmentPathEnum.Path_Update));
 		PanelUpdate.OpenPanel(roleType,roleI,false);
 	}
 	public void BtnRepair(){
-		var newlog=new PageLog(PageEnum.Page_Btn,"修复",LogmentPathEnum.Path_RepairTip);
-		Logment.self.setPageGoto(newlog);
+		Logment.self.setPageGoto(new PageLog(PageEnum.Page_Btn,"修复",LogmentPathEnum.Path_RepairTip));
 		PanelRepairTips.OpenPanel(roleType,roleI);
 	}
 }
