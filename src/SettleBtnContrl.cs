@@ -33,12 +33,12 @@ public class SettleBtnContrl:MonoBehaviour {
 			// Real-money costs display the price from the payment table, looked up by SDK id and
 			// truncated to int. Other currencies display costNum directly.
 			if(rcData.buyRoleCost.costType==Constant.T_IitemType.RMB){
-				int per=(int)PaymentData.self.DicData[rcData.buyRoleCost.SdkId].Price;
+				int price=(int)PaymentData.self.DicData[rcData.buyRoleCost.SdkId].Price;
 				if(costUnLock){
-					costUnLock.setShowBtn(rcData.buyRoleCost.costType,per);
+					costUnLock.setShowBtn(rcData.buyRoleCost.costType,price);
 				}
 				if(costUnLock_KS){
-					costUnLock_KS.setShowBtn(rcData.buyRoleCost.costType,per);
+					costUnLock_KS.setShowBtn(rcData.buyRoleCost.costType,price);
 				}
 			}else{
 				if(costUnLock){
@@ -78,12 +78,12 @@ public class SettleBtnContrl:MonoBehaviour {
 				btnUnLockTF.gameObject.SetActive(true);
 			}
 			if(rcData.buyRoleCost.costType==Constant.T_IitemType.RMB){
-				int per=(int)PaymentData.self.DicData[rcData.buyRoleCost.SdkId].Price;
+				int price=(int)PaymentData.self.DicData[rcData.buyRoleCost.SdkId].Price;
 				if(costUnLock){
-					costUnLock.setShowBtn(rcData.buyRoleCost.costType,per);
+					costUnLock.setShowBtn(rcData.buyRoleCost.costType,price);
 				}
 				if(costUnLock_KS){
-					costUnLock_KS.setShowBtn(rcData.buyRoleCost.costType,per);
+					costUnLock_KS.setShowBtn(rcData.buyRoleCost.costType,price);
 				}
 			}else{
 				if(costUnLock){
