@@ -104,9 +104,9 @@ public class PlayerFire : MonoBehaviour
     /// <summary>
     /// 子弹创建
     /// </summary>
-    /// <param name="num"></param>
+    /// <param name="bulletI"></param>
     /// <param name="oriPos"></param>
-    private void creatBullet(int num, Transform oriPos)
+    private void creatBullet(int bulletI, Transform oriPos)
     {
         // Spawn point is random within a square of half-size bulletCreatRadius around oriPos, at
         // the same z.
@@ -115,7 +115,7 @@ public class PlayerFire : MonoBehaviour
         Vector3 TitlePos = Vector3.zero;
 
 
-        if (!Bullets[num].isCanTitle)
+        if (!Bullets[bulletI].isCanTitle)
         {
             //无倾角，不能使用角度
             tempRadius = bulletCreatRadius - bulletCreatTitleHeigh;
@@ -135,11 +135,11 @@ public class PlayerFire : MonoBehaviour
             {
                 if (creatPos.y > oriPos.position.y)
                 {
-                    TitlePos = new Vector3(Bullets[num].titleAngle, 0, 0);
+                    TitlePos = new Vector3(Bullets[bulletI].titleAngle, 0, 0);
                 }
                 else
                 {
-                    TitlePos = new Vector3(-Bullets[num].titleAngle, 0, 0);
+                    TitlePos = new Vector3(-Bullets[bulletI].titleAngle, 0, 0);
                 }
             }
             else
@@ -149,14 +149,14 @@ public class PlayerFire : MonoBehaviour
         }
 
         //子弹对象生成，朝向以
-        GameObject go = Data.self.objectPool.SetSpawn(Bullets[num].BulletObj, creatPos, Quaternion.Euler(oriPos.eulerAngles + TitlePos));
+        GameObject go = Data.self.objectPool.SetSpawn(Bullets[bulletI].BulletObj, creatPos, Quaternion.Euler(oriPos.eulerAngles + TitlePos));
 
         //设置反重力片的朝向
         if (go.GetComponent<FlyBullet0>())
         {
             if (TitlePos.x != 0)
             {
-                if (Bullets[num].titleType == TiltType.Normal)
+                if (Bullets[bulletI].titleType == TiltType.Normal)
                 {
                     go.GetComponent<FlyBullet0>().setAngle(Vector3.zero);
                 }
@@ -183,14 +183,14 @@ public class PlayerFire : MonoBehaviour
         // Weighted pick: with weights 0.2 and 0.5 a roll of 0.6 moves past slot 0 (0.6 − 0.2 =
         // 0.4) and lands in slot 1; if the weights total less than the roll it falls back to slot
         // 0.
-        float Mln = Random.Range(0f, 1f);
+        float roll = Random.Range(0f, 1f);
         for (int i = 0; i < Bullets.Length; i++)
         {
-            if (Bullets[i].creatMutiple >= Mln)
+            if (Bullets[i].creatMutiple >= roll)
             {
                 return i;
             }
-            Mln -= Bullets[i].creatMutiple;
+            roll -= Bullets[i].creatMutiple;
         }
         return 0;
     }
