@@ -392,13 +392,13 @@ public class Player : Biont
             IsDisControl = true;
             if (!bePlayerCombination)
             {
-                var tempPV3 = MyTFBody.position;
+                var groundPos = MyTFBody.position;
                 beDownGround = false;
-                // tempPV3 is captured before the offset, so the tween returns the body to its true
+                // groundPos is captured before the offset, so the tween returns the body to its true
                 // ground position.
-                MyTFBody.position = tempPV3 + tryPositionDis;
+                MyTFBody.position = groundPos + tryPositionDis;
                 if (tryDownTm != 0)
-                    MyTFBody.DOMove(tempPV3, tryDownTm).OnComplete(() =>
+                    MyTFBody.DOMove(groundPos, tryDownTm).OnComplete(() =>
                     {
                         beDownGround = true;
                     });
@@ -1518,7 +1518,7 @@ public class Player : Biont
         enemyList.AddRange(Data.self.curGroundEnemyBionts);
         enemyList.AddRange(Data.self.curSkyEnemyBionts);
 
-        float temp = int.MaxValue;
+        float minDis = int.MaxValue;
         minDistanceEnemyBiont = null;
         minDistanceCanAttackEnemy = null;
         minDistanceSkyBiont = null;
@@ -1528,34 +1528,34 @@ public class Player : Biont
         {
             Biont tempBiont = enemyList[i];
             var tempDis = Vector3.Distance(tempBiont.myTF.position, myTF.position);
-            if (tempDis < temp && Vector3.Distance(tempBiont.myTF.position, myTF.position) <= tempDis && CheckMonsterIsFront(tempBiont))
+            if (tempDis < minDis && Vector3.Distance(tempBiont.myTF.position, myTF.position) <= tempDis && CheckMonsterIsFront(tempBiont))
             {
-                temp = tempDis;
+                minDis = tempDis;
                 minDistanceEnemyBiont = tempBiont;
             }
         }
-        temp = int.MaxValue;
+        minDis = int.MaxValue;
         for (int i = 0; i < Data.self.curSkyEnemyBionts.Count; i++)
         {
             Biont tempBiont = Data.self.curSkyEnemyBionts[i];
             var tempDis = Vector3.Distance(tempBiont.myTF.position, myTF.position);
-            if (tempDis < temp && Vector3.Distance(tempBiont.myTF.position, myTF.position) <= tempDis && CheckMonsterIsFront(tempBiont))
+            if (tempDis < minDis && Vector3.Distance(tempBiont.myTF.position, myTF.position) <= tempDis && CheckMonsterIsFront(tempBiont))
             {
-                temp = tempDis;
+                minDis = tempDis;
                 minDistanceSkyBiont = tempBiont;
             }
         }
 
-        temp = int.MaxValue;
+        minDis = int.MaxValue;
         for (int i = 0; i < enemyList.Count; i++)
         {
             Biont tempBiont = enemyList[i];
             var tempDis = Vector3.Distance(tempBiont.myTF.position, myTF.position);
-            if (tempDis < temp && Vector3.Distance(tempBiont.myTF.position, myTF.position) <= tempDis && CheckMonsterIsFront(tempBiont))
+            if (tempDis < minDis && Vector3.Distance(tempBiont.myTF.position, myTF.position) <= tempDis && CheckMonsterIsFront(tempBiont))
             {
                 if (!tempBiont.BeInvincible || tempBiont.GetComponent<Monster3>() != null || tempBiont.GetComponent<BossFly>() != null)
                 {
-                    temp = tempDis;
+                    minDis = tempDis;
                     minDistanceCanAttackEnemy = tempBiont;
                 }
             }
