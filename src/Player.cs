@@ -1611,8 +1611,7 @@ public class Player : Biont
     {
         if (isLookRight)
         {
-            var temp = biont.myTF.position;
-            return temp.z >= bodyCenterV3.z;
+            return biont.myTF.position.z >= bodyCenterV3.z;
         }
         else
         {
