@@ -212,10 +212,9 @@ public class PlayerCombinationMgr : MonoBehaviour
         combPlayer.thisCapsuleCollider.enabled = false;
         combFollowC.thisCapsuleCollider.enabled = false;
 
-        Vector3 tempSpawnP = Player.self.myTF.position;
         // The spawned mech is expected to make itself Player.self, since the lines below treat
         // Player.self as the new object while combPlayer holds the old one.
-        Instantiate(GamePlayers.self.playerCombination[combinationRoleI], tempSpawnP, Quaternion.identity);
+        Instantiate(GamePlayers.self.playerCombination[combinationRoleI], Player.self.myTF.position, Quaternion.identity);
 
         // Copies the old body's pose onto the mech so the swap does not jump visibly.
         Player.self.myTF.rotation = combPlayer.myTF.rotation;
@@ -270,7 +269,7 @@ public class PlayerCombinationMgr : MonoBehaviour
         FollowC.self.setPlayerself(Player.self);
         FollowC.self.SetAppear();
 
-        GameObject go = Data.self.objectPool.SetSpawn(CommonObj.self.transformBreakEffect, Player.self.bodyCenterV3, Quaternion.identity);
+        Data.self.objectPool.SetSpawn(CommonObj.self.transformBreakEffect, Player.self.bodyCenterV3, Quaternion.identity);
 
         //音效
         SoundEffectMgr.self.SetPlayEffectAC(SoundEffectMgr.self.E_HT_Break);
@@ -349,8 +348,7 @@ public class PlayerCombinationMgr : MonoBehaviour
                 FollowC.self.myTF.Translate(Vector3.down * combinationConfig[combinationRoleI].followCDownSpeed * Time.deltaTime, Space.World);
                 // Faces the companion along its movement since last frame; a zero delta would give
                 // LookRotation a zero vector.
-                Vector3 v = FollowC.self.myTF.position - lastFollowCV3;
-                FollowC.self.myTF.rotation = Quaternion.LookRotation(v, Vector3.up);
+                FollowC.self.myTF.rotation = Quaternion.LookRotation(FollowC.self.myTF.position - lastFollowCV3, Vector3.up);
                 lastFollowCV3 = FollowC.self.myTF.position;
 
                 curJumpStayTime -= Time.deltaTime;
