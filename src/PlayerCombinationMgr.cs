@@ -317,11 +317,11 @@ public class PlayerCombinationMgr : MonoBehaviour
 
         curJumpStayTime = combinationConfig[combinationRoleI].jumpStayTime;
         lastFollowCV3 = FollowC.self.myTF.position;
-        Vector3 v = FollowC.self.myTF.position -Player.self.myTF.position;
+        Vector3 followCOffset = FollowC.self.myTF.position -Player.self.myTF.position;
 
         // The companion flies to 15 units in front of or behind the player along z, on its current
         // side, raised by followcOffestY.
-        Vector3 targetPos = Player.self.myTF.position + new Vector3(0, v.y + combinationConfig[combinationRoleI].followcOffestY, v.z > 0 ?15 : -15);
+        Vector3 targetPos = Player.self.myTF.position + new Vector3(0, followCOffset.y + combinationConfig[combinationRoleI].followcOffestY, followCOffset.z > 0 ?15 : -15);
 
         FollowC.self.myTF.LookAt(targetPos);
         FollowC.self.myTF.DOMove(targetPos, 0.5f);
