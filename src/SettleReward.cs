@@ -107,16 +107,16 @@ public class SettleReward : MonoBehaviour {
     /// </summary>
     public void GetRewardDataOnPK(bool success)
     {
-        GameItem[] array = success ? BattleModeManager.Instance.pkSuccessReward : BattleModeManager.Instance.pkFailReward;
+        GameItem[] pkRewards = success ? BattleModeManager.Instance.pkSuccessReward : BattleModeManager.Instance.pkFailReward;
         hideTransform();
         InitGameItems();
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < pkRewards.Length; i++)
         {
             int indx = -1;
-            if (array[i].itemType == Constant.T_IitemType.Coins)
+            if (pkRewards[i].itemType == Constant.T_IitemType.Coins)
             {
                 indx = 0;
-                gameItems[indx].itemNum = array[i].itemNum;
+                gameItems[indx].itemNum = pkRewards[i].itemNum;
 
                 int percent = GetCoinPercent();
                 if (percent != 0)
@@ -126,7 +126,7 @@ public class SettleReward : MonoBehaviour {
 
                 gameItems[indx].itemType = Constant.T_IitemType.Coins;
             }
-            else if (array[i].itemType == Constant.T_IitemType.Diamonds)
+            else if (pkRewards[i].itemType == Constant.T_IitemType.Diamonds)
             {
                 // Diamonds are granted only once successNum has reached 3, and successNum is then
                 // reset to 0. On the other runs the diamond slot stays at zero and is hidden.
@@ -134,12 +134,12 @@ public class SettleReward : MonoBehaviour {
                 {
                     indx = 2;
                     PanelBattleSettle.successNum = 0;
-                    gameItems[indx].itemNum = array[i].itemNum;
+                    gameItems[indx].itemNum = pkRewards[i].itemNum;
                 }
             }
             if (indx != -1)
             {
-                gameItems[indx].itemType = array[i].itemType;
+                gameItems[indx].itemType = pkRewards[i].itemType;
                 if (gameItems[indx].itemNum > 0)
                 {
                     rewardNums[indx].text = "x" + gameItems[indx].itemNum;
@@ -155,27 +155,27 @@ public class SettleReward : MonoBehaviour {
     {
         // The bonuses add together rather than multiply. With all three VIP levels and the coin
         // card the total is 5 + 10 + 15 + 50 = 80%.
-        int num = 0;
+        int percent = 0;
         if (Data.self.saveVip1)
         {
-            num = num + 5;
+            percent = percent + 5;
         }
 
         if (Data.self.saveVip2)
         {
-            num = num + 10;
+            percent = percent + 10;
         }
 
         if (Data.self.saveVip3)
         {
-            num = num + 15;
+            percent = percent + 15;
         }
 
         if (Data.self.beUseCardAddCoin)
         {
-            num += 50;
+            percent += 50;
         }
-        return num;
+        return percent;
     }
 
     // 显示东西最出来 我们需要显示几样东西出来
