@@ -57,19 +57,19 @@ public class SettleTarget : MonoBehaviour {
 			targetTexts [0].text += "拯救" + chapterContrl.resuceAnimalNum + "只小动物";
 			break;
 		case ChapterTargetType.Resuce_Boss:
-			string ad = "";
+			string bossGoal = "";
 			switch (chapterContrl.bossEnum) {
 			case ChapterBossEnum.Boss_Saw:
-				ad = "击败伐木大机器";
+				bossGoal = "击败伐木大机器";
 				break;
 			case ChapterBossEnum.Boss_Pig:
-				ad = "击败狂暴大野猪";
+				bossGoal = "击败狂暴大野猪";
 				break;
 			default:
-				ad = "击败垃圾大王";
+				bossGoal = "击败垃圾大王";
 				break;
 			}
-			targetTexts [0].text += ad;
+			targetTexts [0].text += bossGoal;
 			break;
 		case ChapterTargetType.Limit_Time:
 			targetTexts [0].text += "坚守阵地" + chapterContrl.limitTime + "秒";
