@@ -46,10 +46,8 @@ public class SettleTarget : MonoBehaviour {
 		targetTexts [0].color = success ? getColor : noColor;
 		// Goal 1 is drawn in the met colour on a win only. An unlisted target type leaves the line
 		// as just "1.".
-		ChapterTargetType type = chapterContrl.chapterType;
 
-
-		switch (type) {
+		switch (chapterContrl.chapterType) {
 		case ChapterTargetType.Resuce_Animal_Mode:
 			targetTexts [0].text += "拯救" + chapterContrl.resuceAnimalModeNums + "波小动物";
 			break;
