@@ -65,7 +65,7 @@ public class ShowPlanes : MonoBehaviour
     /// </summary>
     public void showChangePlanes(int index)
     {
-        hideTanks();
+        hidePlanes();
         uiPlane[index].gameObject.SetActive(true);
         // Each shown plane is turned to 50 degrees less than the camera's yaw so it faces the same
         // way every time.
@@ -78,14 +78,14 @@ public class ShowPlanes : MonoBehaviour
     /// </summary>
     public void showPlanes(int roleI)
     {
-        hideTanks();
+        hidePlanes();
         uiPlane[roleI].gameObject.SetActive(true);
     }
 
     /// <summary>
     /// 隐藏飞机
     /// </summary>
-    private void hideTanks()
+    private void hidePlanes()
     {
         // Every plane is hidden first so only one model is visible at a time.
         for (int i = 0; i < uiPlane.Length; i++)
