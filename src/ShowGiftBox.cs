@@ -13,7 +13,7 @@ public class ShowGiftBox : MonoBehaviour {
 	/// </summary>
 	int[][] showGiftBoxData;
 
-    string dd = "sdfsd";
+    string showGiftBoxStr = "sdfsd";
     void Awake()
     {
         self = this;
@@ -22,7 +22,7 @@ public class ShowGiftBox : MonoBehaviour {
     //例：1 _ （gf1_gf2_gf3）,(vip_vip_vip_vip)
     public void GetShowGiftBoxData(string data)
     {
-        dd = data;
+        showGiftBoxStr = data;
         if (data.Contains(","))
         {
             string[] strs = data.Split(',');
