@@ -29,8 +29,7 @@ public class ShowGiftBox : MonoBehaviour {
             showGiftBoxData = new int[strs.Length][];
             for (int i = 0;i < strs.Length;i++)
             {
-                int[] ns = getData(strs[i]);
-                showGiftBoxData[i] = ns;
+                showGiftBoxData[i] = getData(strs[i]);
             }
             hasShowGiftBox = true;
         }
