@@ -35,9 +35,9 @@ public class ShowGiftBox : MonoBehaviour {
         }
         else
         {
-            int[] ns = getData(data);
+            int[] row = getData(data);
             showGiftBoxData = new int[1][];
-            showGiftBoxData[0] = ns;
+            showGiftBoxData[0] = row;
             hasShowGiftBox = true;
         }
 
