@@ -168,7 +168,7 @@ public class SoundEffectMgr : MonoBehaviour
     List<AudioSource> loopAudioSourceUse = new List<AudioSource>();
 
     //音频剪辑播放下标 播放个数
-    Dictionary<string, int> loopAudioClipIndex = new Dictionary<string, int>();
+    Dictionary<string, int> loopAudioClipCount = new Dictionary<string, int>();
     //音频剪辑未播放
     Dictionary<string, AudioSource> loopAudioDic = new Dictionary<string, AudioSource>();
 
@@ -382,13 +382,13 @@ public class SoundEffectMgr : MonoBehaviour
         string audioName = audioClip.name;
         AudioSource audioSource;
         //如果含有相同的标识
-        if (loopAudioClipIndex.ContainsKey(audioName) && loopAudioClipIndex[audioName] > 0)
+        if (loopAudioClipCount.ContainsKey(audioName) && loopAudioClipCount[audioName] > 0)
         {
-            loopAudioClipIndex[audioName]++;
+            loopAudioClipCount[audioName]++;
         }
         else
         {
-            loopAudioClipIndex[audioName] = 1;
+            loopAudioClipCount[audioName] = 1;
             audioSource = GetLoopAudioSource();
             loopAudioDic[audioName] = audioSource;
             audioSource.clip = audioClip;
@@ -417,12 +417,12 @@ public class SoundEffectMgr : MonoBehaviour
 
         string audioName = audioClip.name;
         //如果含有相同的标识
-        if (loopAudioClipIndex.ContainsKey(audioName)&& loopAudioClipIndex[audioName] > 0)
+        if (loopAudioClipCount.ContainsKey(audioName)&& loopAudioClipCount[audioName] > 0)
         {
-            loopAudioClipIndex[audioName]--;
+            loopAudioClipCount[audioName]--;
 
             //如果等于 0  清除
-            if(loopAudioClipIndex[audioName] <= 0)
+            if(loopAudioClipCount[audioName] <= 0)
             {
                 loopAudioSource.Add(loopAudioDic[audioName]);
                 loopAudioSourceUse.Remove(loopAudioDic[audioName]);
@@ -441,7 +441,7 @@ public class SoundEffectMgr : MonoBehaviour
 
         string audioName = audioClip.name;
         //如果含有相同的标识
-        if (loopAudioClipIndex.ContainsKey(audioName) && loopAudioClipIndex[audioName] > 0 )
+        if (loopAudioClipCount.ContainsKey(audioName) && loopAudioClipCount[audioName] > 0 )
         {
             return true;
         }
@@ -493,7 +493,7 @@ public class SoundEffectMgr : MonoBehaviour
     {
         loopAudioSource.AddRange(loopAudioSourceUse);
         loopAudioSourceUse.Clear();
-        loopAudioClipIndex.Clear();
+        loopAudioClipCount.Clear();
         for (int i = 0; i < loopAudioSource.Count; i++)
         {
             loopAudioSource[i].Stop();
