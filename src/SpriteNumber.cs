@@ -41,9 +41,9 @@ public class SpriteNumber : MonoBehaviour
             digitObj.SetActive(i < digits.Length);
             if (i < digits.Length)
             {
-                int d = digits[i] - '0';
+                int digit = digits[i] - '0';
                 digitObj.name = digits[i].ToString();
-                digitObj.GetComponent<Image>().sprite = d >= 0 && d < numSprites.Length ? numSprites[d] : null;
+                digitObj.GetComponent<Image>().sprite = digit >= 0 && digit < numSprites.Length ? numSprites[digit] : null;
             }
         }
     }
