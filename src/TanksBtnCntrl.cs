@@ -76,9 +76,9 @@ public class TanksBtnCntrl : MonoBehaviour
         {
             btnType = 0;
             btnUnLockTF.gameObject.SetActive(true);
-            Constant.T_IitemType _type = roleCost.buyRoleCost.costType;
+            Constant.T_IitemType costType = roleCost.buyRoleCost.costType;
             // RMB prices come from the payment data of the cost's SdkId.
-            costUnLock.setShowBtn(_type, _type == Constant.T_IitemType.RMB ? (int)PaymentData.self.DicData[roleCost.buyRoleCost.SdkId].Price : (int)roleCost.buyRoleCost.costNum);
+            costUnLock.setShowBtn(costType, costType == Constant.T_IitemType.RMB ? (int)PaymentData.self.DicData[roleCost.buyRoleCost.SdkId].Price : roleCost.buyRoleCost.costNum);
             unLockDebris.gameObject.SetActive(roleCost.beUseDebris);
             if (roleCost.beUseDebris)
             {
@@ -100,7 +100,7 @@ public class TanksBtnCntrl : MonoBehaviour
             if (!beMaxLevel || !beHideUpLVBtn)
             {
                 btnUpdate.gameObject.SetActive(true);
-                btnUpdate.setShowBtn(RoleCostData.self.upLVCost[curPlayerLv].costType, (int)RoleCostData.self.upLVCost[curPlayerLv].costNum);
+                btnUpdate.setShowBtn(RoleCostData.self.upLVCost[curPlayerLv].costType, RoleCostData.self.upLVCost[curPlayerLv].costNum);
                 btnMaxLevelTF.gameObject.SetActive(!PanelSelectTank.bePanelActive() || _isHideRepairBtn);
                 for (int i = 0; i < costMaxLv.Length; i++)
                 {
