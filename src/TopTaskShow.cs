@@ -21,7 +21,7 @@ public class TopTaskShow : MonoBehaviour
     public SpriteNumber endLessWaveNum;
 
     private int wavenum = 0;
-    private int targetanimalnum = 0;
+    private int resucedAnimalNum = 0;
     ChapterMgr.ChapterContrl chapterContrl;
     void OnEnable()
     {
@@ -61,7 +61,7 @@ public class TopTaskShow : MonoBehaviour
 
 
         wavenum = 0;
-        targetanimalnum = 0;
+        resucedAnimalNum = 0;
         hideTFs();
         switch (chapterContrl.chapterType)
         {
@@ -105,10 +105,10 @@ public class TopTaskShow : MonoBehaviour
             case ChapterTargetType.Resuce_Animal:
                 // Updates only when the count changes, so the 2x-to-1x pop plays once per rescue,
                 // not every frame.
-                if (targetanimalnum != ChapterMgr.self.CurResucedEnemyNum)
+                if (resucedAnimalNum != ChapterMgr.self.CurResucedEnemyNum)
                 {
-                    targetanimalnum = ChapterMgr.self.CurResucedEnemyNum;
-                    allAnimalNums.setNumber(targetanimalnum);
+                    resucedAnimalNum = ChapterMgr.self.CurResucedEnemyNum;
+                    allAnimalNums.setNumber(resucedAnimalNum);
                     allAnimalNums.transform.localScale = new Vector3(2, 2, 2);
                     allAnimalNums.transform.DOScale(1, 0.4f);
                 }
@@ -119,8 +119,8 @@ public class TopTaskShow : MonoBehaviour
                 {
                     // Waves left, counting the current one, e.g. 5 total with 2 done shows 4.
                     // Clamped so it never shows 0 or less.
-                    var t_Num = (chapterContrl.resuceAnimalModeNums - ChapterMgr.self.CurResucedEnemyWaveNum + 1);
-                    waveNums.setNumber(t_Num > 0 ? t_Num : 1);
+                    var wavesLeft = (chapterContrl.resuceAnimalModeNums - ChapterMgr.self.CurResucedEnemyWaveNum + 1);
+                    waveNums.setNumber(wavesLeft > 0 ? wavesLeft : 1);
 
                     wavenum = ChapterMgr.self.CurResucedEnemyWaveNum;
                     waveNums.transform.localScale = new Vector3(2, 2, 2);
