@@ -212,13 +212,12 @@ public class UiMgr : MonoBehaviour
         Data.self.objectPool = GameObject.Find("ObjectPool").GetComponent<Pool>();
         PanelSelectChapter.OpenPanel(false, false);
     }
-    IEnumerator loadChapterScene(string str_name)
+    IEnumerator loadChapterScene(string sceneName)
     {
         self.panelLoading.openPanel();
         // Forces a collection before the scene load starts, so the memory peak is lower.
         System.GC.Collect();
-        Coroutine LoadCoroutine = StartCoroutine(self.panelLoading.StartLoadScene(str_name));
-        yield return LoadCoroutine;
+        yield return StartCoroutine(self.panelLoading.StartLoadScene(sceneName));
         self.panelLoading.gameObject.SetActive(false);
 
     }
@@ -234,12 +233,12 @@ public class UiMgr : MonoBehaviour
 
         // Instantiate throws if Resources.Load finds nothing, so the null return only covers a
         // non-GameObject asset.
-        GameObject t_temp = GameObject.Instantiate(Resources.Load(panelName)) as GameObject;
+        GameObject panelObj = GameObject.Instantiate(Resources.Load(panelName)) as GameObject;
 
-        if (t_temp)
+        if (panelObj)
         {
-            t_temp.transform.SetParent(self.uiCanvas.transform, false);
-            return t_temp.transform;
+            panelObj.transform.SetParent(self.uiCanvas.transform, false);
+            return panelObj.transform;
         }
         return null;
     }
@@ -253,42 +252,42 @@ public class UiMgr : MonoBehaviour
         {
             uiCanvasTF = uiCanvas.GetComponent<RectTransform>();
         }
-        Vector3 FindV3 = offestV3;
-        Vector3 orinV3 = new Vector3(uiCanvasTF.sizeDelta.x / 2, uiCanvasTF.sizeDelta.y / 2, 0);
-        FindV3 += uiCanvasTF.anchoredPosition3D;
+        Vector3 posV3 = offestV3;
+        Vector3 halfSizeV3 = new Vector3(uiCanvasTF.sizeDelta.x / 2, uiCanvasTF.sizeDelta.y / 2, 0);
+        posV3 += uiCanvasTF.anchoredPosition3D;
         if (setIn == SetInCanvas.Left_Top)
         {
-            FindV3 += new Vector3(-orinV3.x, orinV3.y, 0);
+            posV3 += new Vector3(-halfSizeV3.x, halfSizeV3.y, 0);
         }
         else if (setIn == SetInCanvas.Left_Center)
         {
-            FindV3 += new Vector3(-orinV3.x, 0, 0);
+            posV3 += new Vector3(-halfSizeV3.x, 0, 0);
         }
         else if (setIn == SetInCanvas.Left_Bottom)
         {
-            FindV3 += new Vector3(-orinV3.x, -orinV3.y, 0);
+            posV3 += new Vector3(-halfSizeV3.x, -halfSizeV3.y, 0);
         }
         else if (setIn == SetInCanvas.Right_Top)
         {
-            FindV3 += new Vector3(orinV3.x, orinV3.y, 0);
+            posV3 += new Vector3(halfSizeV3.x, halfSizeV3.y, 0);
         }
         else if (setIn == SetInCanvas.Right_Center)
         {
-            FindV3 += new Vector3(orinV3.x, 0, 0);
+            posV3 += new Vector3(halfSizeV3.x, 0, 0);
         }
         else if (setIn == SetInCanvas.Right_Bottom)
         {
-            FindV3 += new Vector3(orinV3.x, -orinV3.y, 0);
+            posV3 += new Vector3(halfSizeV3.x, -halfSizeV3.y, 0);
         }
         else if (setIn == SetInCanvas.Top_Center)
         {
-            FindV3 += new Vector3(0, orinV3.y, 0);
+            posV3 += new Vector3(0, halfSizeV3.y, 0);
         }
         else if (setIn == SetInCanvas.Bottom_Center)
         {
-            FindV3 += new Vector3(0, -orinV3.y, 0);
+            posV3 += new Vector3(0, -halfSizeV3.y, 0);
         }
-        return FindV3;
+        return posV3;
     }
     /// <summary>
     /// A null sprite hides the image so a blank white box is not drawn.
