@@ -37,10 +37,8 @@ public class UINumber : MonoBehaviour
     void SetInit()
     {
         TFWorldPosition = transform.position;
-        Quaternion CurStartRotate = Player.self.transform.rotation;
-
         // Any nonzero y in the player's rotation quaternion flips the drift direction.
-        distanceX = CurStartRotate.y != 0 ? -Xmove : Xmove;
+        distanceX = Player.self.transform.rotation.y != 0 ? -Xmove : Xmove;
         hurtNum.localPosition = inithurtNumLocalV3;
         hurtNum.DOLocalMove(new Vector3(hurtNum.localPosition.x + distanceX, hurtNum.localPosition.y + Ymove, hurtNum.localPosition.z), showTime).SetEase(Ease.OutCubic);
         // Hides the number after the move time plus a linger time. transform.DOKill does not stop
