@@ -45,9 +45,8 @@ public class UiPanelMgr : MonoBehaviour
             return;
         }
         // The panel's root must carry a UiInterface component, otherwise the call below throws.
-        object obj = tf.GetComponent(typeof(UiInterface));
-        UiInterface pb2 = (UiInterface)obj;
-        pb2.OpenPanel(objs);
+        UiInterface panel = (UiInterface)tf.GetComponent(typeof(UiInterface));
+        panel.OpenPanel(objs);
         // Lists each panel once, however often it is opened.
         if (!panelListMgr.Contains(tf.gameObject))
             panelListMgr.Add(tf.gameObject);
