@@ -29,17 +29,17 @@ public class VipGold : MonoBehaviour
 
         // The price is cut to a whole number: 6.5 shows as 6.
         int costGold = (int)PaymentData.self.DicData[26].Price;
-        string strInfo = "钻石特权";
+        string tierName = "钻石特权";
 
         if (beVIP1)
         {
             costGold = (int)PaymentData.self.DicData[25].Price;
-            strInfo = "黄金特权";
+            tierName = "黄金特权";
         }
         else if (beVIP3)
         {
             costGold = (int)PaymentData.self.DicData[27].Price;
-            strInfo = "至尊特权";
+            tierName = "至尊特权";
         }
 
         // Every target is optional; unassigned ones are skipped.
@@ -48,10 +48,10 @@ public class VipGold : MonoBehaviour
         if (costNum_KS)
             costNum_KS.setNumber(costGold);
         if (uiPriceTX_YG)
-            uiPriceTX_YG.text = strInfo + "，仅需" + costGold + "元";
+            uiPriceTX_YG.text = tierName + "，仅需" + costGold + "元";
         if (uiPriceTX_KS)
-            uiPriceTX_KS.text = strInfo + "，仅需" + costGold + "元";
+            uiPriceTX_KS.text = tierName + "，仅需" + costGold + "元";
         if (uiBuyTX)
-            uiBuyTX.text = "点击即为确认花费" + costGold + "元购买" + strInfo;
+            uiBuyTX.text = "点击即为确认花费" + costGold + "元购买" + tierName;
     }
 }
