@@ -63,14 +63,14 @@ public class StepLoggerManager : MonoBehaviour
             {
                 if (Application.platform == RuntimePlatform.Android)
                 {
-                    using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
-                    using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                    using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        var packageManager = jo.Call<AndroidJavaObject>("getPackageManager");
+                        var packageManager = activity.Call<AndroidJavaObject>("getPackageManager");
 
                         if (packageManager != null)
                         {
-                            var packageName = jo.Call<string>("getPackageName");
+                            var packageName = activity.Call<string>("getPackageName");
                             // getPackageInfo with flag 0 returns basic package info; versionCode
                             // becomes the suffix of the step keys.
                             version = packageManager.Call<AndroidJavaObject>("getPackageInfo", packageName, 0)
@@ -80,7 +80,7 @@ public class StepLoggerManager : MonoBehaviour
                         {
                             channelId = sdk.CallStatic<string>("getChannelId");
                         }
-                        var telephonyMgr = jo.Call<AndroidJavaObject>("getSystemService", "phone");
+                        var telephonyMgr = activity.Call<AndroidJavaObject>("getSystemService", "phone");
                         if (telephonyMgr != null)
                         {
                             // This can throw without phone-state permission; imei then stays
