@@ -5,7 +5,7 @@ using com.dorteza.gamecenter.sdk.offline.api;
 using UnityEngine;
 using Xunit;
 
-// Issue 25: install steps, page views and records reach the game-centre SDK's log stand-in.
+// Install steps, page views and records reach the game-centre SDK's log stand-in.
 public class AnalyticsTests
 {
     static LogAPI Log { get { return (LogAPI)JavaClassAttribute.Instance("com.dorteza.gamecenter.sdk.offline.api.LogAPI"); } }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 21: flowers drop at a chapter's end while the event is on, and buy items or event roles.
+// Flowers drop at a chapter's end while the event is on, and buy items or event roles.
 public class FlowerTests
 {
     // Boots with the event switch of InitSet on, opens the exchange from chapter select.

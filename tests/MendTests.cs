@@ -1,7 +1,6 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 5: the paths that the mends made reachable.
 public class MendTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the panels' rules that jobs rest on.
+// The panels' rules.
 public class PanelTests
 {
     [Fact]

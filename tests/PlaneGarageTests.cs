@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 17: the plane garage, reached from the main menu's start through the tank garage.
+// The plane garage, reached from the main menu's start through the tank garage.
 public class PlaneGarageTests
 {
     // A save with these keys, written through PlayerPrefs before the game starts, then the plane garage open.

@@ -5,7 +5,7 @@ using com.dorteza.PaymentSdkV2;
 using UnityEngine;
 using Xunit;
 
-// Issue 24: the SDKs' callbacks reach the game: missed orders, CD keys, the gift-pack list.
+// The SDKs' callbacks reach the game: missed orders, CD keys, the gift-pack list.
 public class SdkCallbackTests
 {
     static PaymentJoy Billing { get { return (PaymentJoy)JavaClassAttribute.Instance("com.dorteza.PaymentSdkV2.PaymentJoy"); } }

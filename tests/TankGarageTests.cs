@@ -2,7 +2,7 @@ using com.dorteza.PaymentSdkV2;
 using UnityEngine;
 using Xunit;
 
-// Issue 16: the tank garage, reached from the main menu's start.
+// The tank garage, reached from the main menu's start.
 public class TankGarageTests
 {
     public static PaymentJoy Billing { get { return (PaymentJoy)JavaClassAttribute.Instance("com.dorteza.PaymentSdkV2.PaymentJoy"); } }
