@@ -94,7 +94,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if (!Data.self.saveVip1 && price > PaymentData.self.DicData[25].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_VIP1;
-                                price = PaymentData.self.DicData[25].Price;
+                                price = (float)PaymentData.self.DicData[25].Price;
                                 dataI = i;
                             }
                             continue;
@@ -102,7 +102,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if (!Data.self.saveVip2 && price > PaymentData.self.DicData[26].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_VIP2;
-                                price = PaymentData.self.DicData[26].Price;
+                                price = (float)PaymentData.self.DicData[26].Price;
                                 dataI = i;
                             }
                             continue;
@@ -110,7 +110,7 @@ public class ShowGiftBox : MonoBehaviour {
 							if (!Data.self.saveVip3 && price > PaymentData.self.DicData[27].Price)
 							{
 								gboxEnum = GiftBoxEnum.Gift_VIP3;
-								price = PaymentData.self.DicData[27].Price;
+								price = (float)PaymentData.self.DicData[27].Price;
 								dataI = i;
 							}
 							continue;
@@ -124,7 +124,7 @@ public class ShowGiftBox : MonoBehaviour {
                                 if (price > PaymentData.self.DicData[26].Price)
                                 {
                                     gboxEnum = GiftBoxEnum.Gift_VIP_ALL;
-                                    price = PaymentData.self.DicData[26].Price;
+                                    price = (float)PaymentData.self.DicData[26].Price;
                                     dataI = i;
                                 }
                             }
@@ -133,7 +133,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if (!PanelGiftRole1CJ.CheckBuy() && price > PaymentData.self.DicData[3].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_CJHT;
-                                price = PaymentData.self.DicData[3].Price;
+                                price = (float)PaymentData.self.DicData[3].Price;
                                 dataI = i;
                             }
                             continue;
@@ -141,7 +141,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if (!PanelGiftRole2WD.CheckBuy() && price > PaymentData.self.DicData[4].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_WDXR;
-                                price = PaymentData.self.DicData[4].Price;
+                                price = (float)PaymentData.self.DicData[4].Price;
                                 dataI = i;
                             }
                             continue;
@@ -149,7 +149,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if (!Data.self.saveBuyGiftQGLW && price > PaymentData.self.DicData[5].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_QGLW;
-                                price = PaymentData.self.DicData[5].Price;
+                                price = (float)PaymentData.self.DicData[5].Price;
                                 dataI = i;
                             }
                             continue;
@@ -157,7 +157,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if ((int)Data.self._savePlayers[3].level <= 0 && price > PaymentData.self.DicData[6].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Role1_4;
-                                price = PaymentData.self.DicData[6].Price;
+                                price = (float)PaymentData.self.DicData[6].Price;
                                 dataI = i;
                             }
                             continue;
@@ -165,7 +165,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if ((int)Data.self._savePlayers[4].level <= 0 && price > PaymentData.self.DicData[7].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Role1_5;
-                                price = PaymentData.self.DicData[7].Price;
+                                price = (float)PaymentData.self.DicData[7].Price;
                                 dataI = i;
                             }
                             continue;
@@ -173,7 +173,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if ((int)Data.self._savePlayers[5].level <= 0 && price > PaymentData.self.DicData[19].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Role1_6;
-                                price = PaymentData.self.DicData[19].Price;
+                                price = (float)PaymentData.self.DicData[19].Price;
                                 dataI = i;
                             }
                             continue;
@@ -181,7 +181,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if ((int)Data.self._savePlayers[6].level <= 0 && price > PaymentData.self.DicData[22].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Role1_7;
-                                price = PaymentData.self.DicData[22].Price;
+                                price = (float)PaymentData.self.DicData[22].Price;
                                 dataI = i;
                             }
                             continue;
@@ -189,7 +189,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if ((int)Data.self._saveFollowC[3].level <= 0 && price > PaymentData.self.DicData[8].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Role2_4;
-                                price = PaymentData.self.DicData[8].Price;
+                                price = (float)PaymentData.self.DicData[8].Price;
                                 dataI = i;
                             }
                             continue;
@@ -197,7 +197,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if ((int)Data.self._saveFollowC[4].level <= 0 && price > PaymentData.self.DicData[9].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Role2_5;
-                                price = PaymentData.self.DicData[9].Price;
+                                price = (float)PaymentData.self.DicData[9].Price;
                                 dataI = i;
                             }
                             continue;
@@ -205,7 +205,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if ((int)Data.self._saveFollowC[5].level <= 0 && price > PaymentData.self.DicData[23].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Role2_6;
-                                price = PaymentData.self.DicData[23].Price;
+                                price = (float)PaymentData.self.DicData[23].Price;
                                 dataI = i;
                             }
                             continue;
@@ -215,7 +215,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if (price > PaymentData.self.DicData[15].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_YSQ;
-                                price = PaymentData.self.DicData[15].Price;
+                                price = (float)PaymentData.self.DicData[15].Price;
                                 dataI = i;
                             }
                             continue;
@@ -223,7 +223,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if ((int)Data.self._savePlayers[2].level <= 0 && price > PaymentData.self.DicData[16].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Role1_3;
-                                price = PaymentData.self.DicData[16].Price;
+                                price = (float)PaymentData.self.DicData[16].Price;
                                 dataI = i;
                             }
                             continue;
@@ -232,7 +232,7 @@ public class ShowGiftBox : MonoBehaviour {
                                price > PaymentData.self.DicData[100].Price)
                             {
                                 gboxEnum = GiftBoxEnum.Gift_Month;
-                                price = PaymentData.self.DicData[100].Price;
+                                price = (float)PaymentData.self.DicData[100].Price;
                                 dataI = i;
                             }
                             continue;
@@ -242,7 +242,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if (price > PaymentData.self.DicData[24].Price && !PanelGiftSpecialGold.CheckBuy())
                             {
                                 gboxEnum = GiftBoxEnum.黄金荣耀降临礼包;
-                                price = PaymentData.self.DicData[24].Price;
+                                price = (float)PaymentData.self.DicData[24].Price;
                                 dataI = i;
                             }
                             continue;
@@ -250,7 +250,7 @@ public class ShowGiftBox : MonoBehaviour {
                             if (price > PaymentData.self.DicData[21].Price && !Data.self.saveBuyGift_001)
                             {
                                 gboxEnum = GiftBoxEnum.熊二支援礼包;
-                                price = PaymentData.self.DicData[21].Price;
+                                price = (float)PaymentData.self.DicData[21].Price;
                                 dataI = i;
                             }
                             continue;
