@@ -73,7 +73,7 @@ public class AldeniaManager : MonoBehaviour
     static string NickName;//玩家昵称
     public static AldeniaManager self;
 
-    public static string str = "dddd";
+    public static string packsListReply = "dddd";
 
     /// <summary>
     /// Runs after Awake, so the Java class is already created when the feature switches are
@@ -419,9 +419,9 @@ public class AldeniaManager : MonoBehaviour
 
     public void getPacksListBack(string backStr)
     {
-        // The raw reply is kept in the static str even when empty, so it can be read after the
-        // call.
-        str = backStr;
+        // The raw reply is kept in the static packsListReply even when empty, so it can be read
+        // after the call.
+        packsListReply = backStr;
         // An empty reply leaves every switch at its previous value; a non-empty reply resets any
         // switch whose key is missing.
         if (string.IsNullOrEmpty(backStr))
