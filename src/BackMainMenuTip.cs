@@ -27,8 +27,8 @@ public class BackMainMenuTip : PanelBase
     {
         if (self == null)
         {
-            Transform go = UiMgr.self.GetPanel(panelName);
-            if (go) { self = go.GetComponent<BackMainMenuTip>(); }
+            Transform panel = UiMgr.self.GetPanel(panelName);
+            if (panel) { self = panel.GetComponent<BackMainMenuTip>(); }
         }
         self.gameObject.SetActive(true);
     }
