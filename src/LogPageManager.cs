@@ -147,7 +147,7 @@ public class LogPageManager : MonoBehaviour
             if (mLogCls != null)
             {
                 Debug.Log("界面展示日志:" + info);
-                mLogCls.CallStatic("sendPageLogT", 10, info, "");
+                mLogCls.CallStatic("sendPageLogT", id, info, "");
             }
             caching.Clear();
         }
