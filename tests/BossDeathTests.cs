@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class MendTests
+public class BossDeathTests
 {
     [Fact]
     public void HitThroughEnemyReachesBoss0sDeathOnce()
