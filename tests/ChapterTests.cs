@@ -55,4 +55,17 @@ public class ChapterTests
         Assert.InRange(left.number, shown - 6, shown - 4);
         host.Execute("quit");
     }
+
+    [Fact]
+    public void ChapterTensBossComesAndItsHpFallsUnderFire()
+    {
+        GameHost host = StartChapter(PlayTests.NoTutorials.Replace("}}", ",\"savePassChapterI\":8}}"));
+        Input.SetKey(KeyCode.J, true);
+        TestGame.Run(host, "wait 25");
+        Input.SetKey(KeyCode.J, false);
+        Boss1 boss = (Boss1)ChapterMgr.self.CurLockBoss;
+        Assert.Equal(1, Data.self.curAttackBossNum);
+        Assert.True(boss.curHp < boss.maxHp && GamePanel.self.bossHp.gameObject.activeSelf);
+        host.Execute("quit");
+    }
 }
