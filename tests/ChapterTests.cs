@@ -60,12 +60,7 @@ public class ChapterTests
     public void ChapterTensBossComesAndItsHpFallsUnderFire()
     {
         GameHost host = StartChapter(PlayTests.NoTutorials.Replace("}}", ",\"savePassChapterI\":8}}"));
-        Input.SetKey(KeyCode.J, true);
-        TestGame.Run(host, "wait 25");
-        Input.SetKey(KeyCode.J, false);
-        Boss1 boss = (Boss1)ChapterMgr.self.CurLockBoss;
-        Assert.Equal(1, Data.self.curAttackBossNum);
-        Assert.True(boss.curHp < boss.maxHp && GamePanel.self.bossHp.gameObject.activeSelf);
+        Assert.IsType<Boss1>(PlayTests.FireAtTheBoss(host, "wait 25"));
         host.Execute("quit");
     }
 }

@@ -67,6 +67,18 @@ public class PlayTests
         host.Execute("quit");
     }
 
+    // Holds fire for the given wait: the chapter's boss has come, stands counted and is hit, its HP bar showing.
+    public static Enemy FireAtTheBoss(GameHost host, string wait)
+    {
+        Input.SetKey(KeyCode.J, true);
+        TestGame.Run(host, wait);
+        Input.SetKey(KeyCode.J, false);
+        Enemy boss = ChapterMgr.self.CurLockBoss;
+        Assert.Equal(1, Data.self.curAttackBossNum);
+        Assert.True(boss.curHp < boss.maxHp && GamePanel.self.bossHp.gameObject.activeSelf);
+        return boss;
+    }
+
     [Fact]
     public void TheBossComesOnceAndItsHpBarFallsWithHits()
     {
@@ -76,12 +88,8 @@ public class PlayTests
         TestGame.Run(host, "wait 20", "call PanelMainMenu BtnStart", "wait 3", "click PanelSelectTank/btnStart", "wait 3", "click PanelSelectPlane/btnLeft",
             "wait 1", "click PanelSelectPlane/btnStart", "wait 3", "click PanelSelectChapter/btnStart", "wait 2", "click PanelLevelGoal/btnStart", "wait 12");
         Assert.Equal(ChapterTargetType.Resuce_Boss, ChapterMgr.self.chaptersCtrl[Data.self.selectChapterI].chapterType);
-        Input.SetKey(KeyCode.J, true);
-        TestGame.Run(host, "wait 15");
-        Input.SetKey(KeyCode.J, false);
-        Boss0_0 boss = (Boss0_0)ChapterMgr.self.CurLockBoss;
-        Assert.Equal(1, Data.self.curAttackBossNum);
-        Assert.True(boss.curHp < boss.maxHp && GamePanel.self.bossHp.gameObject.activeSelf);
+        Enemy boss = FireAtTheBoss(host, "wait 15");
+        Assert.IsType<Boss0_0>(boss);
         Assert.Equal(boss.curHp * 100 / boss.maxHp + "%", GamePanel.self.bossHp.hpB.text);
         host.Execute("quit");
     }
